@@ -1,0 +1,43 @@
+using UnityEngine;
+
+public class AimedEnemyBulletController : EnemyBulletController
+{
+
+
+    [SerializeField]
+    private float speed;
+    [SerializeField]
+    private float maxDistance;
+
+    private Vector3 startPlace;
+
+    public override void initializeEnemyBullet(Transform start)
+    {
+        base.initializeEnemyBullet(start);
+        Vector2 velocityModifier = new Vector2(transform.right.x, transform.right.y);
+        velocityModifier *= speed;
+        getBody().velocity = velocityModifier;
+
+        startPlace = transform.position;
+    }
+
+    protected virtual void FixedUpdate()
+    {
+        if(impacted)
+        {
+            return;
+        }
+
+        checkMaxDistance();
+    }
+
+    protected virtual void checkMaxDistance()
+    {
+        float distance = Mathf.Pow(transform.position.x - startPlace.x, 2) + Mathf.Pow(transform.position.y - startPlace.y, 2);
+        distance = Mathf.Sqrt(distance);
+        if (distance > maxDistance)
+        {
+            impact();
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class CoinsOffersPanelController : MonoBehaviour
+{
+
+    [SerializeField]
+    private GameObject[] coinsCards;
+
+    [SerializeField]
+    private GameObject wildCard;
+
+    void OnEnable()
+    {
+        StartCoroutine(checkingRoutine());
+    }
+
+    private IEnumerator checkingRoutine()
+    {
+        while (true)
+        {
+            setEnabled();
+            yield return new WaitForSeconds(1.02f);
+        }
+    }
+
+    private void setEnabled()
+    {
+        int offersNumber = 0;
+        foreach (GameObject gameObject in coinsCards)
+        {
+            if (gameObject.activeInHierarchy && gameObject != wildCard)
+            {
+                offersNumber++;
+            }
+        }
+        wildCard.SetActive(offersNumber%2==1);
+    }
+
+
+}

@@ -1,0 +1,9 @@
+/*
+ * Empty base type shared by the head, body, legs and weapon part controllers.
+ */
+using UnityEngine;
+
+public class HeroBodypartController : MonoBehaviour
+{
+
+}

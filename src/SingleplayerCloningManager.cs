@@ -1,0 +1,6 @@
+using UnityEngine;
+using System.Xml.Serialization;
+
+public class SingleplayerCloningManager : CloningManager { 
+
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class SniperEnemyShootingController : EnemyAimedShootingManager
+{
+
+  
+    public void minusAmmo()
+    {
+        
+    }
+
+    public void stopShootIfNotShooting()
+    {
+      
+    }
+}

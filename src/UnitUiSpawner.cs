@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class UnitUiSpawner : MonoBehaviour {
+	[SerializeField] private GameObject uiPrefab;
+
+	private void Awake() {
+		GameObject ui = Instantiate(uiPrefab) as GameObject;
+		BaseUiManager.instance.addUnitControlUI(ui.GetComponent<RectTransform>());
+		ui.GetComponent<UnitUIManager>().setPlayerObject(gameObject);
+	}
+
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+[DisallowMultipleComponent]
+public class mCloneShootingManager : MonoBehaviour
+{
+    [SerializeField]
+    protected Transform shootplace;
+    [SerializeField]
+    private mFriendlyBulletController bulletPrefab;
+
+    protected BulletPool<mFriendlyBulletController> bulletPool;
+
+    protected virtual void Awake()
+    {
+        bulletPool = new BulletPool<mFriendlyBulletController>(bulletPrefab, null);
+    }
+
+    public virtual void performShoot()
+    {
+        mFriendlyBulletController bull = bulletPool.getBullet();
+        bull.initializeFriendlyBullet(shootplace, true);
+        bull.halveDamage();
+    }
+}

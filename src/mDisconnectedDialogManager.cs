@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class mDisconnectedDialogManager : MonoBehaviour {
+	public void exit (){
+		mUiManager.instance.exitPressed ();
+	}
+}

@@ -1,0 +1,57 @@
+using UnityEngine;
+using System.Collections;
+
+public class mEnemySpawnMachineController : mNetworkBehaviour {
+
+	private const char ENEMY_SPAWN = 'S';
+
+	[SerializeField]
+	private SpawnEnemy[] enemiesToSpawn;
+	[SerializeField]
+	private Transform spawnPlace;
+
+	private int currentSpawn = 0;
+
+	void Start () {
+		if (hasAuthority ()) {
+			StartCoroutine (spawnRoutine ());
+		}
+	}
+
+	private void spawnEnemy () {
+		GameObject spawnedEnemy = Instantiate (enemiesToSpawn [currentSpawn].enemyPrefab.gameObject) as GameObject;
+		currentSpawn++;
+		spawnedEnemy.transform.position = spawnPlace.position;
+		spawnedEnemy.GetComponent<mAttackerEnemyController> ().spawnAttacker ();
+	}
+
+	private IEnumerator spawnRoutine () {
+		while (currentSpawn < enemiesToSpawn.Length) {
+			yield return new WaitForSeconds (enemiesToSpawn [currentSpawn].interval);
+			sendSpawnMessage ();
+		}	
+	}
+
+	private void sendSpawnMessage() {
+		sendNetworkBehaviourMessage (
+			getBehaviourMessageBuilder (ENEMY_SPAWN),
+			true, true);
+	}
+
+	override protected void receiveNetworkMessage(mNetworkBehaviourMessage message) {
+		switch (message.getCategory ()) {
+		case ENEMY_SPAWN:
+			spawnEnemy ();
+			break;
+		}
+	}
+
+	public void end() {
+	}
+
+	[System.Serializable]
+	public class SpawnEnemy {
+		public mAttackerEnemyController enemyPrefab;
+		public int interval;
+	}
+}

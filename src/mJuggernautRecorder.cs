@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class mJuggernautRecorder : mUnitRecorder {
+
+	// Constructors
+
+
+	// Methods
+
+	public void recordJuggernautGunRotation(float rotation)
+	{
+		mCloningManager.instance.addRecordToCurrent(new JuggernautGunRotationRecord(mGameTimeController.instance.getCurrentRoundTime(), rotation), ConnectionController.getInstance().isHost());
+	}
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class mWaitingPanelManager : MonoBehaviour
+{
+
+    public mWaitingPanelManager()
+    {
+
+    }
+
+    public void hidePanel()
+    {
+        gameObject.SetActive(false);
+    }
+
+    public void showWaitingForOtherSelectionMessage()
+    {
+
+    }
+}
