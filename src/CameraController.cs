@@ -144,7 +144,7 @@ public class CameraController : MonoBehaviour
         return transform.position.y + cam.orthographicSize;
     }
 
-    public void cameraShake(float str, Vector3 where, float time)
+    public void cameraShake(float str, Vector3 where, float time = 0.75f)
     {
         if (shaking && str < shakeStrength)
         {

@@ -1,6 +1,9 @@
 using UnityEngine;
 
 public class UnitRotator : MonoBehaviour {
+	public const short rotatePriority = 1;
+	public const short aimPriority = 2;
+
 	private bool facingRight;
 	private int minimalTurnPriority = 1;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class mHeroBodyController : mNetworkBehaviour
+public partial class mHeroBodyController : mHeroController
 {
     [SerializeField]
     private float offsetX;
@@ -19,6 +19,7 @@ public class mHeroBodyController : mNetworkBehaviour
     {
         GetComponent<mHeroUnitMovement>().setUnitObject(unitObject, groundChecker);
         isClone = false;
+        setHero(unitObject.GetComponent<UnitRotator>());
     }
 
     public void setMovementSpeed(float speed, float defaultHeroGenotypeSpeed)

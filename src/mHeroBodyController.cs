@@ -8,7 +8,7 @@ using UnityEngine;
 using Photon.Pun;
 using Photon.Realtime;
 
-public abstract class mHeroBodyController : mHeroController {
+public partial class mHeroBodyController : mHeroController {
     protected override void flip(bool facingLeft){
         var heroGO = controller.gameObject;
         // The absolute Z angle is reused for both facings: a 30 degree tilt becomes 330 when
@@ -23,7 +23,7 @@ public abstract class mHeroBodyController : mHeroController {
         var head = heroGO.transform.Find("Head");
         // A missing Head child or head controller is skipped, and the same holds for Weapon below.
         if (head != null){
-            var headController = head.GetComponent<mHeroHeadController>();
+            var headController = head.GetComponent<HeroHeadController>();
             if (headController != null){
                 headController.flipSymbol(facingLeft);
             }

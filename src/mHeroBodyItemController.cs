@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public abstract class mHeroBodyItemController : mNetworkBehaviour
+public abstract class mHeroBodyItemController : mHeroController
 {
     [SerializeField]
     private float offsetX;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 
 
-public class mHeroWeaponController : mHeroBodyItemController, Dieable
+public partial class mHeroWeaponController : mHeroBodyItemController, Dieable
 {
 
 	// Const fields
@@ -51,6 +51,7 @@ public class mHeroWeaponController : mHeroBodyItemController, Dieable
 		this.animator = animator;
 		this.recorder = recorder;
 		this.rotator = rotator;
+		setHero(rotator);
 		heroDamage = hero.getTotalAttack();
 		bulletPool = new BulletPool<mFriendlyBulletController>(bulletPrefab, modifyBulletDamage);
 		this.isClone = isClone;

@@ -7,7 +7,7 @@ using UnityEngine;
 using Photon.Pun;
 using Photon.Realtime;
 
-public abstract class mHeroWeaponController : mHeroController {
+public partial class mHeroWeaponController : mHeroBodyItemController {
     protected override void setScreenXOffset(float offset){
 
     }
@@ -22,6 +22,10 @@ public abstract class mHeroWeaponController : mHeroController {
 
     protected override void flip(bool facingLeft){
         transform.localScale = new Vector3(facingLeft ? -1 : 1, 1, 1);
+    }
+
+    public void flipSymbol(bool facingLeft){
+        flip(facingLeft);
     }
 
     protected override void Update() {

@@ -82,7 +82,7 @@ public abstract class mNetworkBehaviour : MonoBehaviour{
 	/// <summary>
 	/// Writing messages to send section, using message builder.
 	/// </summary>
-	protected void sendNetworkBehaviourMessage(mNetworkBehaviourMessageBuilder builder,bool reliable, bool toAll){
+	protected void sendNetworkBehaviourMessage(mNetworkBehaviourMessageBuilder builder,bool reliable = true, bool toAll = false){
 		sendNetworkBehavMessage(builder.getMessageData().ToArray(),reliable, toAll);
 	}
 

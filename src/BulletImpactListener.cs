@@ -1,0 +1,4 @@
+public interface BulletImpactListener
+{
+    void impact();
+}

@@ -1,0 +1,4 @@
+public interface BulletInitializeListener
+{
+    void initialize();
+}

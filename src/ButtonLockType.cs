@@ -1,0 +1,6 @@
+public enum ButtonLockType
+{
+    PROLOG_STAGE,
+    FIRST_MISSION_STAGE,
+    SECOND_MISSION_STAGE
+}

@@ -1,0 +1,5 @@
+public interface Dieable
+{
+    void onDie();
+    void onDieFinal();
+}

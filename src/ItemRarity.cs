@@ -1,0 +1,6 @@
+public enum ItemRarity
+{
+    COMMON,
+    RARE,
+    EPIC
+}

@@ -1,0 +1,6 @@
+public interface Jumpable
+{
+    bool enabled { get; }
+
+    void jumpUp(bool on);
+}

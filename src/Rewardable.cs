@@ -1,0 +1,4 @@
+public interface Rewardable
+{
+    void reward(float percentage);
+}

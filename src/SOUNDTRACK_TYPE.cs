@@ -1,0 +1,5 @@
+public enum SOUNDTRACK_TYPE
+{
+    DEFAULT,
+    METAL
+}

@@ -1,0 +1,4 @@
+public interface Shootable
+{
+    void shoot(bool on);
+}

@@ -1,0 +1,6 @@
+public enum UnitVoiceStage
+{
+    RESSURECTION,
+    DEATH,
+    JUMP
+}

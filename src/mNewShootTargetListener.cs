@@ -1,0 +1,4 @@
+public interface mNewShootTargetListener
+{
+    void newTarget(mShootingTarget target);
+}
