@@ -27,6 +27,27 @@ namespace UnityEngine
             return new Quaternion((float)(n.x * s), (float)(n.y * s), (float)(n.z * s), (float)Math.Cos(half));
         }
 
+        public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
+        {
+            Vector3 f = fromDirection.normalized;
+            Vector3 t = toDirection.normalized;
+            if (f.sqrMagnitude == 0f || t.sqrMagnitude == 0f) return identity;
+            float dot = Vector3.Dot(f, t);
+            if (dot >= 1f - kEpsilon) return identity;
+            if (dot <= -1f + kEpsilon)
+            {
+                // Opposite directions: half a turn about an axis square to the start, taken from the coordinate axis it leans on least.
+                float ax = Math.Abs(f.x), ay = Math.Abs(f.y), az = Math.Abs(f.z);
+                Vector3 other = ax < ay ? (ax < az ? Vector3.right : Vector3.forward) : (ay < az ? Vector3.up : Vector3.forward);
+                Vector3 axis = Vector3.Cross(f, other).normalized;
+                return new Quaternion(axis.x, axis.y, axis.z, 0f);
+            }
+            Vector3 c = Vector3.Cross(f, t);
+            Quaternion q = new Quaternion(c.x, c.y, c.z, 1f + dot);
+            float n = (float)Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
+            return new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
+        }
+
         public static Quaternion Euler(float x, float y, float z)
         {
             return fromEuler(x, y, z);
@@ -88,7 +109,7 @@ namespace UnityEngine
             d %= 360.0;
             if (d < 0.0) d += 360.0;
             float f = (float)d;
-            return f >= 360f ? 0f : f;
+            return f >= 360f || f == 0f ? 0f : f;
         }
 
         public static Quaternion Inverse(Quaternion rotation)
