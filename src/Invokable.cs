@@ -1,0 +1,4 @@
+/*
+ * A method that Invoker runs later.
+ */
+public delegate void Invokable();
