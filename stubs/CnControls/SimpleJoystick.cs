@@ -6,13 +6,7 @@ namespace CnControls
 {
     public class VirtualAxis
     {
-        public string Name { get; private set; }
         public float Value { get; set; }
-
-        public VirtualAxis(string name)
-        {
-            Name = name;
-        }
     }
 
     /// <summary>
@@ -25,17 +19,11 @@ namespace CnControls
         public string HorizontalAxisName = "Horizontal";
         public string VerticalAxisName = "Vertical";
 
-        protected VirtualAxis HorizintalAxis;
-        protected VirtualAxis VerticalAxis;
+        protected VirtualAxis HorizintalAxis = new VirtualAxis();
+        protected VirtualAxis VerticalAxis = new VirtualAxis();
 
         private bool pressed;
         private float inputX, inputY;
-
-        private void OnEnable()
-        {
-            HorizintalAxis = new VirtualAxis(HorizontalAxisName);
-            VerticalAxis = new VirtualAxis(VerticalAxisName);
-        }
 
         private void OnDisable()
         {

@@ -43,8 +43,9 @@ namespace Facebook.Unity
         }
 
         /// <summary>
-        /// Logs in as the local identity: env vars STANDIN_FACEBOOK_ID (default "local-user") and
-        /// STANDIN_FACEBOOK_NAME (default "Local User"). The token names that identity.
+        /// Logs in as the local identity: env vars STANDIN_FACEBOOK_ID (default: the profile's name,
+        /// STANDIN_PROFILE, else "default") and STANDIN_FACEBOOK_NAME (default "Player " + that id).
+        /// The token names that identity.
         /// </summary>
         public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
         {
@@ -55,7 +56,8 @@ namespace Facebook.Unity
             }
             else
             {
-                currentToken = AccessToken.ForIdentity(setting("STANDIN_FACEBOOK_ID", "local-user"), setting("STANDIN_FACEBOOK_NAME", "Local User"));
+                string id = setting("STANDIN_FACEBOOK_ID", setting("STANDIN_PROFILE", "default"));
+                currentToken = AccessToken.ForIdentity(id, setting("STANDIN_FACEBOOK_NAME", "Player " + id));
                 File.WriteAllText(sessionFile(), currentToken.TokenString);
                 result.AccessToken = currentToken;
             }
