@@ -10,7 +10,8 @@ namespace UnityEngine
         public Vector2 relativeVelocity { get; internal set; }
 
         // The incoming object: the other body's object, or the other collider's when it has no body.
-        public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : (collider != null ? collider.gameObject : null);
-        public Transform transform => gameObject != null ? gameObject.transform : null;
+        // (An exit message may name a collider destroyed since the last step: its object is still given.)
+        public GameObject gameObject => rigidbody is object ? rigidbody.gameObject : (collider is object ? collider.gameObject : null);
+        public Transform transform => gameObject is object ? gameObject.transform : null;
     }
 }
