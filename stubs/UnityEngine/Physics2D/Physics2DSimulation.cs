@@ -32,17 +32,33 @@ namespace UnityEngine
         // The contacts of the last step, in the order they were found.
         private static List<Contact> contacts = new List<Contact>();
 
+        // A collider taking part in this step, with what the step reads of it.
+        private sealed class Entry
+        {
+            public Collider2D collider;
+            public Rigidbody2D body;
+            public bool moving;
+            public Shape2D shape;
+        }
+
         static partial void simulate(float dt)
         {
-            List<Collider2D> live = new List<Collider2D>();
-            List<Rigidbody2D> bodyOf = new List<Rigidbody2D>();
+            List<Entry> live = new List<Entry>();
             foreach (Collider2D c in Object.FindObjectsOfType<Collider2D>())
             {
-                if (isLive(c))
-                {
-                    live.Add(c);
-                    bodyOf.Add(c.attachedRigidbody);
-                }
+                if (!isLive(c))
+                    continue;
+                Entry e = new Entry();
+                e.collider = c;
+                e.body = c.attachedRigidbody;
+                e.moving = moving(e.body);
+                live.Add(e);
+            }
+            List<int> movers = new List<int>();
+            for (int i = 0; i < live.Count; i++)
+            {
+                if (live[i].moving)
+                    movers.Add(i);
             }
 
             foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>())
@@ -53,62 +69,87 @@ namespace UnityEngine
 
             // Velocities before the bodies are stopped, for Collision2D.relativeVelocity.
             Dictionary<Rigidbody2D, Vector2> velocityBefore = new Dictionary<Rigidbody2D, Vector2>(ReferenceEqualityComparer.Instance as IEqualityComparer<Rigidbody2D>);
-            foreach (Rigidbody2D body in bodyOf)
+            foreach (Entry e in live)
             {
-                if (body != null && !velocityBefore.ContainsKey(body))
-                    velocityBefore[body] = body.velocity;
+                e.shape = e.collider.shape();
+                if (e.body != null && !velocityBefore.ContainsKey(e.body))
+                    velocityBefore[e.body] = e.body.velocity;
             }
 
             // Each pass stops the deepest overlaps first, so a body resting across two touching
             // boxes is lifted out of both before the shallow side overlap at their seam counts.
             for (int pass = 0; pass < solverPasses; pass++)
             {
+                if (pass > 0)
+                    refreshMovingShapes(live, movers);
                 List<(float depth, int a, int b)> overlaps = new List<(float depth, int a, int b)>();
-                for (int i = 0; i < live.Count; i++)
+                foreach ((int i, int j) in candidatePairs(live, movers))
                 {
-                    for (int j = i + 1; j < live.Count; j++)
-                    {
-                        if (!collides(live[i], bodyOf[i], live[j], bodyOf[j], false))
-                            continue;
-                        float depth = Shape2D.penetration(live[i].shape(), live[j].shape(), out Vector2 n);
-                        if (depth <= 0f)
-                            continue;
-                        if (bodyOf[i] != null && bodyOf[i].isDynamic)
-                            overlaps.Add((depth, i, j));
-                        else
-                            overlaps.Add((depth, j, i));
-                    }
+                    Entry a = live[i], b = live[j];
+                    if (!collides(a.collider, a.body, b.collider, b.body, false))
+                        continue;
+                    float depth = Shape2D.penetration(a.shape, b.shape, out Vector2 n);
+                    if (depth <= 0f)
+                        continue;
+                    if (a.body != null && a.body.isDynamic)
+                        overlaps.Add((depth, i, j));
+                    else
+                        overlaps.Add((depth, j, i));
                 }
                 if (overlaps.Count == 0)
                     break;
                 foreach ((float depth, int a, int b) o in overlaps.OrderByDescending(o => o.depth))
-                    separate(live[o.a], bodyOf[o.a], live[o.b], bodyOf[o.b]);
+                    separate(live[o.a].collider, live[o.a].body, live[o.b].collider, live[o.b].body);
             }
+            refreshMovingShapes(live, movers);
 
             List<Contact> current = new List<Contact>();
-            for (int i = 0; i < live.Count; i++)
+            foreach ((int i, int j) in candidatePairs(live, movers))
             {
-                for (int j = i + 1; j < live.Count; j++)
-                {
-                    Collider2D a = live[i], b = live[j];
-                    bool trigger = a.isTrigger || b.isTrigger;
-                    if (!collides(a, bodyOf[i], b, bodyOf[j], trigger))
-                        continue;
-                    if (Shape2D.penetration(a.shape(), b.shape(), out Vector2 n) <= -contactSkin)
-                        continue;
-                    Contact contact = new Contact();
-                    contact.a = a;
-                    contact.b = b;
-                    contact.bodyA = bodyOf[i];
-                    contact.bodyB = bodyOf[j];
-                    contact.trigger = trigger;
-                    contact.velocityA = bodyOf[i] != null ? velocityBefore[bodyOf[i]] : Vector2.zero;
-                    contact.velocityB = bodyOf[j] != null ? velocityBefore[bodyOf[j]] : Vector2.zero;
-                    current.Add(contact);
-                }
+                Entry a = live[i], b = live[j];
+                bool trigger = a.collider.isTrigger || b.collider.isTrigger;
+                if (!collides(a.collider, a.body, b.collider, b.body, trigger))
+                    continue;
+                if (Shape2D.penetration(a.shape, b.shape, out Vector2 n) <= -contactSkin)
+                    continue;
+                Contact contact = new Contact();
+                contact.a = a.collider;
+                contact.b = b.collider;
+                contact.bodyA = a.body;
+                contact.bodyB = b.body;
+                contact.trigger = trigger;
+                contact.velocityA = a.body != null ? velocityBefore[a.body] : Vector2.zero;
+                contact.velocityB = b.body != null ? velocityBefore[b.body] : Vector2.zero;
+                current.Add(contact);
             }
 
             sendMessages(current);
+        }
+
+        private static void refreshMovingShapes(List<Entry> live, List<int> movers)
+        {
+            foreach (int i in movers)
+                live[i].shape = live[i].collider.shape();
+        }
+
+        // Pairs (lower index first) with a moving body on at least one side whose bounding boxes
+        // come within the contact skin: no other pair can collide or trigger.
+        private static IEnumerable<(int, int)> candidatePairs(List<Entry> live, List<int> movers)
+        {
+            foreach (int m in movers)
+            {
+                Shape2D sm = live[m].shape;
+                for (int j = 0; j < live.Count; j++)
+                {
+                    if (j == m || (live[j].moving && j < m))
+                        continue;
+                    Shape2D sj = live[j].shape;
+                    if (Math.Abs(sm.center.x - sj.center.x) > sm.half.x + sj.half.x + contactSkin ||
+                        Math.Abs(sm.center.y - sj.center.y) > sm.half.y + sj.half.y + contactSkin)
+                        continue;
+                    yield return m < j ? (m, j) : (j, m);
+                }
+            }
         }
 
         // Whether two colliders meet at all: not parts of one body, layers that collide, and as Unity
