@@ -1,7 +1,6 @@
 // Stands in for UnityEngine.Physics2D: settings, the layer collision matrix and ray queries of the 2D physics.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -9,7 +8,6 @@ namespace UnityEngine
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
 
         public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
         public static bool queriesHitTriggers { get; set; } = true;
@@ -47,27 +45,15 @@ namespace UnityEngine
                 throw new ArgumentOutOfRangeException(nameof(layer), "Layer numbers must be between 0 and 31.");
         }
 
-        // The closest collider the ray meets; a hit that is false when it meets none.
+        // The closest collider the ray meets (the first in scene order at equal distances);
+        // a hit that is false when it meets none.
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity,
             int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
         {
-            List<RaycastHit2D> hits = castRay(origin, direction, distance, layerMask, minDepth, maxDepth);
-            return hits.Count > 0 ? hits[0] : new RaycastHit2D();
-        }
-
-        // Every collider the ray meets, nearest first.
-        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity,
-            int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
-        {
-            return castRay(origin, direction, distance, layerMask, minDepth, maxDepth).ToArray();
-        }
-
-        private static List<RaycastHit2D> castRay(Vector2 origin, Vector2 direction, float distance, int layerMask, float minDepth, float maxDepth)
-        {
-            List<RaycastHit2D> hits = new List<RaycastHit2D>();
+            RaycastHit2D nearest = new RaycastHit2D();
             float length = (float)Math.Sqrt(direction.x * direction.x + direction.y * direction.y);
             if (length < 1e-9f)
-                return hits;
+                return nearest;
             Vector2 dir = new Vector2(direction.x / length, direction.y / length);
             if (distance < 0f)
                 distance = 0f;
@@ -82,16 +68,14 @@ namespace UnityEngine
                     continue;
                 if (!c.shape().raycast(origin, dir, distance, queriesStartInColliders, out float d, out Vector2 normal))
                     continue;
-                RaycastHit2D hit = new RaycastHit2D();
-                hit.collider = c;
-                hit.point = new Vector2(origin.x + dir.x * d, origin.y + dir.y * d);
-                hit.normal = normal;
-                hit.distance = d;
-                hit.fraction = float.IsPositiveInfinity(distance) || distance == 0f ? 0f : d / distance;
-                hits.Add(hit);
+                if (nearest.collider != null && d >= nearest.distance)
+                    continue;
+                nearest.collider = c;
+                nearest.point = new Vector2(origin.x + dir.x * d, origin.y + dir.y * d);
+                nearest.normal = normal;
+                nearest.distance = d;
             }
-            // OrderBy is stable: equal distances stay in scene order, so runs repeat.
-            return hits.OrderBy(h => h.distance).ToList();
+            return nearest;
         }
 
         // A collider takes part when it is enabled on an active object and its body (if any) is simulated.
