@@ -6,6 +6,7 @@
  * loop and is handed to the current connectionHandler.
  */
 using System;
+using System.Collections.Generic;
 using System.Buffers.Binary;
 using System.Diagnostics;
 using System.IO;
@@ -46,7 +47,24 @@ public class ConnectionController {
         return instance;
     }
 
-    public mNetworkConnectionHandler connectionHandler;
+    private mNetworkConnectionHandler handler;
+    private readonly Queue<Action<mNetworkConnectionHandler>> heldEvents = new Queue<Action<mNetworkConnectionHandler>>();
+
+    /// <summary>
+    /// Receives the room's messages and the other player's leaving. While it is null (a scene is being
+    /// loaded) they are held, and handed over from the frame after one is set.
+    /// </summary>
+    public mNetworkConnectionHandler connectionHandler {
+        get {
+            return handler;
+        }
+        set {
+            handler = value;
+            if (handler != null && heldEvents.Count > 0) {
+                StandInPlayer.Post(deliverHeldEvents);
+            }
+        }
+    }
 
     private TcpClient client;
     private NetworkStream stream;
@@ -185,8 +203,8 @@ public class ConnectionController {
         clearRoom();
         finishMatchmaking(MatchmakingResult.FAILED);
         finishJoin(false);
-        if (otherWasThere && connectionHandler != null) {
-            connectionHandler.onDisconnect("Connection lost");
+        if (otherWasThere) {
+            deliver(h => h.onDisconnect("Connection lost"));
         }
     }
 
@@ -297,6 +315,18 @@ public class ConnectionController {
         coplayerPresent = false;
         coplayer = null;
         pendingInvitation = null;
+        heldEvents.Clear();
+    }
+
+    private void deliver(Action<mNetworkConnectionHandler> roomEvent) {
+        heldEvents.Enqueue(roomEvent);
+        deliverHeldEvents();
+    }
+
+    private void deliverHeldEvents() {
+        while (handler != null && heldEvents.Count > 0) {
+            heldEvents.Dequeue()(handler);
+        }
     }
 
     private void finishMatchmaking(MatchmakingResult result) {
@@ -360,14 +390,14 @@ public class ConnectionController {
         case PLAYER_LEFT:
             coplayerPresent = false;
             coplayer = null;
-            if (connectionHandler != null) connectionHandler.onDisconnect("Other player left the room");
+            deliver(h => h.onDisconnect("Other player left the room"));
             break;
 
         case MESSAGE:
             bool reliable = frame.ReadBoolean();
             byte code = frame.ReadByte();
             byte[] data = frame.ReadBytes(frame.ReadInt32());
-            if (connectionHandler != null) connectionHandler.handleMessage(data, code, reliable);
+            deliver(h => h.handleMessage(data, code, reliable));
             break;
         }
     }
