@@ -77,6 +77,9 @@ public class ConnectionController {
 
     private volatile int latency;
 
+    // answers awaited from the room service (join replies and the echoes of messages to all): the typed commands wait for them
+    private int answersAwaited;
+
     private int ticket;
     private int lastTicket;
     private bool inRoom;
@@ -100,6 +103,7 @@ public class ConnectionController {
         connecting = true;
 
         int port = getRoomsPort();
+        StandInPlayer.BeginWork();
         Thread thread = new Thread(() => connectionRoutine(port));
         thread.IsBackground = true;
         thread.Start();
@@ -138,10 +142,12 @@ public class ConnectionController {
         } catch (Exception e) {
             c.Dispose();
             StandInPlayer.Post(() => connectionFailed(e.Message));
+            StandInPlayer.EndWork();
             return;
         }
 
         StandInPlayer.Post(() => connectionMade(c, s, version));
+        StandInPlayer.EndWork();
 
         Thread pinger = new Thread(() => pingRoutine(c, s));
         pinger.IsBackground = true;
@@ -155,14 +161,38 @@ public class ConnectionController {
                 if (type == PONG) {
                     long sent = frame.ReadInt64();
                     latency = (int)((Stopwatch.GetTimestamp() - sent) * 1000 / Stopwatch.Frequency);
-                } else {
-                    StandInPlayer.Post(() => receive(type, frame));
+                    continue;
+                }
+                StandInPlayer.Post(() => receive(type, frame));
+                if (type == JOINED || type == JOIN_FAILED || type == MESSAGE && isEcho(frame)) {
+                    answerArrived();
                 }
             }
         } catch (Exception) {
         }
         c.Dispose();
         StandInPlayer.Post(() => connectionLost(c));
+        while (Volatile.Read(ref answersAwaited) > 0) {
+            answerArrived();
+        }
+    }
+
+    private static bool isEcho(BinaryReader frame) {
+        // MESSAGE: type, ticket, echo, ...
+        return frame.BaseStream.Length > 5 && ((MemoryStream)frame.BaseStream).GetBuffer()[5] != 0;
+    }
+
+    private void awaitAnswer() {
+        Interlocked.Increment(ref answersAwaited);
+        StandInPlayer.BeginWork();
+    }
+
+    private void answerArrived() {
+        if (Interlocked.Decrement(ref answersAwaited) >= 0) {
+            StandInPlayer.EndWork();
+        } else {
+            Interlocked.Increment(ref answersAwaited);
+        }
     }
 
     private void pingRoutine(TcpClient c, NetworkStream s) {
@@ -236,6 +266,7 @@ public class ConnectionController {
                 return;
             }
             int t = newTicket();
+            awaitAnswer();
             send(stream, JOIN_RANDOM, w => { w.Write(t); w.Write(level); });
         });
     }
@@ -256,6 +287,7 @@ public class ConnectionController {
             }
             pendingInvitation = () => Singleton<mPlayfabManager>.Instance.invitePlayerToMultiMatch(playFabId, level, roomName);
             int t = newTicket();
+            awaitAnswer();
             send(stream, CREATE_ROOM, w => { w.Write(t); w.Write(roomName); });
         });
     }
@@ -270,6 +302,7 @@ public class ConnectionController {
                 return;
             }
             int t = newTicket();
+            awaitAnswer();
             send(stream, JOIN_ROOM, w => { w.Write(t); w.Write(invitation.getRoomName()); });
         });
     }
@@ -294,6 +327,7 @@ public class ConnectionController {
 
     private void sendToRoom(bool toAll, bool reliable, byte code, byte[] data) {
         if (!inRoom) return;
+        if (toAll) awaitAnswer();
         send(stream, SEND, w => {
             w.Write(toAll);
             w.Write(reliable);
@@ -394,6 +428,7 @@ public class ConnectionController {
             break;
 
         case MESSAGE:
+            frame.ReadBoolean();
             bool reliable = frame.ReadBoolean();
             byte code = frame.ReadByte();
             byte[] data = frame.ReadBytes(frame.ReadInt32());
@@ -431,7 +466,7 @@ public class ConnectionController {
         if (length == null) return null;
         byte[] body = readExactly(s, BinaryPrimitives.ReadInt32LittleEndian(length));
         if (body == null) return null;
-        return new BinaryReader(new MemoryStream(body));
+        return new BinaryReader(new MemoryStream(body, 0, body.Length, false, true));
     }
 
     private static byte[] readExactly(NetworkStream s, int count) {

@@ -25,7 +25,7 @@ namespace StandInServer
     /// Requests: JOIN_RANDOM(ticket, level), CREATE_ROOM(ticket, name), JOIN_ROOM(ticket, name), LEAVE_ROOM,
     /// SEND(toAll, reliable, code, length, data), PING(stamp).
     /// Events: JOINED(ticket, host, players), JOIN_FAILED(ticket, reason), PLAYER_JOINED(ticket),
-    /// PLAYER_LEFT(ticket), MESSAGE(ticket, reliable, code, length, data), PONG(stamp).
+    /// PLAYER_LEFT(ticket), MESSAGE(ticket, echo, reliable, code, length, data), PONG(stamp); echo: the sender's own copy.
     /// The first player of a room is its host; a room holds two players and, once one leaves, takes no one new.
     /// </summary>
     public static class Rooms
@@ -277,7 +277,7 @@ namespace StandInServer
             {
                 if (toAll || p != c)
                 {
-                    send(p, MESSAGE, w => { w.Write(p.ticket); w.Write(reliable); w.Write(code); w.Write(data.Length); w.Write(data); });
+                    send(p, MESSAGE, w => { w.Write(p.ticket); w.Write(p == c); w.Write(reliable); w.Write(code); w.Write(data.Length); w.Write(data); });
                 }
             }
         }
