@@ -1,0 +1,154 @@
+// Stands in for UnityEngine.Animator: keeps its parameters and fires the clips' animation events named in the data (nothing is animated).
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace UnityEngine
+{
+    // An animation event declared on the Animator in the data: when `parameter` is set (a trigger, a bool set true,
+    // an int or float changed), `method` is sent to the Animator's object after `delay` seconds; with `repeat` > 0 it is
+    // sent again every `repeat` seconds while that bool stays true.
+    [Serializable]
+    public class AnimatorParameterEvent
+    {
+        public string parameter;
+        public string method;
+        public float delay;
+        public float repeat;
+    }
+
+    public class Animator : Behaviour
+    {
+        public List<AnimatorParameterEvent> events = new List<AnimatorParameterEvent>();
+
+        [SerializeField] private RuntimeAnimatorController m_Controller;
+        [SerializeField] private float m_Speed = 1f;
+
+        private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+        private readonly Dictionary<string, int> ints = new Dictionary<string, int>();
+        private readonly HashSet<string> triggers = new HashSet<string>();
+        private readonly List<Pending> pending = new List<Pending>();
+
+        private class Pending
+        {
+            public AnimatorParameterEvent ev;
+            public float remaining;
+        }
+
+        public RuntimeAnimatorController runtimeAnimatorController
+        {
+            get { return m_Controller; }
+            set
+            {
+                if (m_Controller == value) return;
+                m_Controller = value;
+                reset();
+            }
+        }
+
+        public float speed
+        {
+            get { return m_Speed; }
+            set { m_Speed = value; }
+        }
+
+        public void SetBool(string name, bool value)
+        {
+            bool old;
+            bools.TryGetValue(name, out old);
+            bools[name] = value;
+            if (value && !old) schedule(name);
+        }
+
+        public bool GetBool(string name)
+        {
+            bool value;
+            if (bools.TryGetValue(name, out value)) return value;
+            return triggers.Contains(name);
+        }
+
+        public void SetFloat(string name, float value)
+        {
+            float old;
+            bool had = floats.TryGetValue(name, out old);
+            floats[name] = value;
+            if (!had || old != value) schedule(name);
+        }
+
+        public float GetFloat(string name)
+        {
+            float value;
+            floats.TryGetValue(name, out value);
+            return value;
+        }
+
+        public void SetInteger(string name, int value)
+        {
+            int old;
+            bool had = ints.TryGetValue(name, out old);
+            ints[name] = value;
+            if (!had || old != value) schedule(name);
+        }
+
+        public void SetTrigger(string name)
+        {
+            if (triggers.Add(name)) schedule(name);
+        }
+
+        private void schedule(string parameter)
+        {
+            if (events == null) return;
+            foreach (AnimatorParameterEvent ev in events)
+            {
+                if (ev == null || ev.parameter != parameter || string.IsNullOrEmpty(ev.method)) continue;
+                pending.RemoveAll(p => p.ev == ev);
+                pending.Add(new Pending { ev = ev, remaining = ev.delay });
+            }
+        }
+
+        private void reset()
+        {
+            bools.Clear();
+            floats.Clear();
+            ints.Clear();
+            triggers.Clear();
+            pending.Clear();
+        }
+
+        // Clips advance by scaled time times speed; a trigger is used up by the frame's update.
+        private void Update()
+        {
+            triggers.Clear();
+            if (pending.Count == 0) return;
+            float dt = Time.deltaTime * m_Speed;
+            foreach (Pending p in pending.ToArray())
+            {
+                if (!pending.Contains(p)) continue;
+                p.remaining -= dt;
+                while (p.remaining <= 0f)
+                {
+                    if (!isActiveAndEnabled) return;
+                    gameObject.SendMessage(p.ev.method, null, SendMessageOptions.DontRequireReceiver);
+                    if (!pending.Contains(p)) break;
+                    bool on;
+                    if (p.ev.repeat > 0f && bools.TryGetValue(p.ev.parameter, out on) && on)
+                    {
+                        p.remaining += p.ev.repeat;
+                    }
+                    else
+                    {
+                        pending.Remove(p);
+                        break;
+                    }
+                }
+            }
+        }
+
+        // A disabled Animator goes back to its defaults, as Unity's does.
+        private void OnDisable()
+        {
+            reset();
+        }
+    }
+}

@@ -1,0 +1,95 @@
+// Stands in for UnityEngine.AudioSource, AudioClip and AudioListener: settings kept, and every clip played is noted in AudioSource.playedClips (nothing is heard).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+        public AudioClip()
+        {
+        }
+
+        public float length
+        {
+            get { return 0f; }
+        }
+    }
+
+    public static class AudioListener
+    {
+        private static float s_Volume = 1f;
+
+        public static float volume
+        {
+            get { return s_Volume; }
+            set { s_Volume = Mathf.Clamp01(value); }
+        }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        // Names of the clips played so far, in order (for the tests and the log).
+        public static readonly List<string> playedClips = new List<string>();
+
+        [SerializeField] private AudioClip m_Clip;
+        [SerializeField] private float m_Volume = 1f;
+        [SerializeField] private bool m_Loop;
+        [SerializeField] private bool m_Mute;
+        [SerializeField] private bool m_PlayOnAwake = true;
+        [SerializeField] private bool m_IgnoreListenerVolume;
+
+        public AudioClip clip
+        {
+            get { return m_Clip; }
+            set { m_Clip = value; }
+        }
+
+        public float volume
+        {
+            get { return m_Volume; }
+            set { m_Volume = Mathf.Clamp01(value); }
+        }
+
+        public bool loop
+        {
+            get { return m_Loop; }
+            set { m_Loop = value; }
+        }
+
+        public bool mute
+        {
+            get { return m_Mute; }
+            set { m_Mute = value; }
+        }
+
+        public bool playOnAwake
+        {
+            get { return m_PlayOnAwake; }
+            set { m_PlayOnAwake = value; }
+        }
+
+        public bool ignoreListenerVolume
+        {
+            get { return m_IgnoreListenerVolume; }
+            set { m_IgnoreListenerVolume = value; }
+        }
+
+        public void Play()
+        {
+            if (m_Clip == null || !isActiveAndEnabled) return;
+            playedClips.Add(m_Clip.name);
+        }
+
+        public void PlayOneShot(AudioClip clip, float volumeScale)
+        {
+            if (clip == null || !isActiveAndEnabled) return;
+            playedClips.Add(clip.name);
+        }
+
+        // A source set to play on awake starts its clip whenever it is enabled.
+        private void OnEnable()
+        {
+            if (m_PlayOnAwake) Play();
+        }
+    }
+}

@@ -1,0 +1,142 @@
+// Stands in for UnityEngine.Events: UnityAction, UnityEvent, UnityEvent<T0> and the inspector-wired (persistent) calls.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    // How a persistent call passes its argument, as in Unity's inspector.
+    public enum PersistentListenerMode { EventDefined, Void, Object, Int, Float, String, Bool }
+
+    // One call wired in the data: a method on the target object, with a fixed argument or the event's own.
+    [Serializable]
+    public class PersistentCall
+    {
+        public GameObject target;
+        public string method;
+        public PersistentListenerMode mode = PersistentListenerMode.Void;
+        public bool boolArgument;
+        public int intArgument;
+        public float floatArgument;
+        public string stringArgument;
+
+        internal void invoke(object eventArg, bool eventHasArg)
+        {
+            if (target == null || string.IsNullOrEmpty(method)) return;
+            object arg;
+            bool hasArg = true;
+            switch (mode)
+            {
+                case PersistentListenerMode.Bool: arg = boolArgument; break;
+                case PersistentListenerMode.Int: arg = intArgument; break;
+                case PersistentListenerMode.Float: arg = floatArgument; break;
+                case PersistentListenerMode.String: arg = stringArgument; break;
+                case PersistentListenerMode.EventDefined: arg = eventArg; hasArg = eventHasArg; break;
+                default: arg = null; hasArg = false; break;
+            }
+            foreach (Component c in target.GetComponents<Component>())
+            {
+                if (c == null) continue;
+                MethodInfo m = find(c.GetType(), hasArg ? 1 : 0);
+                if (m == null) continue;
+                m.Invoke(c, hasArg ? new object[] { arg } : new object[0]);
+                return;
+            }
+            Debug.LogError("UnityEvent: no method " + method + " on " + target.name);
+        }
+
+        private MethodInfo find(Type t, int parameters)
+        {
+            for (; t != null; t = t.BaseType)
+            {
+                foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (m.Name == method && m.GetParameters().Length == parameters) return m;
+                }
+            }
+            return null;
+        }
+    }
+
+    [Serializable]
+    public abstract class UnityEventBase
+    {
+        // Calls wired in the scene/prefab data (Unity's inspector list).
+        [SerializeField] protected List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+
+        protected void invokePersistent(object arg, bool hasArg)
+        {
+            if (m_PersistentCalls == null) return;
+            foreach (PersistentCall call in m_PersistentCalls.ToArray())
+            {
+                call.invoke(arg, hasArg);
+            }
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        [NonSerialized] private List<UnityAction> m_Listeners;
+        private List<UnityAction> listeners { get { return m_Listeners ?? (m_Listeners = new List<UnityAction>()); } }
+
+        public void AddListener(UnityAction call)
+        {
+            listeners.Add(call);
+        }
+
+        public void RemoveListener(UnityAction call)
+        {
+            listeners.Remove(call);
+        }
+
+        public void RemoveAllListeners()
+        {
+            listeners.Clear();
+        }
+
+        public void Invoke()
+        {
+            invokePersistent(null, false);
+            foreach (UnityAction call in listeners.ToArray())
+            {
+                call();
+            }
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        [NonSerialized] private List<UnityAction<T0>> m_Listeners;
+        private List<UnityAction<T0>> listeners { get { return m_Listeners ?? (m_Listeners = new List<UnityAction<T0>>()); } }
+
+        public void AddListener(UnityAction<T0> call)
+        {
+            listeners.Add(call);
+        }
+
+        public void RemoveListener(UnityAction<T0> call)
+        {
+            listeners.Remove(call);
+        }
+
+        public void RemoveAllListeners()
+        {
+            listeners.Clear();
+        }
+
+        public void Invoke(T0 arg0)
+        {
+            invokePersistent(arg0, true);
+            foreach (UnityAction<T0> call in listeners.ToArray())
+            {
+                call(arg0);
+            }
+        }
+    }
+}
