@@ -1,4 +1,3 @@
-using Assets.Scripts.Gameplay;
 using UnityEngine;
 
 public class mSpawnedAttackerMovement : MonoBehaviour, mNewShootTargetListener, Dieable {
