@@ -47,6 +47,21 @@ namespace UnityEngine
             busy = 0;
             quitRequested = false;
             SceneManager.reset();
+            resetStatics();
+        }
+
+        /// <summary>The game's static fields back to their first values, as in a new process.</summary>
+        private static void resetStatics()
+        {
+            Assembly game;
+            try { game = Assembly.Load("Game"); } catch (Exception) { return; }
+            foreach (Type t in game.GetTypes())
+            {
+                if (t.ContainsGenericParameters) continue;
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                try { t.TypeInitializer?.Invoke(null, null); } catch (Exception) { }
+            }
         }
 
         /// <summary>Starts the player: loads the scene of build index 0 (or the one given).</summary>
