@@ -24,15 +24,17 @@ namespace UnityEngine
         [SerializeField] private RuntimeAnimatorController m_Controller;
         [SerializeField] private float m_Speed = 1f;
 
-        private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        private readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-        private readonly HashSet<string> triggers = new HashSet<string>();
-        private readonly List<Pending> pending = new List<Pending>();
+        // Runtime state (not part of the asset).
+        [NonSerialized] private Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        [NonSerialized] private Dictionary<string, float> floats = new Dictionary<string, float>();
+        [NonSerialized] private Dictionary<string, int> ints = new Dictionary<string, int>();
+        [NonSerialized] private HashSet<string> triggers = new HashSet<string>();
+        [NonSerialized] private List<Pending> pending = new List<Pending>();
 
+        // An event waiting to be sent: its index in `events` and the clip time left until then.
         private class Pending
         {
-            public AnimatorParameterEvent ev;
+            public int index;
             public float remaining;
         }
 
@@ -99,11 +101,12 @@ namespace UnityEngine
         private void schedule(string parameter)
         {
             if (events == null) return;
-            foreach (AnimatorParameterEvent ev in events)
+            for (int i = 0; i < events.Count; i++)
             {
+                AnimatorParameterEvent ev = events[i];
                 if (ev == null || ev.parameter != parameter || string.IsNullOrEmpty(ev.method)) continue;
-                pending.RemoveAll(p => p.ev == ev);
-                pending.Add(new Pending { ev = ev, remaining = ev.delay });
+                pending.RemoveAll(p => p.index == i);
+                pending.Add(new Pending { index = i, remaining = ev.delay });
             }
         }
 
@@ -125,16 +128,18 @@ namespace UnityEngine
             foreach (Pending p in pending.ToArray())
             {
                 if (!pending.Contains(p)) continue;
+                AnimatorParameterEvent ev = p.index < events.Count ? events[p.index] : null;
+                if (ev == null) { pending.Remove(p); continue; }
                 p.remaining -= dt;
                 while (p.remaining <= 0f)
                 {
                     if (!isActiveAndEnabled) return;
-                    gameObject.SendMessage(p.ev.method, null, SendMessageOptions.DontRequireReceiver);
+                    gameObject.SendMessage(ev.method, null, SendMessageOptions.DontRequireReceiver);
                     if (!pending.Contains(p)) break;
                     bool on;
-                    if (p.ev.repeat > 0f && bools.TryGetValue(p.ev.parameter, out on) && on)
+                    if (ev.repeat > 0f && bools.TryGetValue(ev.parameter, out on) && on)
                     {
-                        p.remaining += p.ev.repeat;
+                        p.remaining += ev.repeat;
                     }
                     else
                     {

@@ -1,6 +1,8 @@
 // Stands in for UnityEngine.ParticleSystem (emission on/off, simulated time; no particles) and its ParticleSystemRenderer.
 namespace UnityEngine
 {
+    // Unity adds the renderer with the system.
+    [RequireComponent(typeof(ParticleSystemRenderer))]
     public class ParticleSystem : Component
     {
         [SerializeField] private bool m_EmissionEnabled = true;

@@ -1,4 +1,5 @@
 // Stands in for UnityEngine.UI.Text (keeps its string, size and colour) and the TextGenerator it caches.
+using System;
 using UnityEngine;
 
 namespace UnityEngine.UI
@@ -8,7 +9,7 @@ namespace UnityEngine.UI
         [SerializeField] protected string m_Text = string.Empty;
         [SerializeField] private int m_FontSize = 14;
 
-        private TextGenerator m_TextCache;
+        [NonSerialized] private TextGenerator m_TextCache;
 
         public virtual string text
         {
