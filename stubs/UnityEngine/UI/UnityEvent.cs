@@ -66,12 +66,12 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         // Calls wired in the scene/prefab data (Unity's inspector list).
-        [SerializeField] protected List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+        [SerializeField] protected List<PersistentCall> calls = new List<PersistentCall>();
 
         protected void invokePersistent(object arg, bool hasArg)
         {
-            if (m_PersistentCalls == null) return;
-            foreach (PersistentCall call in m_PersistentCalls.ToArray())
+            if (calls == null) return;
+            foreach (PersistentCall call in calls.ToArray())
             {
                 call.invoke(arg, hasArg);
             }
