@@ -79,7 +79,7 @@ namespace UnityEngine
                 bool stub = DataLoader.isStub(t);
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsLiteral || (!stub && !DataLoader.isSerialized(f))) continue;
+                    if (f.IsLiteral || (stub && f.IsNotSerialized) || (!stub && !DataLoader.isSerialized(f))) continue;
                     f.SetValue(target, clone(f.GetValue(source), map, depth + 1));
                 }
             }

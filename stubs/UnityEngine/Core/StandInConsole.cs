@@ -1,4 +1,4 @@
-// Part of the engine stand-in: the player's typed commands (tap, key, axis, press, release, wait, screen, quit),
+// Part of the engine stand-in: the player's typed commands (tap, key, axis, press, release, type, wait, screen, quit),
 // each followed by frames, as the touches and buttons of the device would be.
 using System;
 using System.Collections.Generic;
@@ -38,6 +38,7 @@ namespace UnityEngine
                 case "axis": Input.SetAxis(words[1], float.Parse(words[2], CultureInfo.InvariantCulture)); break;
                 case "press": Input.SetButton(words[1], true); break;
                 case "release": Input.SetButton(words[1], false); break;
+                case "type": TouchScreenKeyboard.typedText = line.Trim().Substring(4).Trim(); break;
                 case "tap":
                     string error = Tap(words[1], line.Trim().Substring(line.Trim().IndexOf(words[1], StringComparison.Ordinal) + words[1].Length).Trim());
                     if (error != null) { output.WriteLine(error); return true; }
