@@ -1,6 +1,6 @@
 /*
  * The co-op connection: talks to the room service of the stand-in server over TCP on 127.0.0.1
- * (port: STANDIN_ROOMS_PORT, else STANDIN_SERVER_PORT + 1, else 27801). Two players meet in a
+ * (its port: StandInServer.Rooms.Port, by default STANDIN_ROOMS_PORT, else STANDIN_SERVER_PORT + 1). Two players meet in a
  * room (random match by level, or a named room for an invitation); the room's creator is host.
  * Messages go to the other player or to both; everything received reaches the game on its frame
  * loop and is handed to the current connectionHandler.
@@ -122,10 +122,7 @@ public class ConnectionController {
     }
 
     private static int getRoomsPort() {
-        string rooms = Environment.GetEnvironmentVariable("STANDIN_ROOMS_PORT");
-        if (!string.IsNullOrEmpty(rooms)) return int.Parse(rooms);
-        string server = Environment.GetEnvironmentVariable("STANDIN_SERVER_PORT");
-        return (string.IsNullOrEmpty(server) ? 27800 : int.Parse(server)) + 1;
+        return StandInServer.Rooms.Port;
     }
 
     private void connectionRoutine(int port) {

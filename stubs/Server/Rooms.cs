@@ -75,13 +75,25 @@ namespace StandInServer
             public readonly List<Client> players = new List<Client>();
         }
 
+        static int port;
+
+        /// <summary>
+        /// The rooms' port on 127.0.0.1, where the game connects: the one last started, else STANDIN_ROOMS_PORT,
+        /// else the backend's port (Settings.Port) + 1. Tests may set it.
+        /// </summary>
+        public static int Port
+        {
+            get { return port > 0 ? port : PortFor(Settings.Port); }
+            set { port = value; }
+        }
+
         /// <summary>The rooms' port for a backend port: STANDIN_ROOMS_PORT if set, else the backend port + 1.</summary>
         public static int PortFor(int serverPort)
         {
             return readSetting("STANDIN_ROOMS_PORT", serverPort + 1);
         }
 
-        /// <summary>Starts listening on 127.0.0.1 at the port (0: any free one) and returns the port.</summary>
+        /// <summary>Starts listening on 127.0.0.1 at the port (0: any free one), which becomes Port, and returns it.</summary>
         public static int Start(int port)
         {
             lock (gate)
@@ -92,7 +104,8 @@ namespace StandInServer
                 Thread accepting = new Thread(() => acceptRoutine(l));
                 accepting.IsBackground = true;
                 accepting.Start();
-                return ((IPEndPoint)l.LocalEndpoint).Port;
+                Port = ((IPEndPoint)l.LocalEndpoint).Port;
+                return Port;
             }
         }
 
