@@ -378,13 +378,13 @@ public class ConnectionController {
     /// </summary>
     private void roomFilled() {
         coplayerPresent = true;
+        finishMatchmaking(MatchmakingResult.SUCCESS);
+        finishJoin(true);
+
         mPlayer me = new mPlayer(Singleton<mPlayfabManager>.Instance.getNickname(),
             Singleton<mUserProgressManager>.Instance.getHeroProgress().getCurrentHero());
         SendMessageToOtherPlayer(true, mNetworkConnectionHandler.RUNNABLE_MESSAGE_CODE,
             mNetworkRunnableMessage.deconstructMessage(new mSetCoplayerRunnableMessage(me)));
-
-        finishMatchmaking(MatchmakingResult.SUCCESS);
-        finishJoin(true);
     }
 
     // Events of the room service, on the frame loop; those of an earlier room (another ticket) are dropped.
