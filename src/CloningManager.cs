@@ -68,7 +68,7 @@ public abstract class CloningManager : MonoBehaviour {
         if (recording.getUnitId() == 69) {
             clone = Singleton<mUserProgressManager>.Instance.getHeroProgress().getCurrentHero().getHeroType().spawnClone(recording.getSpawnPosition());
         } else {
-            UnitData unit = UnitsSettings.getUnit(recording.getUnitId());
+            Unit unit = UnitsSettings.getUnit(recording.getUnitId());
             clone = unit.unit.spawnClone(recording.getSpawnPosition());
         }
         recording.prepareRecording(clone.GetComponent<CloneController>());
