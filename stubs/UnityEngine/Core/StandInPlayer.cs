@@ -50,12 +50,15 @@ namespace UnityEngine
             resetStatics();
         }
 
-        /// <summary>The game's static fields back to their first values, as in a new process.</summary>
+        private static readonly string[] serviceNamespaces = { "PlayFab", "Facebook", "TapjoyUnity", "UnityEngine.Purchasing", "UnityEngine.Advertisements", "GameAnalyticsSDK" };
+
+        /// <summary>The static fields of the game and of the service stand-ins' clients back to their first values, as in a new process.</summary>
         private static void resetStatics()
         {
-            Assembly game;
-            try { game = Assembly.Load("Game"); } catch (Exception) { return; }
-            foreach (Type t in game.GetTypes())
+            List<Type> types = new List<Type>(typeof(StandInPlayer).Assembly.GetTypes());
+            types.RemoveAll(t => t.Namespace == null || !Array.Exists(serviceNamespaces, n => t.Namespace.StartsWith(n)));
+            try { types.AddRange(Assembly.Load("Game").GetTypes()); } catch (Exception) { }
+            foreach (Type t in types)
             {
                 if (t.ContainsGenericParameters) continue;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
