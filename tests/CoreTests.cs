@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The game's core classes and its settings assets, as the jobs use them.</summary>
+public class CoreTests
+{
+    [Fact]
+    public void CoinsSettingsAndSkinsSurviveARestart()
+    {
+        GameRun.NewProfile();
+        List<int> purchased = new List<int>();
+        Singleton<GlobalCallbacksManager>.Instance.onSkinPurchased += purchased.Add;
+        CurrencyManager.AddMoney(120);
+        CurrencyManager.SpendMoney(50);
+        Singleton<mAudioManager>.Instance.setMusicEnabled(false);
+        SkinsManager.Instance.setSkinUnlocked(2);
+        Assert.Equal(new List<int> { 2 }, purchased);
+
+        StandInPlayer.Reset();
+        Assert.Equal(70, CurrencyManager.GetCurrentMoney());
+        Assert.False(Singleton<mAudioManager>.Instance.isMusicEnabled());
+        Assert.True(SkinsManager.Instance.isSkinUnlocked(2));
+        Assert.False(SkinsManager.Instance.isSkinUnlocked(3));
+    }
+
+    [Fact]
+    public void EachSettingsAssetFindsWhatTheGameAsksOfIt()
+    {
+        GameRun.NewProfile();
+        Assert.Equal(Level.TUTORIAL, LevelsSettings.getSettings().getLevel(Level.TUTORIAL).buildIndex);
+        Assert.Null(LevelsSettings.getSettings().getLevel(1));
+        Assert.NotNull(UnitsSettings.getUnit(0));
+        Assert.NotNull(mCoopUnitsSettings.getUnit(0));
+        CoopLevel coop = mCoopLevelsSettings.getSettings().getLevels()[0];
+        Assert.Same(coop.level, mCoopLevelsSettings.getSettings().getLevel(coop.level.buildIndex));
+        HeroType armstrong = HeroTypesSettings.getSettings().geHeroTypes()[0].heroType;
+        Assert.Same(armstrong, HeroTypesSettings.getSettings().getHeroType(armstrong.getGenoType()));
+        WeaponItem weapon = WeaponItemSettings.getSettings().getWeaponItems()[0].weaponItem;
+        Assert.Same(weapon, WeaponItemSettings.getSettings().getWeaponItem(weapon.getItemId()));
+        Quest first = QuestSettings.getSettings().getNextQuest();
+        Assert.Same(first, QuestSettings.getSettings().getQuest(QuestSettings.getSettings().getCurrentQuestId()));
+    }
+}
