@@ -42,3 +42,30 @@ public class CoreTests
         Assert.Same(first, QuestSettings.getSettings().getQuest(QuestSettings.getSettings().getCurrentQuestId()));
     }
 }
+
+/// <summary>The ids the units record under are the ones a clone replays.</summary>
+public class RecordIdsTests
+{
+    [Fact]
+    public void ARecordedShotAndAimAreReplayedByTheClone()
+    {
+        GameRun.NewProfile();
+        GameObject clone = new GameObject("clone");
+        Animator animator = clone.AddComponent<Animator>();
+        animator.events.Add(new AnimatorParameterEvent { parameter = "shooting", method = "die" });
+        CloneController controller = clone.AddComponent<CloneController>();
+        BoxCollider2D body = clone.AddComponent<BoxCollider2D>();
+
+        new UnitFloatAnimationRecord(0f, (short)AnimationType.AimingAngle, 30f).applyRecord(controller);
+        Assert.Equal(30f, animator.GetFloat("aimingAngle"));
+        new UnitFloatAnimationRecord(0f, (short)CachableFunctionCallbackType.SET_AIMING_ANGLE, 45f).applyRecord(controller);
+        Assert.Equal(45f, animator.GetFloat("aimingAngle"));
+        new UnitTriggerAnimationRecord(0f, (short)AnimationType.Shooting).applyRecord(controller);
+        StandInPlayer.RunFrames(2);
+        Assert.False(body.enabled);
+        new UnitBoolAnimationRecord(0f, (short)AnimationType.Shooting, true).applyRecord(controller);
+        Assert.True(animator.GetBool("shooting"));
+        new UnitBoolAnimationRecord(0f, (short)CachableFunctionCallbackType.DIE, true).applyRecord(controller);
+        Assert.True(animator.GetBool("dead"));
+    }
+}
