@@ -26,6 +26,9 @@ public class LoginDialogController : MonoBehaviour {
     [SerializeField]
     private GameObject loginLoading;
 
+    [SerializeField]
+    private mNicknamePanelController nicknamePanel;
+
     /// <summary>
     /// WAITING while the dialog is open; the only writes that end the wait come from the success
     /// branches of the callbacks and from skipLogin.
@@ -131,6 +134,7 @@ public class LoginDialogController : MonoBehaviour {
     void facebookLoginCallback(AccountManager.LoginResult result) {
         if (result == AccountManager.LoginResult.SUCCESS) {
             loginResult = result;
+            nicknamePanel.initialise();
         } else {
             enableLogin();
         }        
@@ -143,6 +147,7 @@ public class LoginDialogController : MonoBehaviour {
     void passwordLoginCallback(AccountManager.LoginResult result) {
         if(result == AccountManager.LoginResult.SUCCESS) {
             loginResult = result;
+            nicknamePanel.initialise();
         } else {
             enableLogin();
 

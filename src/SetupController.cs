@@ -36,6 +36,13 @@ public class SetupController : MonoBehaviour
         }
         else
         {
+            Singleton<FacebookManager>.Instance.initialise();
+            Singleton<mPlayfabManager>.Instance.initialise();
+            Singleton<mGameSavingManager>.Instance.initialise();
+            Singleton<mAdsManager>.Instance.initialise();
+            Singleton<mAnalyticsManager>.Instance.initialise();
+            Singleton<QuestsManager>.Instance.initialise();
+            Singleton<mUserProgressManager>.Instance.init();
             StartCoroutine(setupRoutine());
         }
     }
