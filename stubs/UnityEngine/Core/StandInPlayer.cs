@@ -58,13 +58,35 @@ namespace UnityEngine
             List<Type> types = new List<Type>(typeof(StandInPlayer).Assembly.GetTypes());
             types.RemoveAll(t => t.Namespace == null || !Array.Exists(serviceNamespaces, n => t.Namespace.StartsWith(n)));
             try { types.AddRange(Assembly.Load("Game").GetTypes()); } catch (Exception) { }
+            // The runtime runs a type initializer once only, so the first values are kept from the first reset
+            // (reading a field runs its type's initializer) and copies of them are put back each time.
+            bool first = firstValues == null;
+            if (first) firstValues = new Dictionary<FieldInfo, object>();
             foreach (Type t in types)
             {
                 if (t.ContainsGenericParameters) continue;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-                try { t.TypeInitializer?.Invoke(null, null); } catch (Exception) { }
+                {
+                    if (f.IsLiteral || f.IsInitOnly) continue;
+                    if (first) { try { firstValues[f] = copy(f.GetValue(null)); } catch (Exception) { } }
+                    firstValues.TryGetValue(f, out object value);
+                    f.SetValue(null, value != null ? copy(value) : f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                }
             }
+        }
+
+        private static Dictionary<FieldInfo, object> firstValues;
+
+        /// <summary>A fresh copy of a first value: arrays and System collections are copied, other values kept.</summary>
+        private static object copy(object value)
+        {
+            if (value is Array a) return a.Clone();
+            Type t = value?.GetType();
+            if (t != null && t.IsGenericType && t.Namespace == "System.Collections.Generic")
+            {
+                try { return Activator.CreateInstance(t, value); } catch (Exception) { }
+            }
+            return value;
         }
 
         /// <summary>Starts the player: loads the scene of build index 0 (or the one given).</summary>
