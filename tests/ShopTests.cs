@@ -44,6 +44,30 @@ public class ShopTests
     }
 
     [Fact]
+    public void TryAUnitAndTheHeroInTheShowroomAndComeBack()
+    {
+        GameRun.NewProfile();
+        GameRun.Start(2);
+        GameRun.Type("tap ShopCloneCardController#1.clicked", "tap UnitDetailDialogController.buyClicked");
+        Assert.Equal(3, MainSceneManager.getCurrentBuildIndex());
+        Assert.Equal("Bazooka(Clone)", ShowroomController.instance.unit.name);
+        GameRun.Type("tap UnitUIManager.shoot true", "wait 1", "tap UnitUIManager.shoot false");
+        Assert.True(GameObject.Find("TrainingDummy").transform.Find("HealthBar/healthTriangle").localScale.y < 1f);
+        GameRun.Type("tap ShowroomUiManager.exitPressed");
+        Assert.Equal(2, MainSceneManager.getCurrentBuildIndex());
+        Assert.Null(GameRun.Find<HeroDetailController>());
+
+        LevelsProgressManager.trackLevelCompleted(11, 8, 100);
+        GameRun.Type("tap HeroButtonController.clicked", "tap HeroDetailController.tryInShowroom");
+        Assert.Equal("Hero(Clone)", ShowroomController.instance.unit.name);
+        GameRun.Type("tap HeroUIManager.shoot true", "wait 1", "tap HeroUIManager.shoot false");
+        Assert.Equal(24, GameObject.Find("TrainingDummy").layer);
+        GameRun.Type("tap ShowroomUiManager.exitPressed");
+        Assert.Equal(2, MainSceneManager.getCurrentBuildIndex());
+        Assert.NotNull(GameRun.Find<HeroDetailController>());
+    }
+
+    [Fact]
     public void HeroLockedThenBuyAndEquipAnItem()
     {
         GameRun.NewProfile();
