@@ -186,10 +186,11 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool received = false;
+            // As in Unity, a disabled Behaviour still receives SendMessage (and so the physics messages).
             foreach (Component c in components.ToArray())
             {
                 Behaviour b = c as Behaviour;
-                if (b == null || b.destroyed || !b.enabled) continue;
+                if (b == null || b.destroyed) continue;
                 if (StandInPlayer.callMessage(b, methodName, value)) received = true;
             }
             if (!received && options == SendMessageOptions.RequireReceiver)
