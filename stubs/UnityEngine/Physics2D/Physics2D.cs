@@ -16,6 +16,18 @@ namespace UnityEngine
         // ignoredLayers[a] has bit b set when layers a and b do not collide.
         private static readonly int[] ignoredLayers = new int[32];
 
+        // The project's layer collision matrix (a project setting): ProjectSettings/Physics2D.json in the
+        // Resources folder names the pairs of layers that do not collide, {"ignoredLayerPairs": [[a, b], ...]}.
+        static Physics2D()
+        {
+            string file = System.IO.Path.Combine(Resources.folder, "ProjectSettings", "Physics2D.json");
+            if (!System.IO.File.Exists(file))
+                return;
+            Newtonsoft.Json.Linq.JObject settings = Newtonsoft.Json.Linq.JObject.Parse(System.IO.File.ReadAllText(file));
+            foreach (Newtonsoft.Json.Linq.JToken pair in (Newtonsoft.Json.Linq.JArray)settings["ignoredLayerPairs"] ?? new Newtonsoft.Json.Linq.JArray())
+                IgnoreLayerCollision((int)pair[0], (int)pair[1]);
+        }
+
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
         {
             checkLayer(layer1);
