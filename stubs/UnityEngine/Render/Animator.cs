@@ -23,6 +23,7 @@ namespace UnityEngine
 
         [SerializeField] private RuntimeAnimatorController m_Controller;
         [SerializeField] private float m_Speed = 1f;
+        [SerializeField] private AnimatorUpdateMode m_UpdateMode = AnimatorUpdateMode.Normal;
 
         // Runtime state (not part of the asset).
         [NonSerialized] private Dictionary<string, bool> bools = new Dictionary<string, bool>();
@@ -119,12 +120,12 @@ namespace UnityEngine
             pending.Clear();
         }
 
-        // Clips advance by scaled time times speed; a trigger is used up by the frame's update.
+        // Clips advance by scaled time (unscaled time in UnscaledTime mode) times speed; a trigger is used up by the frame's update.
         private void Update()
         {
             triggers.Clear();
             if (pending.Count == 0) return;
-            float dt = Time.deltaTime * m_Speed;
+            float dt = (m_UpdateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime) * m_Speed;
             foreach (Pending p in pending.ToArray())
             {
                 if (!pending.Contains(p)) continue;
