@@ -17,5 +17,12 @@ namespace UnityEngine.UI
             get { return m_OnClick; }
             set { m_OnClick = value; }
         }
+
+        // What a tap on the button does, as Unity's Button.Press: its onClick, when active and interactable.
+        private void Press()
+        {
+            if (!IsActive() || !interactable) return;
+            m_OnClick.Invoke();
+        }
     }
 }
