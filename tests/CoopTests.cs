@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The co-op jobs with two copies of the game against the stand-in server started here: copy A runs in this
+/// process (the engine stand-in is one world per process), copy B is the example run as a child process on its
+/// own profile, fed typed commands.
+/// </summary>
+public class CoopTests : IDisposable
+{
+    readonly StandInServer.Server server;
+    readonly string data;
+    readonly Copy b;
+
+    public CoopTests()
+    {
+        server = StandInServer.Server.Start(0);
+        StandInServer.Settings.Port = server.Port;
+        StandInServer.Rooms.Start(0);
+        data = GameRun.NewProfile("b");
+        Singleton<mUserProgressManager>.Instance.setMultiplayerUnlocked(true);
+        PlayerPrefs.Save();
+        Environment.SetEnvironmentVariable("STANDIN_PROFILE", "a");
+        StandInPlayer.Reset();
+        b = new Copy(data, "b", server.Port, StandInServer.Rooms.Port);
+    }
+
+    public void Dispose()
+    {
+        b.Dispose();
+        ConnectionController.getInstance().LeaveRoomAndCancelMatchmaking();
+        StandInServer.Rooms.Stop();
+        server.Stop();
+        StandInPlayer.Reset();
+    }
+
+    /// <summary>Both copies run for the same game time, side by side.</summary>
+    void both(float seconds)
+    {
+        b.Send("wait " + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        StandInPlayer.RunFor(seconds);
+        b.Read();
+    }
+
+    static string screen() { return StandInConsole.Screen(); }
+
+    static T find<T>(string path) where T : Component
+    {
+        GameObject go = GameObject.Find(path);
+        return go == null ? null : go.GetComponent<T>();
+    }
+
+    [Fact]
+    public void LobbyShowsCardsWithStarsAndLocksAndProgress()
+    {
+        mCoopLevelsProgressManager.setLevelStarsAchieved(14, 2);
+        GameRun.Start(5);
+
+        mCoopLevelCardController[] cards = UnityEngine.Object.FindObjectsOfType<mCoopLevelCardController>();
+        Assert.Equal(3, cards.Length);
+        string shown = screen();
+        Assert.Contains("22%", shown);
+        Assert.Contains("The Co-op Arena", shown);
+        Assert.Contains("The Giant", shown);
+        // two stars open the second level (2 needed), not the third (4)
+        Assert.False(cards[1].transform.Find("Lock").GetComponent<Image>().enabled);
+        Assert.True(cards[2].transform.Find("Lock").GetComponent<Image>().enabled);
+        Assert.False(cards[0].transform.Find("Stars/star3").gameObject.activeSelf);
+        Assert.True(cards[0].transform.Find("Stars/star2").gameObject.activeSelf);
+
+        GameRun.Type("tap mCoopLevelCardController#2.clicked");
+        Assert.Contains("LockedDialog/starsLeft: 2", screen());
+        GameRun.Type("tap mCoopLevelCardController#0.clicked");
+        shown = screen();
+        Assert.Contains("COOPERATION MODE / Co-op 1", shown);
+        Assert.Contains("LevelDetail/uncollectedCoins: 100", shown);
+    }
+
+    /// <summary>The example as a child process on its own profile: typed commands in, what it prints out.</summary>
+    sealed class Copy : IDisposable
+    {
+        readonly Process process;
+        readonly BlockingCollection<string> lines = new BlockingCollection<string>();
+        readonly StringBuilder all = new StringBuilder();
+        int marker;
+
+        public Copy(string data, string profile, int serverPort, int roomsPort)
+        {
+            string dir = AppContext.BaseDirectory;
+            string config = new DirectoryInfo(dir).Parent.Name;
+            string example = Path.GetFullPath(Path.Combine(dir, "..", "..", "..", "..", "example", "bin", config, "net10.0", "Example.dll"));
+            ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + example + "\"")
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                UseShellExecute = false,
+                WorkingDirectory = Path.GetDirectoryName(example)
+            };
+            start.Environment["STANDIN_DATA"] = data;
+            start.Environment["STANDIN_PROFILE"] = profile;
+            start.Environment["STANDIN_SERVER_PORT"] = serverPort.ToString();
+            start.Environment["STANDIN_ROOMS_PORT"] = roomsPort.ToString();
+            process = Process.Start(start);
+            process.OutputDataReceived += (s, e) => { if (e.Data != null) lines.Add(e.Data); else lines.CompleteAdding(); };
+            process.BeginOutputReadLine();
+        }
+
+        public void Send(params string[] commands)
+        {
+            foreach (string c in commands) process.StandardInput.WriteLine(c);
+            process.StandardInput.Flush();
+        }
+
+        /// <summary>Waits until the commands sent so far have run; returns what they printed.</summary>
+        public string Read()
+        {
+            string mark = "wait 0 #" + (++marker);
+            Send(mark);
+            StringBuilder output = new StringBuilder();
+            DateTime end = DateTime.UtcNow.AddSeconds(40);
+            while (true)
+            {
+                string line;
+                if (!lines.TryTake(out line, end - DateTime.UtcNow < TimeSpan.Zero ? TimeSpan.Zero : end - DateTime.UtcNow))
+                    throw new TimeoutException("copy B: no answer; it printed:\n" + all);
+                all.AppendLine(line);
+                if (line == "> " + mark) return output.ToString();
+                output.AppendLine(line);
+            }
+        }
+
+        /// <summary>Runs the commands on copy B and returns what they printed.</summary>
+        public string Run(params string[] commands)
+        {
+            Send(commands);
+            return Read();
+        }
+
+        public void Quit()
+        {
+            Send("quit");
+            process.WaitForExit(10000);
+        }
+
+        public void Dispose()
+        {
+            if (!process.HasExited) process.Kill(true);
+            process.Dispose();
+        }
+    }
+}
