@@ -86,12 +86,13 @@ namespace UnityEngine
             while (posted.TryDequeue(out Action a)) guard(a);
             Time.advance(FrameTime);
             fixedAccumulator += Time.deltaTime;
+            forEachBehaviour(b => b.isActiveAndEnabled && !b.started, b => { b.started = true; callMessage(b, "Start"); });
             int steps = 0;
             while (fixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0f && steps++ < 10)
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
                 Time.fixedStep();
-                forEachBehaviour(b => b.isActiveAndEnabled, b => callMessage(b, "FixedUpdate"));
+                forEachBehaviour(b => b.isActiveAndEnabled && b.started, b => callMessage(b, "FixedUpdate"));
                 Physics2D.step(Time.fixedDeltaTime);
             }
             forEachBehaviour(b => b.isActiveAndEnabled && !b.started, b => { b.started = true; callMessage(b, "Start"); });
