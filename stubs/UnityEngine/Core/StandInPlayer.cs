@@ -63,8 +63,20 @@ namespace UnityEngine
                 if (t.ContainsGenericParameters) continue;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-                try { t.TypeInitializer?.Invoke(null, null); } catch (Exception) { }
+                try { rerunTypeInitializer(t); } catch (Exception) { }
             }
+        }
+
+        // A type initializer that has run once is not run again by ConstructorInfo.Invoke; a call to it is.
+        private static void rerunTypeInitializer(Type t)
+        {
+            ConstructorInfo initializer = t.TypeInitializer;
+            if (initializer == null) return;
+            System.Reflection.Emit.DynamicMethod rerun = new System.Reflection.Emit.DynamicMethod("rerun", null, Type.EmptyTypes, t.Module, true);
+            System.Reflection.Emit.ILGenerator il = rerun.GetILGenerator();
+            il.Emit(System.Reflection.Emit.OpCodes.Call, initializer);
+            il.Emit(System.Reflection.Emit.OpCodes.Ret);
+            ((Action)rerun.CreateDelegate(typeof(Action)))();
         }
 
         /// <summary>Starts the player: loads the scene of build index 0 (or the one given).</summary>
