@@ -23,12 +23,29 @@ public class CoopTests : IDisposable
         server = StandInServer.Server.Start(0);
         StandInServer.Settings.Port = server.Port;
         StandInServer.Rooms.Start(0);
+        // copy B's phone: an account and a nickname kept, ads set, as after its first start
         data = GameRun.NewProfile("b");
-        Singleton<mUserProgressManager>.Instance.setMultiplayerUnlocked(true);
+        bId = login("bob@coop.test", "Bob");
+        Singleton<mAdsManager>.Instance.setAdsOn(false);
         PlayerPrefs.Save();
         Environment.SetEnvironmentVariable("STANDIN_PROFILE", "a");
         StandInPlayer.Reset();
         b = new Copy(data, "b", server.Port, StandInServer.Rooms.Port);
+    }
+
+    readonly string bId;
+
+    /// <summary>Logs in (an account is made for a new e-mail) and sets the nickname, as the log-in dialog and nickname panel do.</summary>
+    static string login(string email, string nickname)
+    {
+        AccountManager.LoginResult result = AccountManager.LoginResult.WAITING;
+        AccountManager.Instance.loginWithEmail(email, "secret1", r => result = r);
+        for (int i = 0; i < 600 && result == AccountManager.LoginResult.WAITING; i++) StandInPlayer.Frame();
+        Assert.Equal(AccountManager.LoginResult.SUCCESS, result);
+        bool named = false;
+        Singleton<mPlayfabManager>.Instance.setNickame(nickname, r => named = true);
+        for (int i = 0; i < 600 && !named; i++) StandInPlayer.Frame();
+        return Singleton<mPlayfabManager>.Instance.getPlayfabId();
     }
 
     public void Dispose()
@@ -80,6 +97,62 @@ public class CoopTests : IDisposable
         shown = screen();
         Assert.Contains("COOPERATION MODE / Co-op 1", shown);
         Assert.Contains("LevelDetail/uncollectedCoins: 100", shown);
+    }
+
+    /// <summary>Both copies in the lobby on the arena's detail (B from the start, as the player goes there).</summary>
+    void bothOnArenaDetail()
+    {
+        GameRun.Start(5);
+        GameRun.Type("tap mCoopLevelCardController#0.clicked");
+        b.Run("wait 3", "tap MainMenuNavigator.GoPlayMulti", "tap mCoopLevelCardController#0.clicked");
+    }
+
+    [Fact]
+    public void CopiesMeetByRandomMatchOrInvitationAndStartTogether()
+    {
+        login("ann@coop.test", "Ann");
+        bothOnArenaDetail();
+        mCoopLevelDetailController detail = GameRun.Find<mCoopLevelDetailController>();
+
+        // random match: both search, both meet; the other leaving shows on this side
+        GameRun.Type("tap mCoopLevelDetailController.playWithRandomPlayer");
+        b.Send("tap mCoopLevelDetailController.playWithRandomPlayer");
+        both(2);
+        Assert.True(ConnectionController.getInstance().isInRoom());
+        Assert.Contains("LevelDetail/coPlayerName: Bob", screen());
+        Assert.Contains("LevelDetail/coPlayerName: Ann", b.Run("screen"));
+        b.Run("tap mCoopLevelDetailController.goBack");
+        both(1);
+        Assert.Contains("LevelDetail/coPlayerName: PLAYER", screen());
+        Assert.Null(ConnectionController.getInstance().getCoplayer());
+
+        // invitation: Ann adds Bob as a friend and invites him; Bob sees it and accepts
+        bool added = false;
+        Singleton<mPlayfabManager>.Instance.addFriend(bId, ok => added = ok);
+        StandInPlayer.RunFor(1f);
+        Assert.True(added);
+        GameRun.Type("tap mCoopLevelDetailController.playWithInvitedPlayer");
+        Assert.Contains("FriendCard(Clone)/Name: Bob", screen());
+        GameRun.Type("tap FriendCardController.selected");
+        both(5);
+        string invitations = b.Run("tap Button#0.Press", "screen");
+        Assert.Contains("Invitation(Clone)/coplayerName: Ann", invitations);
+        Assert.Contains("Invitation(Clone)/missionName: The Co-op Arena", invitations);
+        b.Send("tap mInvitationCardController.accept");
+        both(2);
+        Assert.Contains("LevelDetail/coPlayerName: Bob", screen());
+        Assert.Contains("LevelDetail/coPlayerName: Ann", b.Run("screen"));
+
+        // ready on both, countdown, both start the mission
+        GameRun.Type("tap mCoopLevelDetailController.setReadyPressed");
+        b.Send("tap mCoopLevelDetailController.setReadyPressed");
+        both(1);
+        Assert.True(detail.GetComponent<Animator>().GetBool("coready"));
+        b.Send("wait 5");
+        StandInPlayer.RunFor(5.5f);
+        string bOutput = b.Read();
+        Assert.Equal(14, MainSceneManager.getCurrentBuildIndex());
+        Assert.Contains("Scene 14 (CoopArena) loaded", bOutput);
     }
 
     /// <summary>The example as a child process on its own profile: typed commands in, what it prints out.</summary>
