@@ -98,7 +98,7 @@ public abstract class mCloningManager : mNetworkBehaviour
         {
             if (hasAuthority() && recording.getSpawnTime() <= mGameTimeController.instance.getCurrentRoundTime())
             {
-                sendNetworkBehaviourMessage(getBehaviourMessageBuilder('S').addShorts(new short[] { (short)recordingIndex }));
+                sendNetworkBehaviourMessage(getBehaviourMessageBuilder('S').addShorts(new short[] { (short)recordingIndex }), true, true);
             }
             return;
         }

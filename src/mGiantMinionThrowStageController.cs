@@ -14,7 +14,7 @@ public class mGiantMinionThrowStageController : mBossStageController
 
         if (hasAuthority())
         {
-            sendNetworkBehaviourMessage(getBehaviourMessageBuilder('M').addShorts(new short[] { (short)minionQeue.getMinionsToThrowCount()}));
+            sendNetworkBehaviourMessage(getBehaviourMessageBuilder('M').addShorts(new short[] { (short)minionQeue.getMinionsToThrowCount()}), true, true);
         }
     }
 
