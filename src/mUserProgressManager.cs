@@ -15,7 +15,7 @@ public class mUserProgressManager : Singleton<mUserProgressManager> {
 	}
 
 	public bool isMultiplayerUnlocked() {
-		return true;
+		return PersistedValue.getPersistedInt ("odemknuljsemmulti", 0).getBool ();
 	}
 
 	public bool isWholeShopAccesible() {
