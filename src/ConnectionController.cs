@@ -225,6 +225,7 @@ public class ConnectionController {
         client = null;
         stream = null;
         connected = false;
+        showConnectionLostDialog();
 
         bool otherWasThere = inRoom && coplayerPresent;
         clearRoom();
@@ -232,6 +233,16 @@ public class ConnectionController {
         finishJoin(false);
         if (otherWasThere) {
             deliver(h => h.onDisconnect("Connection lost"));
+        }
+    }
+
+    private ConnectionLostDialog connectionLostDialog;
+
+    private void showConnectionLostDialog() {
+        if (connectionLostDialog == null) {
+            connectionLostDialog = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("prefabs/ui/ConnectionLostDialog")).GetComponent<ConnectionLostDialog>();
+        } else {
+            connectionLostDialog.gameObject.SetActive(true);
         }
     }
 
