@@ -1,0 +1,136 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Jobs 28 to 31: music and sounds, ads, analytics and the lost connection, from the start.</summary>
+public class AroundTests : IDisposable
+{
+    readonly TextWriter console = Console.Out;
+    readonly StringWriter log = new StringWriter();
+
+    public AroundTests()
+    {
+        Console.SetOut(log);
+        AudioSource.playedClips.Clear();
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        StandInPlayer.Reset();
+    }
+
+    static int count(string clip) { return AudioSource.playedClips.Count(c => c == clip); }
+
+    static void toMission(int level)
+    {
+        GameRun.Type("tap MainMenuNavigator.GoToMissions", "tap MissionsSelectNavigator.GoToMission " + level, "tap MissionsSelectNavigator.GoToMissionFinal");
+    }
+
+    [Fact]
+    public void MusicFollowsTheSceneAndTheSoundtrackAndSoundsTheSettings()
+    {
+        GameRun.NewProfile();
+        GameRun.Start(0);
+        GameRun.Type("wait 10");
+        AudioSource music = Singleton<mMusicManager>.Instance.GetComponent<AudioSource>();
+        Assert.Equal(1, count("unbeatableGuildLong")); // menu music, raised to the default volume
+        Assert.Equal(0.25f, music.volume, 2);
+        toMission(7);
+        GameRun.Type("wait 4");
+        Assert.Equal(2, count("unbeatableGuildLong")); // battle music, after the menu music faded out
+        GameRun.Type("tap UiManager.exitPressed", "wait 4");
+        Assert.Equal(3, count("unbeatableGuildLong"));
+        GameRun.Type("tap MissionsSelectNavigator.GoToShop", "tap MusicCardController#1.clicked");
+        Assert.Equal(1, count("metal"));
+
+        GameObject juggernaut = new GameObject("Juggernaut");
+        juggernaut.AddComponent<UnitVoiceController>();
+        GameRun.Type("wait 4");
+        juggernaut.GetComponent<UnitVoiceController>().jumpUp(true);
+        Assert.Equal(new[] { "1", "1" }, AudioSource.playedClips.Skip(AudioSource.playedClips.Count - 2));
+
+        GameRun.Type("tap ShopNavigator.openSettings");
+        GameRun.Find<MusicVolumeSliderController>().GetComponent<Slider>().value = 0.2f;
+        Assert.Equal(0.1f, music.volume, 2);
+        GameRun.Find<MusicToggleManager>().GetComponent<Toggle>().isOn = false;
+        Assert.True(music.mute);
+        GameRun.Find<SoundToggleManager>().GetComponent<Toggle>().isOn = false;
+        int played = AudioSource.playedClips.Count;
+        Singleton<mSfxManager>.Instance.playButtonClick();
+        Assert.Equal(played, AudioSource.playedClips.Count);
+        GameRun.Find<SoundToggleManager>().GetComponent<Toggle>().isOn = true;
+        Singleton<mSfxManager>.Instance.playButtonClick();
+        Assert.Equal("click", AudioSource.playedClips.Last());
+    }
+
+    static int interstitials(StringWriter log) { return log.ToString().Split('\n').Count(l => l.TrimEnd() == "Unity Ads: ad shown"); }
+
+    [Fact]
+    public void AnInterstitialComesOnMissionSelectOnceInTenMinutesWithAdsOnAndThePreferenceIsKept()
+    {
+        GameRun.NewProfile();
+        GameRun.Start(0);
+        GameRun.Type("wait 5", "tap AdsEnablingDialogController.enableAds True", "wait 2");
+        GameRun.Type("tap MainMenuNavigator.GoToMissions", "tap MissionsSelectNavigator.GoToMenu");
+        Assert.Equal(0, interstitials(log)); // the first one waits the full interval
+        GameRun.Type("wait 600", "tap MainMenuNavigator.GoToMissions", "tap MissionsSelectNavigator.GoToMenu");
+        Assert.Equal(1, interstitials(log));
+        GameRun.Type("tap MainMenuNavigator.GoToMissions", "tap MissionsSelectNavigator.GoToMenu");
+        Assert.Equal(1, interstitials(log));
+
+        GameRun.Type("tap MainMenuNavigator.openSettings");
+        GameRun.Find<AdsToggleManager>().GetComponent<Toggle>().isOn = false;
+        StandInPlayer.Reset();
+        GameRun.Start(0);
+        GameRun.Type("wait 5");
+        Assert.DoesNotContain("AdsDialog", StandInConsole.Screen());
+        GameRun.Type("wait 600", "tap MainMenuNavigator.GoToMissions");
+        Assert.Equal(1, interstitials(log));
+    }
+
+    [Fact]
+    public void TheGamesEventsAreReportedToAnalytics()
+    {
+        GameRun.NewProfile();
+        GameRun.Start(0);
+        toMission(7);
+        GameRun.Type("wait 12", "tap UiManager.exitPressed", "wait 3", "tap MissionsSelectNavigator.GoToShop");
+        CurrencyManager.AddMoney(620);
+        GameRun.Type("tap ShopCloneCardController#2.clicked", "tap UnitDetailDialogController.buyClicked", "tap ShopItemPurchaseConfirmationController.yes");
+        GameRun.Type("tap ShopNavigator.showQuests", "tap QuestsPanelController.newQuestVideo", "tap QuestsPanelController.newQuestVideo");
+        string events = log.ToString();
+        Assert.Contains("GameAnalytics: progression Start:singleLevel:Machine score 0", events);
+        Assert.Matches("GameAnalytics: resource Sink [0-9]+ coins unit:2", events);
+        Assert.Contains("GameAnalytics: design quest:Attack:skipped", events);
+    }
+
+    [Fact]
+    public void ALostConnectionShowsTheDialogUntilAReconnectSucceeds()
+    {
+        using (StandInServer.Server server = StandInServer.Server.Start(0))
+        {
+            StandInServer.Settings.Port = server.Port;
+            int rooms = StandInServer.Rooms.Start(0);
+            GameRun.NewProfile();
+            GameRun.Start(0);
+            GameRun.Type("wait 5");
+            Assert.True(ConnectionController.getInstance().isConnected());
+
+            StandInServer.Rooms.Stop();
+            GameRun.Type("wait 1");
+            Assert.Contains("ConnectionLostDialog(Clone)/Label: Server timeout", StandInConsole.Screen());
+            GameRun.Type("tap ConnectionLostDialog.reconnect");
+            Assert.Contains("ConnectionLostDialog(Clone)/Label: Server timeout", StandInConsole.Screen());
+
+            StandInServer.Rooms.Start(rooms);
+            GameRun.Type("tap ConnectionLostDialog.reconnect");
+            Assert.True(ConnectionController.getInstance().isConnected());
+            Assert.DoesNotContain("ConnectionLostDialog", StandInConsole.Screen());
+            StandInServer.Rooms.Stop();
+        }
+    }
+}
