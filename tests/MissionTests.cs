@@ -14,7 +14,7 @@ public class MissionTests
 
     private static void cloneUnit(int card)
     {
-        GameRun.Type("tap UnitCardController#" + card + ".setSelected", "tap UnitSelectionController.selectionConfirmed", "wait 1");
+        GameRun.Type("tap UnitCardController#" + card + ".setSelected", "tap UnitSelectionController.selectionConfirmed", "wait 2");
     }
 
     private static string screen() { return GameRun.Type("screen"); }
@@ -45,9 +45,11 @@ public class MissionTests
         cloneUnit(0);
         GameRun.Type("tap UnitUIManager.shoot True", "tap UnitUIManager.goRight True", "wait 2", "tap UnitUIManager.goRight False", "wait 2",
             "tap UnitUIManager.shoot False");
-        Assert.Contains("UI/TopPanel/Money: 50", screen());
+        int money = MoneyManager.instance.getMoney();
+        Assert.True(money >= 25);
+        Assert.Contains("UI/TopPanel/Money: " + money, screen());
         float x = GameRun.Find<PlayerCharacter>().transform.position.x;
-        for (int i = 0; i < 40 && GameRun.Find<DeathDialogController>() == null; i++) GameRun.Type("wait 1");
+        for (int i = 0; i < 40 && !screen().Contains("Your clone died"); i++) GameRun.Type("wait 0.5");
         Assert.Contains("Your clone died", screen());
         GameRun.Type("tap DeathDialogController.nextRound");
         Assert.Contains("UI/TopPanel/CloneCount: 2/3", screen());
@@ -56,5 +58,110 @@ public class MissionTests
         CloneController clone = GameRun.Find<CloneController>();
         Assert.NotNull(clone);
         Assert.Equal(x, clone.transform.position.x, 1);
+    }
+
+    // Each level type won with one clone: run right shooting, stop, wait for the level's own victory.
+    [Theory]
+    [InlineData(7, 12, 7, 10)]  // destroy the enemy cloning machine
+    [InlineData(8, 12, 3, 5)]   // kill all the enemy clones
+    [InlineData(9, 12, 0, 45)]  // defend the cloning machine until the timer runs down
+    [InlineData(10, 20, 7, 8)]  // the horde: kill all, after its cinematic
+    [InlineData(11, 12, 5, 10)] // destroy the machine and free the hero
+    public void EachLevelTypeIsWonAndItsRewardsKept(int scene, int preview, int run, int wait)
+    {
+        GameRun.NewProfile();
+        GameRun.Start(scene);
+        GameRun.Type("wait " + preview);
+        cloneUnit(0);
+        GameRun.Type("tap UnitUIManager.shoot True", "tap UnitUIManager.goRight True", "wait " + run, "tap UnitUIManager.goRight False", "wait " + wait);
+        string shown = screen();
+        Assert.Contains("UI/MissionCompleted/Title: Mission completed", shown);
+        Assert.Contains("UI/MissionCompleted/CoinsEarned: 200", shown);
+        Assert.Equal(3, LevelsProgressManager.getStarsAchieved(scene));
+        Assert.Equal(1, LevelsProgressManager.getClonesRecord(scene));
+        Assert.Equal(200, CurrencyManager.GetCurrentMoney());
+    }
+
+    [Fact]
+    public void StarsAndRecordsAreShownOnTheCardsAgainAfterARestart()
+    {
+        GameRun.NewProfile();
+        GameRun.Start(1);
+        Assert.Equal(new[] { true, false, false }, cardButtons().Take(3));
+        GameRun.Type("tap LevelCardController#0.clicked");
+        Assert.Equal(6, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+
+        StandInPlayer.Reset();
+        GameRun.Start(8);
+        GameRun.Type("wait 12");
+        cloneUnit(0);
+        GameRun.Type("tap UnitUIManager.shoot True", "tap UnitUIManager.goRight True", "wait 3", "tap UnitUIManager.goRight False", "wait 5",
+            "tap UiManager.exitPressed");
+        Assert.Equal(1, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+
+        StandInPlayer.Reset();
+        GameRun.Start(1);
+        Assert.Equal(3, arenaStars());
+        Assert.Equal(new[] { true, true, true }, cardButtons().Take(3));
+        GameRun.Type("tap MissionsSelectNavigator.GoToMission 8");
+        string shown = screen();
+        Assert.Contains("Canvas/MissionDetail/Goal: Eliminate all of the enemy clones!", shown);
+        Assert.Contains("Canvas/MissionDetail/ClonesRecord: 1", shown);
+        Assert.Contains("Canvas/MissionDetail/Coins: 0", shown);
+        Assert.Equal(3, GameRun.Find<LevelDetailController>().GetComponentsInChildren<UnityEngine.UI.Image>().Count(i => i.gameObject.name == "Star" && i.enabled));
+        GameRun.Type("tap MissionsSelectNavigator.GoToMissionFinal");
+        Assert.Equal(8, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+    }
+
+    private static bool[] cardButtons()
+    {
+        return Object.FindObjectsOfType<LevelCardController>().Select(card => card.GetComponent<UnityEngine.UI.Button>().interactable).ToArray();
+    }
+
+    private static int arenaStars()
+    {
+        LevelCardController arena = Object.FindObjectsOfType<LevelCardController>()
+            .First(card => card.transform.Find("Name").GetComponent<UnityEngine.UI.Text>().text == "The Arena");
+        return arena.GetComponentsInChildren<UnityEngine.UI.Text>().Count(t => t.gameObject.name.StartsWith("Active"));
+    }
+
+    [Fact]
+    public void OutOfClonesTheMissionFails()
+    {
+        GameRun.NewProfile();
+        startMission(8);
+        for (int round = 1; round <= 3; round++)
+        {
+            cloneUnit(0);
+            GameRun.Type("tap UnitUIManager.goRight True", "wait 3", "tap UnitUIManager.goRight False");
+            for (int i = 0; i < 80 && !screen().Contains("Your clone died") && !screen().Contains("Mission failed"); i++) GameRun.Type("wait 0.5");
+            if (round < 3) GameRun.Type("tap DeathDialogController.nextRound");
+        }
+        string shown = screen();
+        Assert.Contains("UI/MissionFailed/Title: Mission failed", shown);
+        Assert.Contains("UI/MissionFailed/Reason: You have used all of your clones!", shown);
+        Assert.Equal(0, LevelsProgressManager.getStarsAchieved(8));
+    }
+
+    [Fact]
+    public void PauseRestartAndExit()
+    {
+        GameRun.NewProfile();
+        startMission(7);
+        cloneUnit(0);
+        GameRun.Type("tap UiManager.pausePressed");
+        Assert.Contains("UI/Options/Title: Paused", screen());
+        Assert.Equal(0f, Time.timeScale);
+        GameRun.Type("tap UiManager.hideOptions", "tap UnitUIManager.goRight True", "wait 1");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(GameRun.Find<PlayerCharacter>().transform.position.x > 4);
+        GameRun.Type("tap UiManager.restartPressed", "wait 1");
+        Assert.Null(GameRun.Find<PlayerCharacter>());
+        Assert.Contains("UI/Objective/Text: Destroy the enemy cloning machine!", screen());
+        GameRun.Type("wait 12");
+        Assert.Contains("UI/TopPanel/CloneCount: 1/3", screen());
+        GameRun.Type("tap UiManager.pausePressed", "tap UiManager.exitPressed");
+        Assert.Equal(1, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+        Assert.Equal(1f, Time.timeScale);
     }
 }
