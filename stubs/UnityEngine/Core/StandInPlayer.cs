@@ -50,18 +50,33 @@ namespace UnityEngine
             resetStatics();
         }
 
-        /// <summary>The game's static fields back to their first values, as in a new process.</summary>
+        private static readonly string[] serviceNamespaces = { "PlayFab", "Facebook", "TapjoyUnity", "UnityEngine.Purchasing", "UnityEngine.Advertisements", "GameAnalyticsSDK" };
+
+        /// <summary>The static fields of the game and of the service stand-ins' clients back to their first values, as in a new process.</summary>
         private static void resetStatics()
         {
-            Assembly game;
-            try { game = Assembly.Load("Game"); } catch (Exception) { return; }
-            foreach (Type t in game.GetTypes())
+            List<Type> types = new List<Type>(typeof(StandInPlayer).Assembly.GetTypes());
+            types.RemoveAll(t => t.Namespace == null || !Array.Exists(serviceNamespaces, n => t.Namespace.StartsWith(n)));
+            try { types.AddRange(Assembly.Load("Game").GetTypes()); } catch (Exception) { }
+            foreach (Type t in types)
             {
                 if (t.ContainsGenericParameters) continue;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-                try { t.TypeInitializer?.Invoke(null, null); } catch (Exception) { }
+                try { rerunTypeInitializer(t); } catch (Exception) { }
             }
+        }
+
+        // A type initializer that has run once is not run again by ConstructorInfo.Invoke; a call to it is.
+        private static void rerunTypeInitializer(Type t)
+        {
+            ConstructorInfo initializer = t.TypeInitializer;
+            if (initializer == null) return;
+            System.Reflection.Emit.DynamicMethod rerun = new System.Reflection.Emit.DynamicMethod("rerun", null, Type.EmptyTypes, t.Module, true);
+            System.Reflection.Emit.ILGenerator il = rerun.GetILGenerator();
+            il.Emit(System.Reflection.Emit.OpCodes.Call, initializer);
+            il.Emit(System.Reflection.Emit.OpCodes.Ret);
+            ((Action)rerun.CreateDelegate(typeof(Action)))();
         }
 
         /// <summary>Starts the player: loads the scene of build index 0 (or the one given).</summary>
