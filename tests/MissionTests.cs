@@ -40,6 +40,7 @@ public class MissionTests
     public void DeathStartsTheNextRoundWithTheEarlierRoundAsAClone()
     {
         GameRun.NewProfile();
+        mBoughtItemsManager.Instance.setUnitBought(3, 0);
         startMission(7);
         Assert.Contains("Pick a unit", screen());
         cloneUnit(0);
@@ -53,11 +54,21 @@ public class MissionTests
         Assert.Contains("Your clone died", screen());
         GameRun.Type("tap DeathDialogController.nextRound");
         Assert.Contains("UI/TopPanel/CloneCount: 2/3", screen());
-        cloneUnit(0);
-        GameRun.Type("wait 8");
+        cloneUnit(3); // the medic, bought in the shop, for 25 of the round's money
+        Assert.Contains("UI/TopPanel/Money: " + (money - 25), screen());
+        GameRun.Type("wait 6");
         CloneController clone = GameRun.Find<CloneController>();
         Assert.NotNull(clone);
         Assert.Equal(x, clone.transform.position.x, 1);
+
+        PlayerCharacter medic = GameRun.Find<PlayerCharacter>();
+        Assert.Equal(3, medic.getUnitId());
+        GameRun.Type("tap UnitUIManager.jumpUp True");
+        Assert.True(medic.transform.position.y > 1.5f);
+        GameRun.Type("tap UnitUIManager.jumpUp False", "tap Slider.set_value 1", "wait 2");
+        Assert.True(medic.GetComponent<Animator>().GetFloat("aimingAngle") > 0.9f);
+        GameRun.Type("tap UnitUIManager.doSpecialAbility");
+        Assert.NotNull(GameRun.Find<MedkitController>());
     }
 
     // Each level type won with one clone: run right shooting, stop, wait for the level's own victory.
@@ -111,6 +122,30 @@ public class MissionTests
         Assert.Equal(3, GameRun.Find<LevelDetailController>().GetComponentsInChildren<UnityEngine.UI.Image>().Count(i => i.gameObject.name == "Star" && i.enabled));
         GameRun.Type("tap MissionsSelectNavigator.GoToMissionFinal");
         Assert.Equal(8, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+    }
+
+    [Fact]
+    public void MissionSelectShowsCardsDetailAndDialogs()
+    {
+        GameRun.NewProfile();
+        GameRun.Start(1);
+        Assert.Equal(new[] { true, false }, cardButtons().Take(2));
+        LevelsProgressManager.trackLevelCompleted(6, 1, 60); // the prologue done, as its completed dialog records it
+        StandInPlayer.Reset();
+        GameRun.Start(1);
+        Assert.Equal(new[] { true, true }, cardButtons().Take(2));
+        GameRun.Type("tap LevelCardController#1.clicked");
+        string shown = screen();
+        Assert.Contains("Canvas/MissionDetail/Name: The Machine", shown);
+        Assert.Contains("Canvas/MissionDetail/Goal: Destroy the enemy cloning machine", shown);
+        Assert.Contains("Canvas/MissionDetail/Coins: 200", shown);
+        Assert.Contains("Canvas/MissionDetail/ClonesRecord: /", shown);
+        GameRun.Type("tap LevelDetailController.hideDetail", "tap MissionsSelectNavigator.showSandbox");
+        Assert.Contains("Canvas/SandboxDetail/Unlocked/Kills: 0", screen());
+        GameRun.Type("tap mSandboxDetailController.hide", "tap MissionsSelectNavigator.AllMissionUnlock");
+        Assert.Equal(1, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+        GameRun.Type("key Escape");
+        Assert.Equal(0, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
     }
 
     private static bool[] cardButtons()
