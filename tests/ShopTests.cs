@@ -143,7 +143,9 @@ public class ShopTests
 
         GameRun.Type("tap VideoButtonController.clicked", "wait 3");
         Assert.Equal(50, CurrencyManager.GetCurrentMoney());
-        Assert.Equal("50", text("Canvas/mCoinsEarnedDialog(Clone)/Amount"));
+        mCoinsEarnedDialogController dialog = GameRun.Find<mCoinsEarnedDialogController>();
+        Assert.Equal("Canvas", dialog.transform.parent.name);
+        Assert.Contains(dialog.GetComponentsInChildren<Text>(), t => t.text == "50");
         Assert.Null(GameRun.Find<VideoButtonController>());
 
         StandInBilling.Paid = true;
