@@ -78,7 +78,9 @@ public class ShopTests
 
         LevelsProgressManager.trackLevelCompleted(11, 8, 100);
         restartShop();
-        GameRun.Type("tap HeroButtonController.clicked", "tap HeroDetailController.chooseWeapon",
+        GameRun.Type("tap HeroButtonController.clicked", "tap HeroDetailController.chooseHead", "tap HeroItemSelectionCardController#1.clicked");
+        Assert.Equal("Locked!\nComplete \"The Rescue\" with 2 stars", text("ToastMessage(Clone)/Message"));
+        GameRun.Type("tap HeroItemSelectionController.hideSelection", "tap HeroDetailController.chooseWeapon",
             "tap HeroItemSelectionCardController#1.clicked", "tap HeroItemDetailController.equip");
         Assert.Equal("Sniper rifle", text("Detail/itemName"));
         Assert.Equal("Not enough coins", text("ToastMessage(Clone)/Message"));
