@@ -58,35 +58,25 @@ namespace UnityEngine
             List<Type> types = new List<Type>(typeof(StandInPlayer).Assembly.GetTypes());
             types.RemoveAll(t => t.Namespace == null || !Array.Exists(serviceNamespaces, n => t.Namespace.StartsWith(n)));
             try { types.AddRange(Assembly.Load("Game").GetTypes()); } catch (Exception) { }
-            // The runtime runs a type initializer once only, so the first values are kept from the first reset
-            // (reading a field runs its type's initializer) and copies of them are put back each time.
-            bool first = firstValues == null;
-            if (first) firstValues = new Dictionary<FieldInfo, object>();
             foreach (Type t in types)
             {
                 if (t.ContainsGenericParameters) continue;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (f.IsLiteral || f.IsInitOnly) continue;
-                    if (first) { try { firstValues[f] = copy(f.GetValue(null)); } catch (Exception) { } }
-                    firstValues.TryGetValue(f, out object value);
-                    f.SetValue(null, value != null ? copy(value) : f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-                }
+                    if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                try { rerunTypeInitializer(t); } catch (Exception) { }
             }
         }
 
-        private static Dictionary<FieldInfo, object> firstValues;
-
-        /// <summary>A fresh copy of a first value: arrays and System collections are copied, other values kept.</summary>
-        private static object copy(object value)
+        // A type initializer that has run once is not run again by ConstructorInfo.Invoke; a call to it is.
+        private static void rerunTypeInitializer(Type t)
         {
-            if (value is Array a) return a.Clone();
-            Type t = value?.GetType();
-            if (t != null && t.IsGenericType && t.Namespace == "System.Collections.Generic")
-            {
-                try { return Activator.CreateInstance(t, value); } catch (Exception) { }
-            }
-            return value;
+            ConstructorInfo initializer = t.TypeInitializer;
+            if (initializer == null) return;
+            System.Reflection.Emit.DynamicMethod rerun = new System.Reflection.Emit.DynamicMethod("rerun", null, Type.EmptyTypes, t.Module, true);
+            System.Reflection.Emit.ILGenerator il = rerun.GetILGenerator();
+            il.Emit(System.Reflection.Emit.OpCodes.Call, initializer);
+            il.Emit(System.Reflection.Emit.OpCodes.Ret);
+            ((Action)rerun.CreateDelegate(typeof(Action)))();
         }
 
         /// <summary>Starts the player: loads the scene of build index 0 (or the one given).</summary>
@@ -108,12 +98,14 @@ namespace UnityEngine
             while (posted.TryDequeue(out Action a)) guard(a);
             Time.advance(FrameTime);
             fixedAccumulator += Time.deltaTime;
+            // As in Unity, a new script's Start comes before its first FixedUpdate.
+            forEachBehaviour(b => b.isActiveAndEnabled && !b.started, b => { b.started = true; callMessage(b, "Start"); });
             int steps = 0;
             while (fixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0f && steps++ < 10)
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
                 Time.fixedStep();
-                forEachBehaviour(b => b.isActiveAndEnabled, b => callMessage(b, "FixedUpdate"));
+                forEachBehaviour(b => b.isActiveAndEnabled && b.started, b => callMessage(b, "FixedUpdate"));
                 Physics2D.step(Time.fixedDeltaTime);
             }
             forEachBehaviour(b => b.isActiveAndEnabled && !b.started, b => { b.started = true; callMessage(b, "Start"); });
