@@ -35,11 +35,6 @@ namespace UnityEngine
                 result.name = Path.GetFileName(path);
             }
             else if (File.Exists(fileOf(path))) result = DataLoader.loadAsset(fileOf(path), Path.GetFileName(path), key, cache);
-            else if (artFile(path) != null && type.IsAssignableFrom(artFile(path)))
-            {
-                result = (Object)Activator.CreateInstance(artFile(path), true);
-                result.name = Path.GetFileName(path);
-            }
             else return null;
             cache[key] = result;
             return result;
@@ -70,20 +65,6 @@ namespace UnityEngine
 
         public static void UnloadAsset(Object assetToUnload) { }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
-
-        /// <summary>The art type of a blank placeholder file (path.wav, path.png, ...) standing for missing art.</summary>
-        private static Type artFile(string path)
-        {
-            string dir = Path.GetDirectoryName(Path.Combine(folder, path));
-            if (!Directory.Exists(dir)) return null;
-            foreach (string f in Directory.GetFiles(dir, Path.GetFileName(path) + ".*"))
-            {
-                string ext = Path.GetExtension(f).ToLowerInvariant();
-                if (ext == ".wav" || ext == ".ogg" || ext == ".mp3") return typeof(AudioClip);
-                if (ext == ".png" || ext == ".jpg") return typeof(Sprite);
-            }
-            return null;
-        }
 
         internal static string fileOf(string path) { return Path.Combine(folder, path + ".json"); }
     }
