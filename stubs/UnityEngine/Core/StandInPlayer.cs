@@ -42,6 +42,7 @@ namespace UnityEngine
             PlayerPrefs.reload();
             Time.reset();
             Input.reset();
+            Random.InitState(Random.DefaultSeed);
             fixedAccumulator = 0f;
             pendingScene = -1;
             busy = 0;
