@@ -78,7 +78,9 @@ public class ShopTests
 
         LevelsProgressManager.trackLevelCompleted(11, 8, 100);
         restartShop();
-        GameRun.Type("tap HeroButtonController.clicked", "tap HeroDetailController.chooseWeapon",
+        GameRun.Type("tap HeroButtonController.clicked", "tap HeroDetailController.chooseHead", "tap HeroItemSelectionCardController#1.clicked");
+        Assert.Equal("Locked!\nComplete \"The Rescue\" with 2 stars", text("ToastMessage(Clone)/Message"));
+        GameRun.Type("tap HeroItemSelectionController.hideSelection", "tap HeroDetailController.chooseWeapon",
             "tap HeroItemSelectionCardController#1.clicked", "tap HeroItemDetailController.equip");
         Assert.Equal("Sniper rifle", text("Detail/itemName"));
         Assert.Equal("Not enough coins", text("ToastMessage(Clone)/Message"));
@@ -143,7 +145,9 @@ public class ShopTests
 
         GameRun.Type("tap VideoButtonController.clicked", "wait 3");
         Assert.Equal(50, CurrencyManager.GetCurrentMoney());
-        Assert.Equal("50", text("Canvas/mCoinsEarnedDialog(Clone)/Amount"));
+        mCoinsEarnedDialogController dialog = GameRun.Find<mCoinsEarnedDialogController>();
+        Assert.Equal("Canvas", dialog.transform.parent.name);
+        Assert.Contains(dialog.GetComponentsInChildren<Text>(), t => t.text == "50");
         Assert.Null(GameRun.Find<VideoButtonController>());
 
         StandInBilling.Paid = true;
