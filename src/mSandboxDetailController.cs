@@ -102,7 +102,7 @@ public class mSandboxDetailController : MonoBehaviour
     /// <returns><c>true</c> if sandbox is unlocked; otherwise, <c>false</c>.</returns>
     public static bool isSandboxUnlocked()
     {
-        return true;
+        return PersistedValue.getPersistedInt("sandboksik", 0).getBool();
     }
 
     /// <summary>

@@ -140,7 +140,11 @@ public class MissionTests
         Assert.Contains("Canvas/MissionDetail/Goal: Destroy the enemy cloning machine", shown);
         Assert.Contains("Canvas/MissionDetail/Coins: 200", shown);
         Assert.Contains("Canvas/MissionDetail/ClonesRecord: /", shown);
-        GameRun.Type("tap LevelDetailController.hideDetail", "tap MissionsSelectNavigator.showSandbox");
+        GameRun.Type("tap LevelDetailController.hideDetail", "tap MissionsSelectNavigator.showSandbox", "tap mSandboxDetailController.unlockForCoins");
+        Assert.False(mSandboxDetailController.isSandboxUnlocked());
+        CurrencyManager.AddMoney(500);
+        GameRun.Type("tap MissionsSelectNavigator.showSandbox", "tap mSandboxDetailController.unlockForCoins");
+        Assert.Equal(0, CurrencyManager.GetCurrentMoney());
         Assert.Contains("Canvas/SandboxDetail/Unlocked/Kills: 0", screen());
         GameRun.Type("tap mSandboxDetailController.hide", "tap MissionsSelectNavigator.AllMissionUnlock");
         Assert.Equal(1, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
