@@ -37,7 +37,9 @@ public class MenuTests
     private static void start()
     {
         GameRun.Start(0);
-        StandInPlayer.RunFor(6f);
+        StandInPlayer.RunFor(4f);
+        StandInPlayer.RunUntilIdle();
+        StandInPlayer.RunFor(2f);
     }
 
     private static void startOfflineMenu(string profile)
@@ -169,13 +171,17 @@ public class MenuTests
         GameRun.Type("wait 1");
         Assert.Contains("TopBar(Clone)/Coins/Amount: 1,234", screen());
 
-        GameRun.Type("tap TopBarController.coinsPressed");
-        Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
-
         GameRun.Type("tap TopBarController.settingsPressed", "tap TopBarController.backPressed");
         Assert.Null(GameObject.Find("ExitPanel"));
         GameRun.Type("tap SettingsDialogController.hide", "tap TopBarController.backPressed");
         Assert.NotNull(GameObject.Find("ExitPanel"));
+
+        GameRun.Type("tap TopBarController.coinsPressed");
+        Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+        LevelsProgressManager.trackLevelCompleted(8, 1, 60f);
+        GameRun.Type("tap TopBarController.coinsPressed");
+        Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+        Assert.False(ShopNavigator.toGetCoins);
     }
 
     [Fact]
