@@ -28,7 +28,7 @@ namespace UnityEngine
 
         /// <summary>A service stand-in marks work in flight, so the typed commands wait for its answer.</summary>
         public static void BeginWork() { System.Threading.Interlocked.Increment(ref busy); }
-        public static void EndWork() { System.Threading.Interlocked.Decrement(ref busy); }
+        public static void EndWork() { if (System.Threading.Interlocked.Decrement(ref busy) < 0) System.Threading.Interlocked.Exchange(ref busy, 0); }
         public static bool isBusy { get { return busy > 0 || !posted.IsEmpty || pendingScene >= 0; } }
 
         /// <summary>Forgets every object, the time and the scene: a fresh start of the player (tests).</summary>
@@ -96,6 +96,9 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            // A service answer in flight takes no game time: the frame waits for it (up to 3 s), as the device's
+            // frames would not run ahead of a fast network.
+            for (int waited = 0; busy > 0 && posted.IsEmpty && waited < 3000; waited++) System.Threading.Thread.Sleep(1);
             while (posted.TryDequeue(out Action a)) guard(a);
             Time.advance(FrameTime);
             fixedAccumulator += Time.deltaTime;
