@@ -189,7 +189,7 @@ namespace UnityEngine
             foreach (Component c in components.ToArray())
             {
                 Behaviour b = c as Behaviour;
-                if (b == null || b.destroyed || !b.enabled) continue;
+                if (b == null || b.destroyed) continue;
                 if (StandInPlayer.callMessage(b, methodName, value)) received = true;
             }
             if (!received && options == SendMessageOptions.RequireReceiver)
