@@ -98,7 +98,8 @@ public abstract class mCloningManager : mNetworkBehaviour
         {
             if (hasAuthority() && recording.getSpawnTime() <= mGameTimeController.instance.getCurrentRoundTime())
             {
-                sendNetworkBehaviourMessage(getBehaviourMessageBuilder('S').addShorts(new short[] { (short)recordingIndex }), true, true);
+                sendNetworkBehaviourMessage(getBehaviourMessageBuilder('S').addShorts(new short[] { (short)recordingIndex }));
+                spawnClone(recording);
             }
             return;
         }

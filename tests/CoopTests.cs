@@ -155,6 +155,62 @@ public class CoopTests : IDisposable
         Assert.Contains("Scene 14 (CoopArena) loaded", bOutput);
     }
 
+    /// <summary>A random match on the arena, both ready, through the countdown and the preview to the unit selection.</summary>
+    void startArenaTogether()
+    {
+        bothOnArenaDetail();
+        GameRun.Type("tap mCoopLevelDetailController.playWithRandomPlayer");
+        b.Send("tap mCoopLevelDetailController.playWithRandomPlayer");
+        both(2);
+        GameRun.Type("tap mCoopLevelDetailController.setReadyPressed");
+        b.Send("tap mCoopLevelDetailController.setReadyPressed");
+        both(7);
+        both(12);
+        Assert.True(mCoopGameController.getInstance().isPreviewShown());
+    }
+
+    /// <summary>Both pick the rifleman and clone it; both units come out of the machine.</summary>
+    void bothClone()
+    {
+        GameRun.Type("tap mUnitCardManager#0.setSelected", "tap mUnitSelectionManager.selectionConfirmed");
+        System.Console.WriteLine("B: " + b.Run("tap mUnitCardManager#0.setSelected", "tap mUnitSelectionManager.selectionConfirmed"));
+        both(3);
+        System.Console.WriteLine("A: " + screen() + " ts " + Time.timeScale);
+    }
+
+    static mPlayerCharacter unit(bool local)
+    {
+        foreach (mPlayerCharacter c in UnityEngine.Object.FindObjectsOfType<mPlayerCharacter>())
+            if (c.hasAuthority() == local) return c;
+        return null;
+    }
+
+    static int count<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectsOfType<T>().Length; }
+
+    [Fact]
+    public void PlayTogether()
+    {
+        startArenaTogether();
+        bothClone();
+        System.Console.WriteLine("units " + count<mPlayerCharacter>() + " local " + unit(true)?.transform.position + " remote " + unit(false)?.transform.position);
+        GameRun.Type("tap UnitUIManager.goRight True");
+        b.Run("tap UnitUIManager.goLeft True", "tap UnitUIManager.shoot True");
+        both(0.5f);
+        System.Console.WriteLine("local " + unit(true)?.transform.position + " remote " + unit(false)?.transform.position + " remote shooting " + unit(false).GetComponent<Animator>().GetBool("shooting"));
+        GameRun.Type("tap UnitUIManager.goRight False", "tap UnitUIManager.goLeft True");
+        both(6);
+        System.Console.WriteLine("local " + unit(true)?.transform.position + " remote " + unit(false)?.transform.position);
+        System.Console.WriteLine(screen());
+        System.Console.WriteLine(b.Run("screen"));
+        both(3);
+        System.Console.WriteLine("round: clones " + count<CloneController>() + " units " + count<mPlayerCharacter>());
+        bothClone();
+        both(3);
+        System.Console.WriteLine("round: clones " + count<CloneController>() + " units " + count<mPlayerCharacter>());
+        foreach (CloneController c in UnityEngine.Object.FindObjectsOfType<CloneController>()) System.Console.WriteLine("clone at " + c.transform.position);
+        System.Console.WriteLine(screen());
+    }
+
     /// <summary>The example as a child process on its own profile: typed commands in, what it prints out.</summary>
     sealed class Copy : IDisposable
     {
