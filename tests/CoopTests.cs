@@ -65,6 +65,33 @@ public class CoopTests : IDisposable
         b.Read();
     }
 
+    /// <summary>Both copies run until this copy sees what is awaited (at most a minute of game time).</summary>
+    void bothUntil(Func<bool> done)
+    {
+        for (int i = 0; i < 120 && !done(); i++) both(0.5f);
+        Assert.True(done());
+    }
+
+    /// <summary>Both copies run until copy B shows the text.</summary>
+    string bothUntilBShows(string text)
+    {
+        string shown = b.Run("screen");
+        for (int i = 0; i < 120 && !shown.Contains(text); i++) { both(0.5f); shown = b.Run("screen"); }
+        Assert.Contains(text, shown);
+        return shown;
+    }
+
+    /// <summary>A round is in place on both copies: the scene-waiting panel is gone once both have loaded it.</summary>
+    static bool roundReady() { return GameObject.Find("UI/SceneWaiting") == null && GameObject.Find("UI/BuyPanel/UnitSelection") != null && count<mPlayerCharacter>() == 0; }
+
+    /// <summary>Copy B taps once the control is there on its side (its copy may be a little behind).</summary>
+    void bTap(string command)
+    {
+        string output = b.Run(command);
+        for (int i = 0; i < 20 && output.Contains("No active"); i++) { both(0.5f); output = b.Run(command); }
+        Assert.DoesNotContain("No active", output);
+    }
+
     static string screen() { return StandInConsole.Screen(); }
 
     static T find<T>(string path) where T : Component
@@ -117,12 +144,11 @@ public class CoopTests : IDisposable
         // random match: both search, both meet; the other leaving shows on this side
         GameRun.Type("tap mCoopLevelDetailController.playWithRandomPlayer");
         b.Send("tap mCoopLevelDetailController.playWithRandomPlayer");
-        both(2);
+        bothUntil(() => screen().Contains("LevelDetail/coPlayerName: Bob"));
+        bothUntilBShows("LevelDetail/coPlayerName: Ann");
         Assert.True(ConnectionController.getInstance().isInRoom());
-        Assert.Contains("LevelDetail/coPlayerName: Bob", screen());
-        Assert.Contains("LevelDetail/coPlayerName: Ann", b.Run("screen"));
         b.Run("tap mCoopLevelDetailController.goBack");
-        both(1);
+        bothUntil(() => ConnectionController.getInstance().getCoplayer() == null);
         Assert.Contains("LevelDetail/coPlayerName: PLAYER", screen());
         Assert.Null(ConnectionController.getInstance().getCoplayer());
 
@@ -134,25 +160,20 @@ public class CoopTests : IDisposable
         GameRun.Type("tap mCoopLevelDetailController.playWithInvitedPlayer");
         Assert.Contains("FriendCard(Clone)/Name: Bob", screen());
         GameRun.Type("tap FriendCardController.selected");
-        both(5);
+        both(6);
         string invitations = b.Run("tap Button#0.Press", "screen");
         Assert.Contains("Invitation(Clone)/coplayerName: Ann", invitations);
         Assert.Contains("Invitation(Clone)/missionName: The Co-op Arena", invitations);
         b.Send("tap mInvitationCardController.accept");
-        both(2);
-        Assert.Contains("LevelDetail/coPlayerName: Bob", screen());
-        Assert.Contains("LevelDetail/coPlayerName: Ann", b.Run("screen"));
+        bothUntil(() => screen().Contains("LevelDetail/coPlayerName: Bob"));
+        bothUntilBShows("LevelDetail/coPlayerName: Ann");
 
         // ready on both, countdown, both start the mission
         GameRun.Type("tap mCoopLevelDetailController.setReadyPressed");
         b.Send("tap mCoopLevelDetailController.setReadyPressed");
-        both(1);
-        Assert.True(detail.GetComponent<Animator>().GetBool("coready"));
-        b.Send("wait 5");
-        StandInPlayer.RunFor(5.5f);
-        string bOutput = b.Read();
-        Assert.Equal(14, MainSceneManager.getCurrentBuildIndex());
-        Assert.Contains("Scene 14 (CoopArena) loaded", bOutput);
+        bothUntil(() => detail.GetComponent<Animator>().GetBool("coready"));
+        bothUntil(() => MainSceneManager.getCurrentBuildIndex() == 14);
+        bothUntilBShows("Objective/objectiveText: Kill all the enemy clones!");
     }
 
     /// <summary>A random match on the arena, both ready, through the countdown and the preview to the unit selection.</summary>
@@ -161,21 +182,19 @@ public class CoopTests : IDisposable
         bothOnArenaDetail();
         GameRun.Type("tap mCoopLevelDetailController.playWithRandomPlayer");
         b.Send("tap mCoopLevelDetailController.playWithRandomPlayer");
-        both(2);
+        bothUntil(() => ConnectionController.getInstance().getCoplayer() != null);
         GameRun.Type("tap mCoopLevelDetailController.setReadyPressed");
         b.Send("tap mCoopLevelDetailController.setReadyPressed");
-        both(7);
-        both(12);
-        Assert.True(mCoopGameController.getInstance().isPreviewShown());
+        bothUntil(() => mGameController.instance != null && mCoopGameController.getInstance().isPreviewShown() && roundReady());
     }
 
     /// <summary>Both pick the rifleman and clone it; both units come out of the machine.</summary>
     void bothClone()
     {
         GameRun.Type("tap mUnitCardManager#0.setSelected", "tap mUnitSelectionManager.selectionConfirmed");
-        System.Console.WriteLine("B: " + b.Run("tap mUnitCardManager#0.setSelected", "tap mUnitSelectionManager.selectionConfirmed"));
-        both(3);
-        System.Console.WriteLine("A: " + screen() + " ts " + Time.timeScale);
+        bTap("tap mUnitCardManager#0.setSelected");
+        bTap("tap mUnitSelectionManager.selectionConfirmed");
+        bothUntil(() => count<mPlayerCharacter>() == 2);
     }
 
     static mPlayerCharacter unit(bool local)
@@ -187,28 +206,62 @@ public class CoopTests : IDisposable
 
     static int count<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectsOfType<T>().Length; }
 
+    /// <summary>Both units run left off the ground into the pit; after the death animation the round ends for both.</summary>
+    void bothRunIntoThePit(bool lastRound = false)
+    {
+        int clones = mCloningManager.instance.getCloneCount();
+        GameRun.Type("tap UnitUIManager.goLeft True");
+        bTap("tap UnitUIManager.goLeft True");
+        if (!lastRound) bothUntil(() => mCloningManager.instance.getCloneCount() == clones + 2 && roundReady());
+    }
+
     [Fact]
-    public void PlayTogether()
+    public void PlayTogetherRoundsCloneDefeatRestartAndTheOtherLeaving()
     {
         startArenaTogether();
         bothClone();
-        System.Console.WriteLine("units " + count<mPlayerCharacter>() + " local " + unit(true)?.transform.position + " remote " + unit(false)?.transform.position);
+        Assert.Equal(2, count<mPlayerCharacter>());
+
+        // both move and shoot, each seen on the other copy
         GameRun.Type("tap UnitUIManager.goRight True");
-        b.Run("tap UnitUIManager.goLeft True", "tap UnitUIManager.shoot True");
-        both(0.5f);
-        System.Console.WriteLine("local " + unit(true)?.transform.position + " remote " + unit(false)?.transform.position + " remote shooting " + unit(false).GetComponent<Animator>().GetBool("shooting"));
-        GameRun.Type("tap UnitUIManager.goRight False", "tap UnitUIManager.goLeft True");
-        both(6);
-        System.Console.WriteLine("local " + unit(true)?.transform.position + " remote " + unit(false)?.transform.position);
-        System.Console.WriteLine(screen());
-        System.Console.WriteLine(b.Run("screen"));
-        both(3);
-        System.Console.WriteLine("round: clones " + count<CloneController>() + " units " + count<mPlayerCharacter>());
+        bTap("tap UnitUIManager.goLeft True");
+        bTap("tap UnitUIManager.shoot True");
+        Assert.True(unit(true).transform.position.x > 3f);
+        bothUntil(() => unit(false).transform.position.x < -3f && unit(false).GetComponent<Animator>().GetBool("shooting"));
+        GameRun.Type("tap UnitUIManager.goRight False");
+        bTap("tap UnitUIManager.shoot False");
+
+        // both die; the next round brings both back as clones
+        bothRunIntoThePit();
+        Assert.Equal(2, mCloningManager.instance.getCloneCount());
+        Assert.Contains("CloneCount: 4/4", screen());
         bothClone();
-        both(3);
-        System.Console.WriteLine("round: clones " + count<CloneController>() + " units " + count<mPlayerCharacter>());
-        foreach (CloneController c in UnityEngine.Object.FindObjectsOfType<CloneController>()) System.Console.WriteLine("clone at " + c.transform.position);
-        System.Console.WriteLine(screen());
+        bothUntil(() => count<CloneController>() == 2);
+        bothUntil(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<CloneController>(), c => c.transform.position.x < -3f));
+
+        // the last round lost: the failed panel on both
+        bothRunIntoThePit();
+        bothClone();
+        bothRunIntoThePit(true);
+        bothUntil(() => screen().Contains("Failed/Reason: You have used all of the clones!"));
+        bothUntilBShows("Failed/Reason: You have used all of the clones!");
+
+        // restart: the other copy is told, restarts too; both in a fresh game
+        GameRun.Type("tap mUiManager.restartPressed");
+        bothUntilBShows("Restarting/Message: The other player restarted");
+        b.Run("tap mUiManager.restartPressed");
+        bothUntil(() => mGameController.instance != null && mCoopGameController.getInstance().isPreviewShown() && roundReady());
+        Assert.Equal(0, mCloningManager.instance.getCloneCount());
+        Assert.Contains("CloneCount: 2/2", screen());
+
+        // the other copy quits: the disconnected dialog; its exit goes back to the lobby
+        string shown = screen();
+        Assert.Matches("TopPanel/Latency: [0-9]+", shown);
+        b.Quit();
+        for (int i = 0; i < 100 && !screen().Contains("Disconnected/Message"); i++) { StandInPlayer.RunFor(0.1f); System.Threading.Thread.Sleep(20); }
+        Assert.Contains("Disconnected/Message: The other player disconnected", screen());
+        GameRun.Type("tap mDisconnectedDialogManager.exit");
+        Assert.Equal(5, MainSceneManager.getCurrentBuildIndex());
     }
 
     /// <summary>The example as a child process on its own profile: typed commands in, what it prints out.</summary>
