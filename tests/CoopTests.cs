@@ -264,6 +264,39 @@ public class CoopTests : IDisposable
         Assert.Equal(5, MainSceneManager.getCurrentBuildIndex());
     }
 
+    [Fact]
+    public void CompletedTogetherSavesStarsAndCoinsAndShowsTheCoplayersRecord()
+    {
+        int coins = CurrencyManager.GetCurrentMoney();
+        startArenaTogether();
+        bothClone();
+
+        // Ann walks towards the enemies and shoots both down: the mission is won on both copies
+        GameRun.Type("tap UnitUIManager.goRight True", "tap UnitUIManager.goRight False", "tap UnitUIManager.shoot True");
+        bothUntil(() => screen().Contains("Completed/messageText: New highscore!"));
+        string shown = screen();
+        Assert.Contains("Completed/clonesUsedText: 2", shown);
+        Assert.Contains("Completed/coinsText: 200", shown);
+        bothUntilBShows("Completed/coinsText: 200");
+        Assert.Equal(3, mCoopLevelsProgressManager.getStarsAchieved(14));
+        Assert.Equal(2, mCoopLevelsProgressManager.getClonesRecord(14));
+        Assert.Equal(coins + 200, CurrencyManager.GetCurrentMoney());
+
+        // back in the lobby: the card with its stars and the progress; meeting again shows the co-player's record
+        GameRun.Type("tap mUiManager.exitPressed");
+        bTap("tap mUiManager.exitPressed");
+        bothUntil(() => MainSceneManager.getCurrentBuildIndex() == 5);
+        bothUntilBShows("Lobby/Progress: 33%");
+        Assert.Contains("Lobby/Progress: 33%", screen());
+        Assert.True(UnityEngine.Object.FindObjectsOfType<mCoopLevelCardController>()[0].transform.Find("Stars/star3").gameObject.activeSelf);
+        GameRun.Type("tap mCoopLevelCardController#0.clicked", "tap mCoopLevelDetailController.playWithRandomPlayer");
+        bTap("tap mCoopLevelCardController#0.clicked");
+        bTap("tap mCoopLevelDetailController.playWithRandomPlayer");
+        bothUntil(() => screen().Contains("LevelDetail/coClonesRecord: 2"));
+        Assert.True(GameObject.Find("Lobby/LevelDetail/CoRecord/star3") != null);
+        bothUntilBShows("LevelDetail/coClonesRecord: 2");
+    }
+
     /// <summary>The example as a child process on its own profile: typed commands in, what it prints out.</summary>
     sealed class Copy : IDisposable
     {
