@@ -186,6 +186,7 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool received = false;
+            // As in Unity, a disabled Behaviour still receives SendMessage (and so the physics messages).
             foreach (Component c in components.ToArray())
             {
                 Behaviour b = c as Behaviour;

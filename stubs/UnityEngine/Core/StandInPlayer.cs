@@ -42,6 +42,7 @@ namespace UnityEngine
             PlayerPrefs.reload();
             Time.reset();
             Input.reset();
+            Random.InitState(Random.DefaultSeed);
             fixedAccumulator = 0f;
             pendingScene = -1;
             busy = 0;
@@ -98,6 +99,7 @@ namespace UnityEngine
             while (posted.TryDequeue(out Action a)) guard(a);
             Time.advance(FrameTime);
             fixedAccumulator += Time.deltaTime;
+            // As in Unity, a new script's Start comes before its first FixedUpdate.
             forEachBehaviour(b => b.isActiveAndEnabled && !b.started, b => { b.started = true; callMessage(b, "Start"); });
             int steps = 0;
             while (fixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0f && steps++ < 10)
