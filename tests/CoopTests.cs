@@ -23,10 +23,11 @@ public class CoopTests : IDisposable
         server = StandInServer.Server.Start(0);
         StandInServer.Settings.Port = server.Port;
         StandInServer.Rooms.Start(0);
-        // copy B's phone: an account and a nickname kept, ads set, as after its first start
+        // copy B's phone: an account and a nickname kept, ads set and co-op open, as after its first starts
         data = GameRun.NewProfile("b");
         bId = login("bob@coop.test", "Bob");
         Singleton<mAdsManager>.Instance.setAdsOn(false);
+        Singleton<mUserProgressManager>.Instance.setMultiplayerUnlocked(true);
         PlayerPrefs.Save();
         Environment.SetEnvironmentVariable("STANDIN_PROFILE", "a");
         StandInPlayer.Reset();
