@@ -95,12 +95,6 @@ public class CoopTests : IDisposable
 
     static string screen() { return StandInConsole.Screen(); }
 
-    static T find<T>(string path) where T : Component
-    {
-        GameObject go = GameObject.Find(path);
-        return go == null ? null : go.GetComponent<T>();
-    }
-
     [Fact]
     public void LobbyShowsCardsWithStarsAndLocksAndProgress()
     {
