@@ -1,0 +1,213 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The co-op boss mission (the giant) with two copies: copy A here, copy B the example as a child process (see CoopTests).</summary>
+public class CoopBossTests : IDisposable
+{
+    readonly StandInServer.Server server;
+    readonly Copy b;
+
+    public CoopBossTests()
+    {
+        server = StandInServer.Server.Start(0);
+        StandInServer.Settings.Port = server.Port;
+        StandInServer.Rooms.Start(0);
+        // both phones have co-op open and the four stars that open the giant
+        string data = GameRun.NewProfile("b");
+        prepare("bob@boss.test", "Bob");
+        Environment.SetEnvironmentVariable("STANDIN_PROFILE", "a");
+        StandInPlayer.Reset();
+        prepare("ann@boss.test", "Ann");
+        b = new Copy(data, "b", server.Port, StandInServer.Rooms.Port);
+    }
+
+    /// <summary>Logs in (an account is made for a new e-mail) and sets the nickname, as the log-in dialog and nickname panel do.</summary>
+    static string login(string email, string nickname)
+    {
+        AccountManager.LoginResult result = AccountManager.LoginResult.WAITING;
+        AccountManager.Instance.loginWithEmail(email, "secret1", r => result = r);
+        for (int i = 0; i < 600 && result == AccountManager.LoginResult.WAITING; i++) StandInPlayer.Frame();
+        Assert.Equal(AccountManager.LoginResult.SUCCESS, result);
+        bool named = false;
+        Singleton<mPlayfabManager>.Instance.setNickame(nickname, r => named = true);
+        for (int i = 0; i < 600 && !named; i++) StandInPlayer.Frame();
+        return Singleton<mPlayfabManager>.Instance.getPlayfabId();
+    }
+
+    static void prepare(string email, string nickname)
+    {
+        login(email, nickname);
+        Singleton<mAdsManager>.Instance.setAdsOn(false);
+        Singleton<mUserProgressManager>.Instance.setMultiplayerUnlocked(true);
+        mCoopLevelsProgressManager.setLevelStarsAchieved(14, 2);
+        mCoopLevelsProgressManager.setLevelStarsAchieved(15, 2);
+        PlayerPrefs.Save();
+    }
+
+    public void Dispose()
+    {
+        b.Dispose();
+        ConnectionController.getInstance().LeaveRoomAndCancelMatchmaking();
+        StandInServer.Rooms.Stop();
+        server.Stop();
+        StandInPlayer.Reset();
+    }
+
+    /// <summary>Both copies run for the same game time, this copy frame by frame with a look after each frame.</summary>
+    void both(float seconds, Action eachFrame = null)
+    {
+        b.Send("wait " + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        for (int i = 0; i < seconds * 60; i++) { StandInPlayer.Frame(); eachFrame?.Invoke(); }
+        b.Read();
+    }
+
+    void bothUntil(Func<bool> done, Action eachFrame = null)
+    {
+        for (int i = 0; i < 120 && !done(); i++) both(0.5f, eachFrame);
+        Assert.True(done());
+    }
+
+    /// <summary>Copy B taps once the control is there on its side (its copy may be a little behind).</summary>
+    void bTap(string command)
+    {
+        string output = b.Run(command);
+        for (int i = 0; i < 20 && output.Contains("No active"); i++) { both(0.5f); output = b.Run(command); }
+        Assert.DoesNotContain("No active", output);
+    }
+
+    static int count<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectsOfType<T>().Length; }
+
+    /// <summary>The boss stage running on this copy.</summary>
+    static Type stage()
+    {
+        foreach (mBossStageController s in UnityEngine.Object.FindObjectsOfType<mBossStageController>())
+            if (s.enabled) return s.GetType();
+        return null;
+    }
+
+    [Fact]
+    public void TheGiantGoesThroughItsStagesOnBothCopiesAndFallsForBoth()
+    {
+        // a random match on the giant (Ann searches first: her room, she is host), both ready, on to the unit selection
+        GameRun.Start(5);
+        GameRun.Type("tap mCoopLevelCardController#2.clicked", "tap mCoopLevelDetailController.playWithRandomPlayer");
+        b.Run("wait 3", "tap MainMenuNavigator.GoPlayMulti", "tap mCoopLevelCardController#2.clicked", "tap mCoopLevelDetailController.playWithRandomPlayer");
+        bothUntil(() => ConnectionController.getInstance().getCoplayer() != null);
+        Assert.True(ConnectionController.getInstance().isHost());
+        GameRun.Type("tap mCoopLevelDetailController.setReadyPressed");
+        b.Send("tap mCoopLevelDetailController.setReadyPressed");
+        bothUntil(() => mGameController.instance != null && mCoopGameController.getInstance().isPreviewShown()
+            && GameObject.Find("UI/SceneWaiting") == null && GameObject.Find("UI/BuyPanel/UnitSelection") != null);
+        Assert.Equal(16, MainSceneManager.getCurrentBuildIndex());
+
+        // both clone the rifleman and hold the trigger; the giant's stages are followed on both copies until the end
+        List<Type> stages = new List<Type>();
+        HashSet<Type> seenOnB = new HashSet<Type>();
+        Action follow = () => { Type s = stage(); if (s != null && (stages.Count == 0 || stages[stages.Count - 1] != s)) stages.Add(s); };
+        GameRun.Type("tap mUnitCardManager#0.setSelected", "tap mUnitSelectionManager.selectionConfirmed");
+        follow();
+        bTap("tap mUnitCardManager#0.setSelected");
+        bTap("tap mUnitSelectionManager.selectionConfirmed");
+        bothUntil(() => count<mPlayerCharacter>() == 2, follow);
+        GameRun.Type("tap UnitUIManager.shoot True");
+        bTap("tap UnitUIManager.shoot True");
+        Type[] all = { typeof(mGiantWalkingToJumpStageController), typeof(mGiantJumpingToDestinationStageController),
+            typeof(mGiantMinionThrowStageController), typeof(mGiantCasualJumpStageController), typeof(mGiantFreeStageController) };
+        bothUntil(() =>
+        {
+            // copy B's stage: the one whose component there is enabled
+            foreach (Type s in all)
+                if (!seenOnB.Contains(s) && !b.Run("tap " + s.Name + ".get_enabled").Contains("No active")) seenOnB.Add(s);
+            return GameObject.Find("UI/Completed") != null || GameObject.Find("UI/Failed") != null;
+        }, follow);
+
+        Assert.Equal(new[] { all[0], all[1], all[2], all[3], all[4], all[3], all[0] }, stages.GetRange(0, 7));
+        Assert.Equal(5, seenOnB.Count);
+        // the minions the host's giant threw landed and took part
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<mMinionThrowContainer>(), c => !c.enabled);
+
+        // the giant fell: the mission is won on both copies
+        Assert.Contains("Completed/coinsText: 200", StandInConsole.Screen());
+        Assert.Contains("Completed/coinsText: 200", b.Run("screen"));
+        Assert.Equal(3, mCoopLevelsProgressManager.getStarsAchieved(16));
+    }
+
+    /// <summary>The example as a child process on its own profile: typed commands in, what it prints out.</summary>
+    sealed class Copy : IDisposable
+    {
+        readonly Process process;
+        readonly BlockingCollection<string> lines = new BlockingCollection<string>();
+        readonly StringBuilder all = new StringBuilder();
+        int marker;
+
+        public Copy(string data, string profile, int serverPort, int roomsPort)
+        {
+            string dir = AppContext.BaseDirectory;
+            string config = new DirectoryInfo(dir).Parent.Name;
+            string example = Path.GetFullPath(Path.Combine(dir, "..", "..", "..", "..", "example", "bin", config, "net10.0", "Example.dll"));
+            ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + example + "\"")
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                UseShellExecute = false,
+                WorkingDirectory = Path.GetDirectoryName(example)
+            };
+            start.Environment["STANDIN_DATA"] = data;
+            start.Environment["STANDIN_PROFILE"] = profile;
+            start.Environment["STANDIN_SERVER_PORT"] = serverPort.ToString();
+            start.Environment["STANDIN_ROOMS_PORT"] = roomsPort.ToString();
+            process = Process.Start(start);
+            process.OutputDataReceived += (s, e) => { if (e.Data != null) lines.Add(e.Data); else lines.CompleteAdding(); };
+            process.BeginOutputReadLine();
+        }
+
+        public void Send(params string[] commands)
+        {
+            foreach (string c in commands) process.StandardInput.WriteLine(c);
+            process.StandardInput.Flush();
+        }
+
+        /// <summary>Waits until the commands sent so far have run; returns what they printed.</summary>
+        public string Read()
+        {
+            string mark = "wait 0 #" + (++marker);
+            Send(mark);
+            StringBuilder output = new StringBuilder();
+            DateTime end = DateTime.UtcNow.AddSeconds(40);
+            while (true)
+            {
+                string line;
+                if (!lines.TryTake(out line, end - DateTime.UtcNow < TimeSpan.Zero ? TimeSpan.Zero : end - DateTime.UtcNow))
+                    throw new TimeoutException("copy B: no answer; it printed:\n" + all);
+                all.AppendLine(line);
+                if (line == "> " + mark) return output.ToString();
+                output.AppendLine(line);
+            }
+        }
+
+        /// <summary>Runs the commands on copy B and returns what they printed.</summary>
+        public string Run(params string[] commands)
+        {
+            Send(commands);
+            return Read();
+        }
+
+        public void Quit()
+        {
+            Send("quit");
+            process.WaitForExit(10000);
+        }
+
+        public void Dispose()
+        {
+            if (!process.HasExited) process.Kill(true);
+            process.Dispose();
+        }
+    }
+}
