@@ -7,7 +7,7 @@ using System.Text;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The co-op boss mission (the giant) with two copies: copy A here, copy B the example as a child process (see CoopTests).</summary>
+/// <summary>The co-op boss mission (the giant) with two copies: copy A here, copy B the example as a child process (as in CoopTests).</summary>
 public class CoopBossTests : IDisposable
 {
     readonly StandInServer.Server server;
@@ -18,7 +18,6 @@ public class CoopBossTests : IDisposable
         server = StandInServer.Server.Start(0);
         StandInServer.Settings.Port = server.Port;
         StandInServer.Rooms.Start(0);
-        // both phones have co-op open and the four stars that open the giant
         string data = GameRun.NewProfile("b");
         prepare("bob@boss.test", "Bob");
         Environment.SetEnvironmentVariable("STANDIN_PROFILE", "a");
@@ -27,8 +26,8 @@ public class CoopBossTests : IDisposable
         b = new Copy(data, "b", server.Port, StandInServer.Rooms.Port);
     }
 
-    /// <summary>Logs in (an account is made for a new e-mail) and sets the nickname, as the log-in dialog and nickname panel do.</summary>
-    static string login(string email, string nickname)
+    /// <summary>A phone after its first starts: logged in (a new account) with a nickname, ads set, co-op open, the four stars that open the giant.</summary>
+    static void prepare(string email, string nickname)
     {
         AccountManager.LoginResult result = AccountManager.LoginResult.WAITING;
         AccountManager.Instance.loginWithEmail(email, "secret1", r => result = r);
@@ -37,12 +36,6 @@ public class CoopBossTests : IDisposable
         bool named = false;
         Singleton<mPlayfabManager>.Instance.setNickame(nickname, r => named = true);
         for (int i = 0; i < 600 && !named; i++) StandInPlayer.Frame();
-        return Singleton<mPlayfabManager>.Instance.getPlayfabId();
-    }
-
-    static void prepare(string email, string nickname)
-    {
-        login(email, nickname);
         Singleton<mAdsManager>.Instance.setAdsOn(false);
         Singleton<mUserProgressManager>.Instance.setMultiplayerUnlocked(true);
         mCoopLevelsProgressManager.setLevelStarsAchieved(14, 2);
@@ -121,7 +114,7 @@ public class CoopBossTests : IDisposable
             typeof(mGiantMinionThrowStageController), typeof(mGiantCasualJumpStageController), typeof(mGiantFreeStageController) };
         bothUntil(() =>
         {
-            // copy B's stage: the one whose component there is enabled
+            // copy B's stages: a tap reaches a stage component there only while it is enabled
             foreach (Type s in all)
                 if (!seenOnB.Contains(s) && !b.Run("tap " + s.Name + ".get_enabled").Contains("No active")) seenOnB.Add(s);
             return GameObject.Find("UI/Completed") != null || GameObject.Find("UI/Failed") != null;
@@ -134,7 +127,9 @@ public class CoopBossTests : IDisposable
 
         // the giant fell: the mission is won on both copies
         Assert.Contains("Completed/coinsText: 200", StandInConsole.Screen());
-        Assert.Contains("Completed/coinsText: 200", b.Run("screen"));
+        string shown = b.Run("screen");
+        for (int i = 0; i < 20 && !shown.Contains("Completed/"); i++) { both(0.5f); shown = b.Run("screen"); }
+        Assert.Contains("Completed/coinsText: 200", shown);
         Assert.Equal(3, mCoopLevelsProgressManager.getStarsAchieved(16));
     }
 
@@ -196,12 +191,6 @@ public class CoopBossTests : IDisposable
         {
             Send(commands);
             return Read();
-        }
-
-        public void Quit()
-        {
-            Send("quit");
-            process.WaitForExit(10000);
         }
 
         public void Dispose()
