@@ -26,8 +26,8 @@ public class mEnemySpawnMachineController : mNetworkBehaviour {
 	}
 
 	private IEnumerator spawnRoutine () {
-		while (currentSpawn < enemiesToSpawn.Length) {
-			yield return new WaitForSeconds (enemiesToSpawn [currentSpawn].interval);
+		for (int i = 0; i < enemiesToSpawn.Length; i++) {
+			yield return new WaitForSeconds (enemiesToSpawn [i].interval);
 			sendSpawnMessage ();
 		}	
 	}
