@@ -84,10 +84,9 @@ public class CoopBossTests : IDisposable
         return null;
     }
 
-    [Fact]
-    public void TheGiantGoesThroughItsStagesOnBothCopiesAndFallsForBoth()
+    /// <summary>A random match on the giant (Ann searches first: her room, she is host), both ready, through the preview to the unit selection.</summary>
+    void startGiantTogether(Action duringPreview = null)
     {
-        // a random match on the giant (Ann searches first: her room, she is host), both ready, on to the unit selection
         GameRun.Start(5);
         GameRun.Type("tap mCoopLevelCardController#2.clicked", "tap mCoopLevelDetailController.playWithRandomPlayer");
         b.Run("wait 3", "tap MainMenuNavigator.GoPlayMulti", "tap mCoopLevelCardController#2.clicked", "tap mCoopLevelDetailController.playWithRandomPlayer");
@@ -95,9 +94,17 @@ public class CoopBossTests : IDisposable
         Assert.True(ConnectionController.getInstance().isHost());
         GameRun.Type("tap mCoopLevelDetailController.setReadyPressed");
         b.Send("tap mCoopLevelDetailController.setReadyPressed");
-        bothUntil(() => mGameController.instance != null && mCoopGameController.getInstance().isPreviewShown()
+        bothUntil(() => mGameController.instance != null);
+        duringPreview?.Invoke();
+        bothUntil(() => mCoopGameController.getInstance().isPreviewShown()
             && GameObject.Find("UI/SceneWaiting") == null && GameObject.Find("UI/BuyPanel/UnitSelection") != null);
         Assert.Equal(16, MainSceneManager.getCurrentBuildIndex());
+    }
+
+    [Fact]
+    public void TheGiantGoesThroughItsStagesOnBothCopiesAndFallsForBoth()
+    {
+        startGiantTogether();
 
         // both clone the rifleman and hold the trigger; the giant's stages are followed on both copies until the end
         List<Type> stages = new List<Type>();
@@ -131,6 +138,44 @@ public class CoopBossTests : IDisposable
         for (int i = 0; i < 20 && !shown.Contains("Completed/"); i++) { both(0.5f); shown = b.Run("screen"); }
         Assert.Contains("Completed/coinsText: 200", shown);
         Assert.Equal(3, mCoopLevelsProgressManager.getStarsAchieved(16));
+    }
+
+    [Fact]
+    public void TheRescuedHeroPlaysInCoopOnBothCopies()
+    {
+        // Ann has rescued the hero; in the mission she has the coins of his price (as earned in earlier rounds)
+        LevelsProgressManager.trackLevelCompleted(11, 1, 30f);
+        startGiantTogether(() => MoneyManager.instance.setMoney(300));
+
+        // Ann picks the hero card (after the rifleman's: the dearer), Bob the rifleman
+        Assert.Contains("Card(Clone)/unitName: Hero", StandInConsole.Screen());
+        GameRun.Type("tap mUnitCardManager#1.setSelected", "tap mUnitSelectionManager.selectionConfirmed");
+        bTap("tap mUnitCardManager#0.setSelected");
+        bTap("tap mUnitSelectionManager.selectionConfirmed");
+        bothUntil(() => count<mPlayerCharacter>() == 2);
+        mHeroUnitController hero = GameRun.Find<mHeroUnitController>();
+        Assert.True(hero.hasAuthority());
+        Assert.Equal(0, MoneyManager.instance.getMoney());
+        bTap("tap mHeroUnitController.get_enabled");
+
+        // the hero runs and shoots through his control panel
+        float x = hero.transform.position.x;
+        GameRun.Type("tap HeroUIManager.goRight True", "tap HeroUIManager.shoot True");
+        both(2);
+        Assert.True(hero.transform.position.x > x);
+        Assert.True(count<mAimedFriendlyBulletController>() > 0);
+
+        // both run into the pit; in the next round the hero comes back as his clone on both copies (Ann's own hero
+        // here, the co-player's there)
+        GameRun.Type("tap HeroUIManager.shoot False", "tap HeroUIManager.goRight False", "tap HeroUIManager.goLeft True");
+        bTap("tap UnitUIManager.goLeft True");
+        bothUntil(() => mCloningManager.instance.getCloneCount() == 2 && GameObject.Find("UI/SceneWaiting") == null && count<mPlayerCharacter>() == 0);
+        GameRun.Type("tap mUnitCardManager#0.setSelected", "tap mUnitSelectionManager.selectionConfirmed");
+        bTap("tap mUnitCardManager#0.setSelected");
+        bTap("tap mUnitSelectionManager.selectionConfirmed");
+        bothUntil(() => count<HeroCloneController>() == 1);
+        bTap("tap HeroCloneController.get_enabled");
+        bothUntil(() => GameRun.Find<HeroCloneController>().transform.position.x > 1f);
     }
 
     /// <summary>The example as a child process on its own profile: typed commands in, what it prints out.</summary>
