@@ -7,7 +7,8 @@ namespace UnityEngine
 {
     // An animation event declared on the Animator in the data: when `parameter` is set (a trigger, a bool set true,
     // an int or float changed), `method` is sent to the Animator's object after `delay` seconds; with `repeat` > 0 it is
-    // sent again every `repeat` seconds while that bool stays true.
+    // sent again every `repeat` seconds while that bool stays true. An event with no parameter is the default state's:
+    // it comes each time the Animator is enabled.
     [Serializable]
     public class AnimatorParameterEvent
     {
@@ -15,6 +16,8 @@ namespace UnityEngine
         public string method;
         public float delay;
         public float repeat;
+        // The clip also turns the object off at that time (a curve on its active state, as a panel's "out" clip has).
+        public bool deactivates;
     }
 
     public class Animator : Behaviour
@@ -105,7 +108,7 @@ namespace UnityEngine
             for (int i = 0; i < events.Count; i++)
             {
                 AnimatorParameterEvent ev = events[i];
-                if (ev == null || ev.parameter != parameter || string.IsNullOrEmpty(ev.method)) continue;
+                if (ev == null || (ev.parameter ?? string.Empty) != parameter || (string.IsNullOrEmpty(ev.method) && !ev.deactivates)) continue;
                 pending.RemoveAll(p => p.index == i);
                 pending.Add(new Pending { index = i, remaining = ev.delay });
             }
@@ -135,7 +138,8 @@ namespace UnityEngine
                 while (p.remaining <= 0f)
                 {
                     if (!isActiveAndEnabled) return;
-                    gameObject.SendMessage(ev.method, null, SendMessageOptions.DontRequireReceiver);
+                    if (!string.IsNullOrEmpty(ev.method)) gameObject.SendMessage(ev.method, null, SendMessageOptions.DontRequireReceiver);
+                    if (ev.deactivates && isActiveAndEnabled) gameObject.SetActive(false);
                     if (!pending.Contains(p)) break;
                     bool on;
                     if (ev.repeat > 0f && bools.TryGetValue(ev.parameter, out on) && on)
@@ -149,6 +153,12 @@ namespace UnityEngine
                     }
                 }
             }
+        }
+
+        // An enabled Animator plays its default state from the start: the events with no parameter are that clip's.
+        private void OnEnable()
+        {
+            schedule(string.Empty);
         }
 
         // A disabled Animator goes back to its defaults, as Unity's does.
