@@ -127,7 +127,7 @@ public class MenuTests
             Assert.NotNull(GameRun.Find<mNicknamePanelController>());
             GameRun.Type("tap UnityEngine.UI.InputField#0.set_text Ann", "tap mNicknamePanelController.setNickname");
             Assert.Equal("Ann", mPlayfabManager.Instance.getNickname());
-            Assert.True(GameRun.Find<mNicknamePanelController>().GetComponent<Animator>().GetBool("out"));
+            Assert.Null(GameRun.Find<mNicknamePanelController>()); // its "out" clip has taken it off the screen
 
             GameRun.NewProfile("bob");
             start();
