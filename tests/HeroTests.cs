@@ -1,0 +1,89 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The hero in a mission and its clone (jobs 13 and 18), and an equipped skin on a mission's unit (job 14).</summary>
+public class HeroTests
+{
+    private static string screen() { return GameRun.Type("screen"); }
+
+    private static void pick(int card)
+    {
+        GameRun.Type("tap UnitCardController#" + card + ".setSelected", "tap UnitSelectionController.selectionConfirmed", "wait 2");
+    }
+
+    private static void untilDied()
+    {
+        for (int i = 0; i < 120 && !screen().Contains("Your clone died"); i++) GameRun.Type("wait 0.5");
+        Assert.Contains("UI/DeathDialog/Title: Your clone died", screen());
+    }
+
+    private static UnitCardController card(int n)
+    {
+        return Object.FindObjectsOfType<UnitCardController>()[n];
+    }
+
+    [Fact]
+    public void TheHeroPickedInAMissionComesBackAsItsCloneInTheNextRound()
+    {
+        GameRun.NewProfile();
+        GameRun.Start(11); // the rescue mission frees the hero
+        GameRun.Type("wait 12");
+        pick(0);
+        GameRun.Type("tap UnitUIManager.shoot True", "tap UnitUIManager.goRight True", "wait 5", "tap UnitUIManager.goRight False", "wait 10");
+        Assert.Contains("UI/MissionCompleted/Title: Mission completed", screen());
+
+        StandInPlayer.Reset();
+        GameRun.Start(7);
+        GameRun.Type("wait 12");
+        Assert.Contains("UI/UnitSelection/Cards/Card(Clone)/Name: Hero", screen());
+        Assert.False(card(4).GetComponent<Toggle>().enabled); // 300 of the round's money; a round starts with none
+        pick(0);
+        GameRun.Type("tap UnitUIManager.goRight True", "wait 2", "tap UnitUIManager.goRight False");
+        untilDied();
+        MoneyManager.instance.setMoney(300); // the coins the earlier rounds brought in
+        GameRun.Type("tap DeathDialogController.nextRound");
+
+        UnitCardController heroCard = card(4);
+        Assert.Equal("Hero", heroCard.transform.Find("Name").GetComponent<Text>().text);
+        Assert.True(heroCard.GetComponent<Toggle>().enabled);
+        pick(4);
+        Assert.Contains("UI/TopPanel/Money: 0", screen());
+        HeroUnitController hero = GameRun.Find<HeroUnitController>();
+        Assert.Equal(69, hero.getUnitId());
+        GameRun.Type("tap HeroUIManager.shoot True", "tap HeroUIManager.goRight True", "wait 3", "tap HeroUIManager.shoot False");
+        untilDied();
+        float diedAt = hero.transform.position.x;
+        Assert.True(diedAt > 4);
+        GameRun.Type("tap DeathDialogController.nextRound");
+
+        pick(0);
+        HeroCloneController clone = GameRun.Find<HeroCloneController>();
+        Assert.NotNull(clone);
+        Assert.NotNull(clone.GetComponentInChildren<HeroWeaponController>());
+        GameRun.Type("wait 1");
+        Assert.True(clone.GetComponent<Animator>().GetBool("shooting"));
+        for (int i = 0; i < 120 && !clone.GetComponent<Animator>().GetBool("dead"); i++) GameRun.Type("wait 0.5");
+        Assert.True(clone.GetComponent<Animator>().GetBool("dead"));
+        Assert.Equal(diedAt, clone.transform.position.x, 1);
+    }
+
+    [Fact]
+    public void AnEquippedSkinShowsOnTheUnitSpawnedInAMission()
+    {
+        GameRun.NewProfile();
+        GameRun.Start(2);
+        GameRun.Type("tap SkinCardController#0.clicked", "tap ShopItemPurchaseConfirmationController.yes", "tap SkinCardController#0.clicked");
+        Assert.True(SkinsManager.Instance.isSkinEquipped(1));
+
+        StandInPlayer.Reset();
+        GameRun.Start(7);
+        GameRun.Type("wait 12");
+        pick(0);
+        HatSkinController head = GameRun.Find<PlayerCharacter>().GetComponentInChildren<HatSkinController>();
+        Assert.NotNull(head.transform.Find("afrohead(Clone)"));
+        Assert.False(head.GetComponent<SpriteRenderer>().enabled);
+        Assert.False(head.hat.GetComponent<SpriteRenderer>().enabled);
+    }
+}
