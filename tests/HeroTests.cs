@@ -34,15 +34,19 @@ public class HeroTests
         GameRun.Type("tap UnitUIManager.shoot True", "tap UnitUIManager.goRight True", "wait 5", "tap UnitUIManager.goRight False", "wait 10");
         Assert.Contains("UI/MissionCompleted/Title: Mission completed", screen());
 
+        HeroProgressManager progress = mUserProgressManager.Instance.getHeroProgress();
+        progress.EquipItem(ItemType.BODY, BodyItemSettings.getSettings().getBodyItem(204));     // the jetpack
+        progress.EquipItem(ItemType.WEAPON, WeaponItemSettings.getSettings().getWeaponItem(404)); // the sniper rifle
+
         StandInPlayer.Reset();
         GameRun.Start(7);
         GameRun.Type("wait 12");
-        Assert.Contains("UI/UnitSelection/Cards/Card(Clone)/Name: Hero", screen());
-        Assert.False(card(4).GetComponent<Toggle>().enabled); // 300 of the round's money; a round starts with none
+        Assert.Contains("UI/UnitSelection/Cards/Card(Clone)/PricePanel/Price: 370\nUI/UnitSelection/Cards/Card(Clone)/Name: Hero", screen());
+        Assert.False(card(4).GetComponent<Toggle>().enabled); // a round starts with no money
         pick(0);
         GameRun.Type("tap UnitUIManager.goRight True", "wait 2", "tap UnitUIManager.goRight False");
         untilDied();
-        MoneyManager.instance.setMoney(300); // the coins the earlier rounds brought in
+        MoneyManager.instance.setMoney(370); // the coins the earlier rounds brought in
         GameRun.Type("tap DeathDialogController.nextRound");
 
         UnitCardController heroCard = card(4);
@@ -52,7 +56,8 @@ public class HeroTests
         Assert.Contains("UI/TopPanel/Money: 0", screen());
         HeroUnitController hero = GameRun.Find<HeroUnitController>();
         Assert.Equal(69, hero.getUnitId());
-        GameRun.Type("tap HeroUIManager.shoot True", "tap HeroUIManager.goRight True", "wait 3", "tap HeroUIManager.shoot False");
+        GameRun.Type("tap HeroUIManager.shoot True", "tap HeroUIManager.changeAim 0.8", "tap HeroUIManager.goRight True", "wait 3",
+            "tap HeroUIManager.shoot False", "tap HeroUIManager.jumpUp True", "wait 1", "tap HeroUIManager.jumpUp False");
         untilDied();
         float diedAt = hero.transform.position.x;
         Assert.True(diedAt > 4);
@@ -64,6 +69,7 @@ public class HeroTests
         Assert.NotNull(clone.GetComponentInChildren<HeroWeaponController>());
         GameRun.Type("wait 1");
         Assert.True(clone.GetComponent<Animator>().GetBool("shooting"));
+        Assert.NotEmpty(Object.FindObjectsOfType<SniperBulletController>()); // the clone's rifle fires
         for (int i = 0; i < 120 && !clone.GetComponent<Animator>().GetBool("dead"); i++) GameRun.Type("wait 0.5");
         Assert.True(clone.GetComponent<Animator>().GetBool("dead"));
         Assert.Equal(diedAt, clone.transform.position.x, 1);
