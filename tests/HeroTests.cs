@@ -41,12 +41,12 @@ public class HeroTests
         StandInPlayer.Reset();
         GameRun.Start(7);
         GameRun.Type("wait 12");
-        Assert.Contains("UI/UnitSelection/Cards/Card(Clone)/PricePanel/Price: 370\nUI/UnitSelection/Cards/Card(Clone)/Name: Hero", screen());
+        Assert.Contains("UI/UnitSelection/Cards/Card(Clone)/PricePanel/Price: 120\nUI/UnitSelection/Cards/Card(Clone)/Name: Hero", screen());
         Assert.False(card(4).GetComponent<Toggle>().enabled); // a round starts with no money
         pick(0);
         GameRun.Type("tap UnitUIManager.goRight True", "wait 2", "tap UnitUIManager.goRight False");
         untilDied();
-        MoneyManager.instance.setMoney(370); // the coins the earlier rounds brought in
+        MoneyManager.instance.setMoney(120); // the coins the earlier rounds brought in
         GameRun.Type("tap DeathDialogController.nextRound");
 
         UnitCardController heroCard = card(4);

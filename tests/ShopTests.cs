@@ -93,7 +93,7 @@ public class ShopTests
         GameRun.Type("tap HeroItemDetailController.equip");
         Assert.Equal("+5", text("Stats/bonusAttack"));
         Assert.Equal("Aimed shot that goes through enemies", text("Stats/ability1Text"));
-        Assert.Equal("330", text("HeroDetail(Clone)/Price"));
+        Assert.Equal("80", text("HeroDetail(Clone)/Price"));
         HeroComposer preview = GameObject.Find("HeroDetail(Clone)").transform.Find("Preview/Hero").GetComponent<HeroComposer>();
         Assert.Equal("SniperRifle", preview.GetComponent<Animator>().runtimeAnimatorController.name);
         Assert.NotNull(preview.GetComponentInChildren<HeroSniperRifleController>());
