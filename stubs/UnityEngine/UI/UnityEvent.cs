@@ -46,6 +46,9 @@ namespace UnityEngine.Events
                 m.Invoke(c, hasArg ? new object[] { arg } : new object[0]);
                 return;
             }
+            // As in Unity's inspector, a call may target the GameObject itself (SetActive).
+            MethodInfo own = find(typeof(GameObject), hasArg ? 1 : 0);
+            if (own != null) { own.Invoke(target, hasArg ? new object[] { arg } : new object[0]); return; }
             Debug.LogError("UnityEvent: no method " + method + " on " + target.name);
         }
 
