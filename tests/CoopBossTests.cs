@@ -145,7 +145,7 @@ public class CoopBossTests : IDisposable
     {
         // Ann has rescued the hero; in the mission she has the coins of his price (as earned in earlier rounds)
         LevelsProgressManager.trackLevelCompleted(11, 1, 30f);
-        startGiantTogether(() => MoneyManager.instance.setMoney(300));
+        startGiantTogether(() => MoneyManager.instance.setMoney(Singleton<mUserProgressManager>.Instance.getHeroProgress().getCurrentHero().getBluePrice()));
 
         // Ann picks the hero card (after the rifleman's: the dearer), Bob the rifleman
         Assert.Contains("Card(Clone)/unitName: Hero", StandInConsole.Screen());
