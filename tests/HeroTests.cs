@@ -92,4 +92,29 @@ public class HeroTests
         Assert.False(head.GetComponent<SpriteRenderer>().enabled);
         Assert.False(head.hat.GetComponent<SpriteRenderer>().enabled);
     }
+    [Fact]
+    public void ItemsAreDiscoveredByAMissionsStarsAndByACoopLevel()
+    {
+        GameRun.NewProfile();
+        GameRun.Start(0); // the start tracks the items not yet discovered
+        GameRun.Type("tap MainMenuNavigator.GoToMissions", "tap MissionsSelectNavigator.GoToMission 11", "tap MissionsSelectNavigator.GoToMissionFinal", "wait 12");
+        pick(0);
+        GameRun.Type("tap UnitUIManager.shoot True", "tap UnitUIManager.goRight True", "wait 5", "tap UnitUIManager.goRight False", "wait 10");
+        Assert.Contains("UI/MissionCompleted/Title: Mission completed", screen());
+        Assert.True(mUserProgressManager.Instance.getHeroProgress().isItemDiscovered(104)); // the goggles: "The Rescue" with 2 stars
+
+        GameRun.Type("tap UiManager.exitPressed", "tap MissionsSelectNavigator.GoToShop", "tap HeroButtonController.clicked",
+            "tap HeroDetailController.chooseHead", "tap HeroItemSelectionCardController#1.clicked");
+        Assert.Contains("Selection/Detail/itemName: Sniper goggles", screen());
+        CurrencyManager.AddMoney(200);
+        GameRun.Type("tap HeroItemDetailController.equip");
+        Assert.Equal(0, CurrencyManager.GetCurrentMoney());
+        Assert.True(HeadItemSettings.getSettings().getHeadItem(104).isUnlocked());
+
+        GameRun.Type("tap HeroItemSelectionController.hideSelection", "tap HeroDetailController.chooseBody", "tap HeroItemSelectionCardController#1.clicked");
+        Assert.Contains("ToastMessage(Clone)/Message: Locked! / Complete \"The Co-op Arena\" (Cooperation mode)", screen());
+        mCoopLevelsProgressManager.trackLevelCompleted(14, 2); // what the co-op completed dialog records
+        GameRun.Type("tap HeroItemSelectionCardController#1.clicked");
+        Assert.Contains("Selection/Detail/itemName: Jetpack", screen());
+    }
 }
