@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Boss missions: Frederico's story, the airdrop, his stages and his defeat.</summary>
+/// <summary>Boss missions: Frederico's and the Contraption's stories, the airdrop, the stages and the boss's defeat.</summary>
 public class BossTests
 {
     [Fact]
@@ -25,5 +25,40 @@ public class BossTests
         Assert.True(GameObject.Find("UI/MissionCompleted").activeSelf);
         Assert.Equal(3, LevelsProgressManager.getStarsAchieved(12));
         Assert.False(unit.GetComponent<Animator>().GetBool("dead"));
+    }
+    private static void waitFor(System.Func<bool> done, float step = 0.5f)
+    {
+        for (int i = 0; i < 80 && !done(); i++) GameRun.Type("wait " + step.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        Assert.True(done());
+    }
+
+    [Fact]
+    public void TheContraptionTakesFredericoInThenFallsInItsCombatStageToTheRiflesShots()
+    {
+        GameRun.NewProfile();
+        GameRun.Start(13);
+        Assert.Contains("Behold the Contraption!", GameRun.Type("wait 1", "screen"));
+        GameRun.Type("tap CardTipsController.nextCard", "tap CardTipsController.nextCard");
+        waitFor(() => GameObject.Find("Frederico") == null); // he runs and jumps into the machine
+        Assert.True(GameRun.Find<ContraptionBossController>().GetComponent<Animator>().GetBool("driver"));
+        waitFor(() => SingleplayerGameController.getInstance().getCurrentRound() == 2); // the preview ends with a reload
+
+        GameRun.Type("tap UnitCardController#0.setSelected", "tap UnitSelectionController.selectionConfirmed");
+        waitFor(() => GameRun.Find<PlayerCharacter>() != null); // dropped by the flying machine
+        Assert.Equal(-20f, GameRun.Find<PlayerCharacter>().transform.position.x, 1);
+        Assert.True(GameRun.Find<ContraptionBossWalkStage>().enabled);
+        GameRun.Type("tap UnitUIManager.shoot True");
+        Transform bossHealth = GameObject.Find("Contraption").transform.Find("HealthBar/healthTriangle");
+        waitFor(() => GameRun.Find<ContraptionBossCombatStage>().enabled);
+        Assert.False(GameRun.Find<ContraptionBossWalkStage>().enabled);
+        Assert.True(bossHealth.localScale.y < 0.5f); // hit as it walked by
+
+        GameRun.Type("tap UnitUIManager.goLeft True", "tap UnitUIManager.goLeft False"); // out of the rockets' reach
+        waitFor(() => GameObject.Find("Contraption").transform.position.x < -14f, 0.25f); // it flies over to shoot to the right
+        GameRun.Type("tap UnitUIManager.goRight True", "tap UnitUIManager.goRight False");
+        waitFor(() => GameObject.Find("UI/MissionCompleted") != null);
+        Assert.NotNull(GameObject.Find("DestroyedContraption(Clone)"));
+        Assert.Equal(3, LevelsProgressManager.getStarsAchieved(13));
+        Assert.Contains("UI/MissionCompleted/CoinsEarned: 600", GameRun.Type("screen"));
     }
 }
