@@ -11,7 +11,7 @@ using Xunit;
 public class CoopBossTests : IDisposable
 {
     readonly StandInServer.Server server;
-    readonly Copy b;
+    readonly CoopTests.Copy b;
 
     public CoopBossTests()
     {
@@ -23,19 +23,13 @@ public class CoopBossTests : IDisposable
         Environment.SetEnvironmentVariable("STANDIN_PROFILE", "a");
         StandInPlayer.Reset();
         prepare("ann@boss.test", "Ann");
-        b = new Copy(data, "b", server.Port, StandInServer.Rooms.Port);
+        b = new CoopTests.Copy(data, "b", server.Port, StandInServer.Rooms.Port);
     }
 
     /// <summary>A phone after its first starts: logged in (a new account) with a nickname, ads set, co-op open, the four stars that open the giant.</summary>
     static void prepare(string email, string nickname)
     {
-        AccountManager.LoginResult result = AccountManager.LoginResult.WAITING;
-        AccountManager.Instance.loginWithEmail(email, "secret1", r => result = r);
-        for (int i = 0; i < 600 && result == AccountManager.LoginResult.WAITING; i++) StandInPlayer.Frame();
-        Assert.Equal(AccountManager.LoginResult.SUCCESS, result);
-        bool named = false;
-        Singleton<mPlayfabManager>.Instance.setNickame(nickname, r => named = true);
-        for (int i = 0; i < 600 && !named; i++) StandInPlayer.Frame();
+        CoopTests.login(email, nickname);
         Singleton<mAdsManager>.Instance.setAdsOn(false);
         Singleton<mUserProgressManager>.Instance.setMultiplayerUnlocked(true);
         mCoopLevelsProgressManager.setLevelStarsAchieved(14, 2);
@@ -176,72 +170,5 @@ public class CoopBossTests : IDisposable
         bothUntil(() => count<HeroCloneController>() == 1);
         bTap("tap HeroCloneController.get_enabled");
         bothUntil(() => GameRun.Find<HeroCloneController>().transform.position.x > 1f);
-    }
-
-    /// <summary>The example as a child process on its own profile: typed commands in, what it prints out.</summary>
-    sealed class Copy : IDisposable
-    {
-        readonly Process process;
-        readonly BlockingCollection<string> lines = new BlockingCollection<string>();
-        readonly StringBuilder all = new StringBuilder();
-        int marker;
-
-        public Copy(string data, string profile, int serverPort, int roomsPort)
-        {
-            string dir = AppContext.BaseDirectory;
-            string config = new DirectoryInfo(dir).Parent.Name;
-            string example = Path.GetFullPath(Path.Combine(dir, "..", "..", "..", "..", "example", "bin", config, "net10.0", "Example.dll"));
-            ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + example + "\"")
-            {
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-                UseShellExecute = false,
-                WorkingDirectory = Path.GetDirectoryName(example)
-            };
-            start.Environment["STANDIN_DATA"] = data;
-            start.Environment["STANDIN_PROFILE"] = profile;
-            start.Environment["STANDIN_SERVER_PORT"] = serverPort.ToString();
-            start.Environment["STANDIN_ROOMS_PORT"] = roomsPort.ToString();
-            process = Process.Start(start);
-            process.OutputDataReceived += (s, e) => { if (e.Data != null) lines.Add(e.Data); else lines.CompleteAdding(); };
-            process.BeginOutputReadLine();
-        }
-
-        public void Send(params string[] commands)
-        {
-            foreach (string c in commands) process.StandardInput.WriteLine(c);
-            process.StandardInput.Flush();
-        }
-
-        /// <summary>Waits until the commands sent so far have run; returns what they printed.</summary>
-        public string Read()
-        {
-            string mark = "wait 0 #" + (++marker);
-            Send(mark);
-            StringBuilder output = new StringBuilder();
-            DateTime end = DateTime.UtcNow.AddSeconds(40);
-            while (true)
-            {
-                string line;
-                if (!lines.TryTake(out line, end - DateTime.UtcNow < TimeSpan.Zero ? TimeSpan.Zero : end - DateTime.UtcNow))
-                    throw new TimeoutException("copy B: no answer; it printed:\n" + all);
-                all.AppendLine(line);
-                if (line == "> " + mark) return output.ToString();
-                output.AppendLine(line);
-            }
-        }
-
-        /// <summary>Runs the commands on copy B and returns what they printed.</summary>
-        public string Run(params string[] commands)
-        {
-            Send(commands);
-            return Read();
-        }
-
-        public void Dispose()
-        {
-            if (!process.HasExited) process.Kill(true);
-            process.Dispose();
-        }
     }
 }

@@ -37,7 +37,7 @@ public class CoopTests : IDisposable
     readonly string bId;
 
     /// <summary>Logs in (an account is made for a new e-mail) and sets the nickname, as the log-in dialog and nickname panel do.</summary>
-    static string login(string email, string nickname)
+    internal static string login(string email, string nickname)
     {
         AccountManager.LoginResult result = AccountManager.LoginResult.WAITING;
         AccountManager.Instance.loginWithEmail(email, "secret1", r => result = r);
@@ -293,7 +293,7 @@ public class CoopTests : IDisposable
     }
 
     /// <summary>The example as a child process on its own profile: typed commands in, what it prints out.</summary>
-    sealed class Copy : IDisposable
+    internal sealed class Copy : IDisposable
     {
         readonly Process process;
         readonly BlockingCollection<string> lines = new BlockingCollection<string>();
