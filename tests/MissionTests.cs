@@ -34,6 +34,7 @@ public class MissionTests
         Assert.Contains("UI/MissionCompleted/Title: Mission completed", screen());
         Assert.Equal(1, LevelsProgressManager.getStarsAchieved(6));
         Assert.Equal(100, CurrencyManager.GetCurrentMoney());
+        Assert.Contains("UI/MissionCompleted/Reward: Mission 1: 'The Machine' unlocked!", screen()); // its star opens the next mission
     }
 
     [Fact]
@@ -88,6 +89,7 @@ public class MissionTests
         string shown = screen();
         Assert.Contains("UI/MissionCompleted/Title: Mission completed", shown);
         Assert.Contains("UI/MissionCompleted/CoinsEarned: 200", shown);
+        Assert.Matches("UI/MissionCompleted/Reward: Mission [123]: '[^']+' unlocked!", shown); // three stars open the missions that need them
         Assert.Equal(3, LevelsProgressManager.getStarsAchieved(scene));
         Assert.Equal(1, LevelsProgressManager.getClonesRecord(scene));
         Assert.Equal(200, CurrencyManager.GetCurrentMoney());
