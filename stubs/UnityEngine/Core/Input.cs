@@ -13,7 +13,9 @@ namespace UnityEngine
         private static readonly HashSet<string> buttonsDown = new HashSet<string>();
         private static readonly HashSet<string> buttonsUp = new HashSet<string>();
 
-        public static int touchCount { get { return 0; } }
+        // Fingers held on the screen: a pointer down on a control button until its pointer up.
+        internal static int touches;
+        public static int touchCount { get { return touches; } }
 
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
         public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
@@ -44,6 +46,7 @@ namespace UnityEngine
             endFrame();
             axes.Clear();
             buttons.Clear();
+            touches = 0;
         }
     }
 }

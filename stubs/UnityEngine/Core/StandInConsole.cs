@@ -49,7 +49,13 @@ namespace UnityEngine
             return !StandInPlayer.quitRequested;
         }
 
-        /// <summary>`Type[#n].method args`: calls the method on the n-th active component of that type, as its button would.</summary>
+        /// <summary>
+        /// `Type[#n].method args`, the player's finger: fires the n-th active, interactable UI element (Button, Toggle,
+        /// Slider, InputField, EventTrigger) whose data or code wires `method` on a `Type` component (a fixed argument
+        /// in the wiring must be the one given): a Button is pressed, a Toggle or Slider set to the value given, an
+        /// InputField given the text, an EventTrigger's pointer event sent. An engine UI element or pointer handler
+        /// type itself (`UnityEngine.UI.Button#n.Press`, `Toggle#n.set_isOn true`) is acted on directly.
+        /// </summary>
         public static string Tap(string target, string args)
         {
             int dot = target.LastIndexOf('.');
@@ -60,34 +66,105 @@ namespace UnityEngine
             if (hash >= 0) { index = int.Parse(typeName.Substring(hash + 1)); typeName = typeName.Substring(0, hash); }
             Type type = DataLoader.findType(typeName);
             if (type == null) return "No type " + typeName;
-            List<Object> found = new List<Object>(StandInPlayer.findAll(type));
-            found.RemoveAll(o => o is Behaviour b && !b.isActiveAndEnabled);
-            if (index >= found.Count) return "No active " + typeName + " #" + index;
-            Object component = found[index];
             string[] parts = args.Length == 0 ? new string[0] : args.Split(' ');
+            if (typeof(UI.Selectable).IsAssignableFrom(type) || typeof(EventSystems.IEventSystemHandler).IsAssignableFrom(type))
+            {
+                List<Object> found = new List<Object>(StandInPlayer.findAll(type));
+                found.RemoveAll(o => !touchable((Component)o));
+                if (index < found.Count && call(found[index], method, args, parts)) return null;
+                return "No button calls " + typeName + "." + method;
+            }
+            foreach (Object o in StandInPlayer.findAll(typeof(MonoBehaviour)))
+            {
+                Component element = (Component)o;
+                if (!touchable(element)) continue;
+                foreach (var (ev, trigger) in events(element))
+                {
+                    if (!wires(ev, type, method, args)) continue;
+                    if (index-- > 0) break;
+                    StandInPlayer.guard(() => fire(element, trigger, args));
+                    return null;
+                }
+            }
+            if (Environment.GetEnvironmentVariable("TAP_LOG") != null) System.IO.File.AppendAllText(Environment.GetEnvironmentVariable("TAP_LOG"), typeName + "." + method + " " + args + " @" + UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex + "\n");
+            return "No button calls " + typeName + "." + method;
+        }
+
+        // An element a finger reaches: active, and interactable (an EventTrigger as the Selectable on its object is).
+        private static bool touchable(Component c)
+        {
+            if (c is UI.Selectable s) return s.IsActive() && s.interactable;
+            if (!(c is EventSystems.IEventSystemHandler) || !(c is Behaviour b) || !b.isActiveAndEnabled) return false;
+            UI.Selectable own = c.GetComponent<UI.Selectable>();
+            return own == null || own.interactable;
+        }
+
+        private static IEnumerable<(Events.UnityEventBase, object)> events(Component c)
+        {
+            switch (c)
+            {
+                case UI.Button b: yield return (b.onClick, null); break;
+                case UI.Toggle t: yield return (t.onValueChanged, null); break;
+                case UI.Slider s: yield return (s.onValueChanged, null); break;
+                case UI.InputField f: yield return (f.onValueChanged, null); break;
+                case EventSystems.EventTrigger e: foreach (var entry in e.triggers) yield return (entry.callback, entry.eventID); break;
+            }
+        }
+
+        private static bool wires(Events.UnityEventBase ev, Type type, string method, string args)
+        {
+            foreach (var (target, name, argument) in ev.wiring())
+            {
+                if (name != method) continue;
+                bool reaches = target is GameObject go ? go.GetComponent(type) != null : type.IsInstanceOfType(target);
+                if (reaches && (argument == null || args.Length == 0
+                    || string.Equals(Convert.ToString(argument, CultureInfo.InvariantCulture), args, StringComparison.OrdinalIgnoreCase))) return true;
+            }
+            return false;
+        }
+
+        // What a touch does to the element.
+        private static void fire(Component element, object trigger, string args)
+        {
+            switch (element)
+            {
+                case UI.Button b: call(b, "Press", "", new string[0]); break;
+                case UI.Toggle t: t.isOn = args.Length == 0 ? !t.isOn : bool.Parse(args); break;
+                case UI.Slider s: s.value = float.Parse(args, CultureInfo.InvariantCulture); break;
+                case UI.InputField f: f.text = args; break;
+                case EventSystems.EventTrigger e:
+                    EventSystems.PointerEventData data = new EventSystems.PointerEventData(EventSystems.EventSystem.current);
+                    if ((EventSystems.EventTriggerType)trigger == EventSystems.EventTriggerType.PointerDown) e.OnPointerDown(data);
+                    else if ((EventSystems.EventTriggerType)trigger == EventSystems.EventTriggerType.PointerUp) e.OnPointerUp(data);
+                    else e.OnPointerClick(data);
+                    break;
+            }
+        }
+
+        // Calls a method of the element itself by reflection; a pointer event's data is made for it.
+        private static bool call(Object component, string method, string args, string[] parts)
+        {
             foreach (MethodInfo m in component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {
                 ParameterInfo[] ps = m.GetParameters();
-                if (m.Name != method || (ps.Length != parts.Length && !(ps.Length == 1 && ps[0].ParameterType == typeof(string)))) continue;
+                bool pointer = ps.Length == 1 && ps[0].ParameterType == typeof(EventSystems.PointerEventData);
+                if (m.Name != method || (ps.Length != parts.Length && !pointer && !(ps.Length == 1 && ps[0].ParameterType == typeof(string)))) continue;
                 object[] values = new object[ps.Length];
                 for (int i = 0; i < ps.Length; i++)
                 {
-                    string text = ps.Length == 1 && ps[0].ParameterType == typeof(string) ? args : parts[i];
                     Type pt = ps[i].ParameterType;
-                    values[i] = pt.IsEnum ? Enum.Parse(pt, text, true) : Convert.ChangeType(text, pt, CultureInfo.InvariantCulture);
+                    string text = pointer ? null : ps.Length == 1 && pt == typeof(string) ? args : parts[i];
+                    values[i] = pointer ? new EventSystems.PointerEventData(EventSystems.EventSystem.current)
+                        : pt.IsEnum ? Enum.Parse(pt, text, true) : Convert.ChangeType(text, pt, CultureInfo.InvariantCulture);
                 }
                 StandInPlayer.guard(() =>
                 {
-                    try
-                    {
-                        object result = m.Invoke(component, values);
-                        if (result is System.Collections.IEnumerator e && component is MonoBehaviour mb) mb.StartCoroutine(e);
-                    }
+                    try { m.Invoke(component, values); }
                     catch (TargetInvocationException e) { throw e.InnerException; }
                 });
-                return null;
+                return true;
             }
-            return "No method " + method + " with " + parts.Length + " argument(s) on " + typeName;
+            return false;
         }
 
         /// <summary>Each active Text with its object's path, as the screen would show it.</summary>

@@ -71,6 +71,23 @@ namespace UnityEngine.Events
         // Calls wired in the scene/prefab data (Unity's inspector list).
         [SerializeField] protected List<PersistentCall> calls = new List<PersistentCall>();
 
+        // What the event reaches, for the typed `tap`: each call wired in the data (its target object, method and fixed
+        // argument, null for the event's own) and each listener added in code (its component, method and no argument).
+        internal IEnumerable<(object target, string method, object argument)> wiring()
+        {
+            if (calls != null)
+                foreach (PersistentCall call in calls)
+                    yield return (call.target, call.method, call.mode switch
+                    {
+                        PersistentListenerMode.Bool => call.boolArgument, PersistentListenerMode.Int => call.intArgument,
+                        PersistentListenerMode.Float => call.floatArgument, PersistentListenerMode.String => call.stringArgument,
+                        _ => null
+                    });
+            foreach (Delegate d in codeListeners()) yield return (d.Target, d.Method.Name, null);
+        }
+
+        internal abstract IEnumerable<Delegate> codeListeners();
+
         protected void invokePersistent(object arg, bool hasArg)
         {
             if (calls == null) return;
@@ -86,6 +103,8 @@ namespace UnityEngine.Events
     {
         [NonSerialized] private List<UnityAction> m_Listeners;
         private List<UnityAction> listeners { get { return m_Listeners ?? (m_Listeners = new List<UnityAction>()); } }
+
+        internal override IEnumerable<Delegate> codeListeners() { return listeners; }
 
         public void AddListener(UnityAction call)
         {
@@ -117,6 +136,8 @@ namespace UnityEngine.Events
     {
         [NonSerialized] private List<UnityAction<T0>> m_Listeners;
         private List<UnityAction<T0>> listeners { get { return m_Listeners ?? (m_Listeners = new List<UnityAction<T0>>()); } }
+
+        internal override IEnumerable<Delegate> codeListeners() { return listeners; }
 
         public void AddListener(UnityAction<T0> call)
         {
