@@ -36,8 +36,11 @@ namespace UnityEngine
                 case "screen": output.Write(Screen()); return true;
                 case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true)); break;
                 case "axis": Input.SetAxis(words[1], float.Parse(words[2], CultureInfo.InvariantCulture)); break;
-                case "press": Input.SetButton(words[1], true); break;
-                case "release": Input.SetButton(words[1], false); break;
+                case "press":
+                case "release":
+                    string missing = Hold(words[1], words[0] == "press");
+                    if (missing != null) { output.WriteLine(missing); return true; }
+                    break;
                 case "type": TouchScreenKeyboard.typedText = line.Trim().Substring(4).Trim(); break;
                 case "tap":
                     string error = Tap(words[1], line.Trim().Substring(line.Trim().IndexOf(words[1], StringComparison.Ordinal) + words[1].Length).Trim());
@@ -88,6 +91,19 @@ namespace UnityEngine
             }
             if (Environment.GetEnvironmentVariable("TAP_LOG") != null) System.IO.File.AppendAllText(Environment.GetEnvironmentVariable("TAP_LOG"), typeName + "." + method + " " + args + " @" + UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex + "\n");
             return "No button calls " + typeName + "." + method;
+        }
+
+        /// <summary>`press NAME` / `release NAME`: a finger down on (or up from) the control button, the active EventTrigger of the object NAME.</summary>
+        public static string Hold(string name, bool down)
+        {
+            foreach (Object o in StandInPlayer.findAll(typeof(EventSystems.EventTrigger)))
+            {
+                EventSystems.EventTrigger control = (EventSystems.EventTrigger)o;
+                if (control.gameObject.name != name || !touchable(control)) continue;
+                StandInPlayer.guard(() => fire(control, down ? EventSystems.EventTriggerType.PointerDown : EventSystems.EventTriggerType.PointerUp, ""));
+                return null;
+            }
+            return "No control button " + name;
         }
 
         // An element a finger reaches: active, and interactable (an EventTrigger as the Selectable on its object is).
