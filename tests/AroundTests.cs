@@ -27,7 +27,8 @@ public class AroundTests : IDisposable
 
     static void toMission(int level)
     {
-        GameRun.Type("tap MainMenuNavigator.GoToMissions", "tap MissionsSelectNavigator.GoToMission " + level, "tap MissionsSelectNavigator.GoToMissionFinal");
+        LevelsProgressManager.trackLevelCompleted(Level.TUTORIAL, 1, 60f); // a star opens the mission cards
+        GameRun.Type("tap MainMenuNavigator.GoToMissions", "tap LevelCardController#" + (level - Level.TUTORIAL) + ".clicked", "tap MissionsSelectNavigator.GoToMissionFinal");
     }
 
     [Fact]
@@ -42,7 +43,7 @@ public class AroundTests : IDisposable
         toMission(7);
         GameRun.Type("wait 4");
         Assert.Equal(2, count("unbeatableGuildLong")); // battle music, after the menu music faded out
-        GameRun.Type("tap UiManager.exitPressed", "wait 4");
+        GameRun.Type("tap UiManager.pausePressed", "tap UiManager.exitPressed", "wait 4");
         Assert.Equal(3, count("unbeatableGuildLong"));
         GameRun.Type("tap MissionsSelectNavigator.GoToShop", "tap MusicCardController#1.clicked");
         Assert.Equal(1, count("metal"));
@@ -53,16 +54,15 @@ public class AroundTests : IDisposable
         juggernaut.GetComponent<UnitVoiceController>().jumpUp(true);
         Assert.Equal(new[] { "1", "1" }, AudioSource.playedClips.Skip(AudioSource.playedClips.Count - 2));
 
-        GameRun.Type("tap ShopNavigator.openSettings");
-        GameRun.Find<MusicVolumeSliderController>().GetComponent<Slider>().value = 0.2f;
+        GameRun.Type("tap TopBarController.settingsPressed", "tap MusicVolumeSliderController.volumeChanged 0.2");
         Assert.Equal(0.1f, music.volume, 2);
-        GameRun.Find<MusicToggleManager>().GetComponent<Toggle>().isOn = false;
+        GameRun.Type("tap MusicToggleManager.changed false");
         Assert.True(music.mute);
-        GameRun.Find<SoundToggleManager>().GetComponent<Toggle>().isOn = false;
+        GameRun.Type("tap SoundToggleManager.changed false");
         int played = AudioSource.playedClips.Count;
         Singleton<mSfxManager>.Instance.playButtonClick();
         Assert.Equal(played, AudioSource.playedClips.Count);
-        GameRun.Find<SoundToggleManager>().GetComponent<Toggle>().isOn = true;
+        GameRun.Type("tap SoundToggleManager.changed true");
         Singleton<mSfxManager>.Instance.playButtonClick();
         Assert.Equal("click", AudioSource.playedClips.Last());
     }
@@ -75,15 +75,14 @@ public class AroundTests : IDisposable
         GameRun.NewProfile();
         GameRun.Start(0);
         GameRun.Type("wait 5", "tap AdsEnablingDialogController.enableAds True", "wait 2");
-        GameRun.Type("tap MainMenuNavigator.GoToMissions", "tap MissionsSelectNavigator.GoToMenu");
+        GameRun.Type("tap MainMenuNavigator.GoToMissions", "tap TopBarController.backPressed");
         Assert.Equal(0, interstitials(log)); // the first one waits the full interval
-        GameRun.Type("wait 600", "tap MainMenuNavigator.GoToMissions", "tap MissionsSelectNavigator.GoToMenu");
+        GameRun.Type("wait 600", "tap MainMenuNavigator.GoToMissions", "tap TopBarController.backPressed");
         Assert.Equal(1, interstitials(log));
-        GameRun.Type("tap MainMenuNavigator.GoToMissions", "tap MissionsSelectNavigator.GoToMenu");
+        GameRun.Type("tap MainMenuNavigator.GoToMissions", "tap TopBarController.backPressed");
         Assert.Equal(1, interstitials(log));
 
-        GameRun.Type("tap MainMenuNavigator.openSettings");
-        GameRun.Find<AdsToggleManager>().GetComponent<Toggle>().isOn = false;
+        GameRun.Type("tap TopBarController.settingsPressed", "tap AdsToggleManager.changed false");
         StandInPlayer.Reset();
         GameRun.Start(0);
         GameRun.Type("wait 5");
@@ -98,10 +97,11 @@ public class AroundTests : IDisposable
         GameRun.NewProfile();
         GameRun.Start(0);
         toMission(7);
-        GameRun.Type("wait 12", "tap UiManager.exitPressed", "wait 3", "tap MissionsSelectNavigator.GoToShop");
+        GameRun.Type("wait 12", "tap UiManager.pausePressed", "tap UiManager.exitPressed", "wait 3", "tap MissionsSelectNavigator.GoToShop");
         CurrencyManager.AddMoney(620);
         GameRun.Type("tap ShopCloneCardController#2.clicked", "tap UnitDetailDialogController.buyClicked", "tap ShopItemPurchaseConfirmationController.yes");
-        GameRun.Type("tap ShopNavigator.showQuests", "tap QuestsPanelController.newQuestVideo", "tap QuestsPanelController.newQuestVideo");
+        GameRun.Type("tap TopBarController.backPressed", "tap TopBarController.backPressed", "tap MainMenuNavigator.showQuests",
+            "tap QuestsPanelController.newQuestVideo", "tap QuestsPanelController.newQuestVideo");
         string events = log.ToString();
         Assert.Contains("GameAnalytics: progression Start:singleLevel:Machine score 0", events);
         Assert.Matches("GameAnalytics: resource Sink [0-9]+ coins unit:2", events);

@@ -60,17 +60,17 @@ public class FriendsTests : IDisposable
         Environment.SetEnvironmentVariable("STANDIN_FACEBOOK_ID", "ann.fb");
         firstStart("phone", "ann@facebook.test", "Ann");
         string account = Singleton<mPlayfabManager>.Instance.getPlayfabId();
-        GameRun.Type("tap MainMenuNavigator.openSettings", "tap FacebookLinkButtonController.linkAccount");
+        GameRun.Type("tap TopBarController.settingsPressed", "tap FacebookLinkButtonController.linkAccount");
         Assert.Contains("Message: Facebook account connected", screen());
         GameRun.Type("tap SettingsDialogController.hide");
 
         int coins = CurrencyManager.GetCurrentMoney();
         GameRun.Type("tap FacebookShareButtonController.clicked");
         Assert.Equal(coins + 100, CurrencyManager.GetCurrentMoney());
-        Assert.Contains("No active FacebookShareButtonController", GameRun.Type("tap FacebookShareButtonController.clicked"));
+        Assert.Contains("No button calls FacebookShareButtonController", GameRun.Type("tap FacebookShareButtonController.clicked"));
         StandInPlayer.Reset();
         GameRun.Start(0);
-        Assert.Contains("No active FacebookShareButtonController", GameRun.Type("tap FacebookShareButtonController.clicked"));
+        Assert.Contains("No button calls FacebookShareButtonController", GameRun.Type("tap FacebookShareButtonController.clicked"));
         Assert.Equal(coins + 100, CurrencyManager.GetCurrentMoney());
 
         GameRun.NewProfile("new-phone");

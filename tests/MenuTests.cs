@@ -151,7 +151,7 @@ public class MenuTests
         GameRun.Type("key Escape");
         Assert.False(exitPanel.activeSelf);
 
-        GameRun.Find<ButtonLocker>().GetComponent<Button>().onClick.Invoke();
+        GameRun.Type("tap ButtonLocker.showLockMessage");
         Assert.Contains("Message: locked / Complete \"Prolog\" first", screen());
 
         GameRun.Type("tap MainMenuNavigator.GoPlayMulti", "tap mMultiplayerLockedPanelController.unlock");
@@ -189,11 +189,8 @@ public class MenuTests
     {
         startOfflineMenu("settings");
         GameRun.Type("tap TopBarController.settingsPressed");
-        GameRun.Find<MusicToggleManager>().GetComponent<Toggle>().isOn = false;
-        GameRun.Find<SoundToggleManager>().GetComponent<Toggle>().isOn = false;
-        GameRun.Find<AdsToggleManager>().GetComponent<Toggle>().isOn = true;
-        GameRun.Find<MusicVolumeSliderController>().GetComponent<Slider>().value = 0.2f;
-        GameRun.Find<SfxVolumeSliderController>().GetComponent<Slider>().value = 0.3f;
+        GameRun.Type("tap MusicToggleManager.changed false", "tap SoundToggleManager.changed false", "tap AdsToggleManager.changed true",
+            "tap MusicVolumeSliderController.volumeChanged 0.2", "tap SfxVolumeSliderController.volumeChanged 0.3");
 
         StandInPlayer.Reset();
         start();

@@ -10,6 +10,7 @@ public class QuestTests
     public void AQuestOfEachKindComesProgressesFromPlayCompletesAndPays()
     {
         GameRun.NewProfile();
+        LevelsProgressManager.trackLevelCompleted(Level.TUTORIAL, 1, 60f); // the prologue opens the quests button
         GameRun.Start(0);
         // The first mission won after the prologue makes the first quest due at once.
         Singleton<GlobalCallbacksManager>.Instance.singleplayerGameCompleted(7, new List<int> { 0 }, 60f);
