@@ -96,8 +96,9 @@ public class HeroTests
     public void ItemsAreDiscoveredByAMissionsStarsAndByACoopLevel()
     {
         GameRun.NewProfile();
+        LevelsProgressManager.trackLevelCompleted(Level.TUTORIAL, 1, 60f); // a star opens the mission cards
         GameRun.Start(0); // the start tracks the items not yet discovered
-        GameRun.Type("tap MainMenuNavigator.GoToMissions", "tap MissionsSelectNavigator.GoToMission 11", "tap MissionsSelectNavigator.GoToMissionFinal", "wait 12");
+        GameRun.Type("tap MainMenuNavigator.GoToMissions", "tap LevelCardController#5.clicked", "tap MissionsSelectNavigator.GoToMissionFinal", "wait 12");
         pick(0);
         GameRun.Type("tap UnitUIManager.shoot True", "tap UnitUIManager.goRight True", "wait 5", "tap UnitUIManager.goRight False", "wait 10");
         Assert.Contains("UI/MissionCompleted/Title: Mission completed", screen());
