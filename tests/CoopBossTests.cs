@@ -64,8 +64,8 @@ public class CoopBossTests : IDisposable
     void bTap(string command)
     {
         string output = b.Run(command);
-        for (int i = 0; i < 20 && output.Contains("No active"); i++) { both(0.5f); output = b.Run(command); }
-        Assert.DoesNotContain("No active", output);
+        for (int i = 0; i < 20 && CoopTests.missed(output); i++) { both(0.5f); output = b.Run(command); }
+        Assert.False(CoopTests.missed(output), output);
     }
 
     static int count<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectsOfType<T>().Length; }
@@ -78,14 +78,15 @@ public class CoopBossTests : IDisposable
         return null;
     }
 
-    /// <summary>A random match on the giant (Ann searches first: her room, she is host), both ready, through the preview to the unit selection.</summary>
-    void startGiantTogether(Action duringPreview = null)
+    /// <summary>A random match on the giant (who searches first has the room and is host), both ready, through the preview to the unit selection.</summary>
+    void startGiantTogether(Action duringPreview = null, bool bobHosts = false)
     {
         GameRun.Start(5);
+        if (bobHosts) b.Run("wait 3", "tap MainMenuNavigator.GoPlayMulti", "tap mCoopLevelCardController#2.clicked", "tap mCoopLevelDetailController.playWithRandomPlayer", "wait 2");
         GameRun.Type("tap mCoopLevelCardController#2.clicked", "tap mCoopLevelDetailController.playWithRandomPlayer");
-        b.Run("wait 3", "tap MainMenuNavigator.GoPlayMulti", "tap mCoopLevelCardController#2.clicked", "tap mCoopLevelDetailController.playWithRandomPlayer");
+        if (!bobHosts) b.Run("wait 3", "tap MainMenuNavigator.GoPlayMulti", "tap mCoopLevelCardController#2.clicked", "tap mCoopLevelDetailController.playWithRandomPlayer");
         bothUntil(() => ConnectionController.getInstance().getCoplayer() != null);
-        Assert.True(ConnectionController.getInstance().isHost());
+        Assert.Equal(!bobHosts, ConnectionController.getInstance().isHost());
         GameRun.Type("tap mCoopLevelDetailController.setReadyPressed");
         b.Send("tap mCoopLevelDetailController.setReadyPressed");
         bothUntil(() => mGameController.instance != null);
@@ -98,32 +99,25 @@ public class CoopBossTests : IDisposable
     [Fact]
     public void TheGiantGoesThroughItsStagesOnBothCopiesAndFallsForBoth()
     {
-        startGiantTogether();
+        // Bob hosts: his giant leads, Ann's follows it by his messages
+        startGiantTogether(null, true);
 
-        // both clone the rifleman and hold the trigger; the giant's stages are followed on both copies until the end
+        // both clone the rifleman and hold the trigger; the giant's stages are followed on Ann's copy until the end
         List<Type> stages = new List<Type>();
-        HashSet<Type> seenOnB = new HashSet<Type>();
         Action follow = () => { Type s = stage(); if (s != null && (stages.Count == 0 || stages[stages.Count - 1] != s)) stages.Add(s); };
         GameRun.Type("tap mUnitCardManager#0.setSelected", "tap mUnitSelectionManager.selectionConfirmed");
         follow();
         bTap("tap mUnitCardManager#0.setSelected");
         bTap("tap mUnitSelectionManager.selectionConfirmed");
         bothUntil(() => count<mPlayerCharacter>() == 2, follow);
-        GameRun.Type("tap UnitUIManager.shoot True");
-        bTap("tap UnitUIManager.shoot True");
+        GameRun.Type("press Shoot");
+        bTap("press Shoot");
         Type[] all = { typeof(mGiantWalkingToJumpStageController), typeof(mGiantJumpingToDestinationStageController),
             typeof(mGiantMinionThrowStageController), typeof(mGiantCasualJumpStageController), typeof(mGiantFreeStageController) };
-        bothUntil(() =>
-        {
-            // copy B's stages: a tap reaches a stage component there only while it is enabled
-            foreach (Type s in all)
-                if (!seenOnB.Contains(s) && !b.Run("tap " + s.Name + ".get_enabled").Contains("No active")) seenOnB.Add(s);
-            return GameObject.Find("UI/Completed") != null || GameObject.Find("UI/Failed") != null;
-        }, follow);
+        bothUntil(() => GameObject.Find("UI/Completed") != null || GameObject.Find("UI/Failed") != null, follow);
 
         Assert.Equal(new[] { all[0], all[1], all[2], all[3], all[4], all[3], all[0] }, stages.GetRange(0, 7));
-        Assert.Equal(5, seenOnB.Count);
-        // the minions the host's giant threw landed and took part
+        // the minions the giant threw (as many as the host's giant told) landed and took part
         Assert.Contains(UnityEngine.Object.FindObjectsOfType<mMinionThrowContainer>(), c => !c.enabled);
 
         // the giant fell: the mission is won on both copies
@@ -150,25 +144,22 @@ public class CoopBossTests : IDisposable
         mHeroUnitController hero = GameRun.Find<mHeroUnitController>();
         Assert.True(hero.hasAuthority());
         Assert.Equal(0, MoneyManager.instance.getMoney());
-        bTap("tap mHeroUnitController.get_enabled");
 
         // the hero runs and shoots through his control panel
         float x = hero.transform.position.x;
-        GameRun.Type("tap HeroUIManager.goRight True", "tap HeroUIManager.shoot True");
+        GameRun.Type("press Right", "press Plain");
         both(2);
         Assert.True(hero.transform.position.x > x);
         Assert.True(count<mAimedFriendlyBulletController>() > 0);
 
-        // both run into the pit; in the next round the hero comes back as his clone on both copies (Ann's own hero
-        // here, the co-player's there)
-        GameRun.Type("tap HeroUIManager.shoot False", "tap HeroUIManager.goRight False", "tap HeroUIManager.goLeft True");
-        bTap("tap UnitUIManager.goLeft True");
+        // both run into the pit; in the next round the hero comes back as his clone
+        GameRun.Type("release Plain", "release Right", "press Left");
+        bTap("press Left");
         bothUntil(() => mCloningManager.instance.getCloneCount() == 2 && GameObject.Find("UI/SceneWaiting") == null && count<mPlayerCharacter>() == 0);
         GameRun.Type("tap mUnitCardManager#0.setSelected", "tap mUnitSelectionManager.selectionConfirmed");
         bTap("tap mUnitCardManager#0.setSelected");
         bTap("tap mUnitSelectionManager.selectionConfirmed");
         bothUntil(() => count<HeroCloneController>() == 1);
-        bTap("tap HeroCloneController.get_enabled");
         bothUntil(() => GameRun.Find<HeroCloneController>().transform.position.x > 1f);
     }
 }

@@ -89,9 +89,11 @@ public class CoopTests : IDisposable
     void bTap(string command)
     {
         string output = b.Run(command);
-        for (int i = 0; i < 20 && output.Contains("No active"); i++) { both(0.5f); output = b.Run(command); }
-        Assert.DoesNotContain("No active", output);
+        for (int i = 0; i < 20 && missed(output); i++) { both(0.5f); output = b.Run(command); }
+        Assert.False(missed(output), output);
     }
+
+    internal static bool missed(string output) { return output.Contains("No button calls") || output.Contains("No control button"); }
 
     static string screen() { return StandInConsole.Screen(); }
 
@@ -156,7 +158,7 @@ public class CoopTests : IDisposable
         Assert.Contains("FriendCard(Clone)/Name: Bob", screen());
         GameRun.Type("tap FriendCardController.selected");
         both(6);
-        string invitations = b.Run("tap Button#0.Press", "screen");
+        string invitations = b.Run("tap mInvitationsPanelController.show", "screen");
         Assert.Contains("Invitation(Clone)/coplayerName: Ann", invitations);
         Assert.Contains("Invitation(Clone)/missionName: The Co-op Arena", invitations);
         b.Send("tap mInvitationCardController.accept");
@@ -205,8 +207,8 @@ public class CoopTests : IDisposable
     void bothRunIntoThePit(bool lastRound = false)
     {
         int clones = mCloningManager.instance.getCloneCount();
-        GameRun.Type("tap UnitUIManager.goLeft True");
-        bTap("tap UnitUIManager.goLeft True");
+        GameRun.Type("press Left");
+        bTap("press Left");
         if (!lastRound) bothUntil(() => mCloningManager.instance.getCloneCount() == clones + 2 && roundReady());
     }
 
@@ -218,13 +220,13 @@ public class CoopTests : IDisposable
         Assert.Equal(2, count<mPlayerCharacter>());
 
         // both move and shoot, each seen on the other copy
-        GameRun.Type("tap UnitUIManager.goRight True");
-        bTap("tap UnitUIManager.goLeft True");
-        bTap("tap UnitUIManager.shoot True");
+        GameRun.Type("press Right");
+        bTap("press Left");
+        bTap("press Shoot");
         Assert.True(unit(true).transform.position.x > 3f);
         bothUntil(() => unit(false).transform.position.x < -3f && unit(false).GetComponent<Animator>().GetBool("shooting"));
-        GameRun.Type("tap UnitUIManager.goRight False");
-        bTap("tap UnitUIManager.shoot False");
+        GameRun.Type("release Right");
+        bTap("release Shoot");
 
         // both die; the next round brings both back as clones
         bothRunIntoThePit();
@@ -267,7 +269,7 @@ public class CoopTests : IDisposable
         bothClone();
 
         // Ann walks towards the enemies and shoots both down: the mission is won on both copies
-        GameRun.Type("tap UnitUIManager.goRight True", "tap UnitUIManager.goRight False", "tap UnitUIManager.shoot True");
+        GameRun.Type("press Right", "release Right", "press Shoot");
         bothUntil(() => screen().Contains("Completed/messageText: New highscore!"));
         string shown = screen();
         Assert.Contains("Completed/clonesUsedText: 2", shown);
