@@ -251,10 +251,14 @@ public class CoopTests : IDisposable
         Assert.Equal(0, mCloningManager.instance.getCloneCount());
         Assert.Contains("CloneCount: 2/2", screen());
 
-        // the other copy quits: the disconnected dialog; its exit goes back to the lobby
+        // the other player exits through the options (back to his lobby): the disconnected dialog here; its exit
+        // goes back to the lobby
         string shown = screen();
         Assert.Matches("TopPanel/Latency: [0-9]+", shown);
-        b.Quit();
+        bTap("tap mUiManager.pausePressed");
+        Assert.Contains("Options/levelNameText: The Co-op Arena", b.Run("screen"));
+        bTap("tap mUiManager.exitPressed");
+        bothUntilBShows("Lobby/Progress");
         for (int i = 0; i < 100 && !screen().Contains("Disconnected/Message"); i++) { StandInPlayer.RunFor(0.1f); System.Threading.Thread.Sleep(20); }
         Assert.Contains("Disconnected/Message: The other player disconnected", screen());
         GameRun.Type("tap mDisconnectedDialogManager.exit");
