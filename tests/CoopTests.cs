@@ -117,6 +117,8 @@ public class CoopTests : IDisposable
 
         GameRun.Type("tap mCoopLevelCardController#2.clicked");
         Assert.Contains("LockedDialog/starsLeft: 2", screen());
+        GameRun.Type("tap MissionLockedDialogController.hide");
+        Assert.DoesNotContain("LockedDialog", screen());
         GameRun.Type("tap mCoopLevelCardController#0.clicked");
         shown = screen();
         Assert.Contains("COOPERATION MODE / Co-op 1", shown);
