@@ -89,9 +89,11 @@ public class CoopTests : IDisposable
     void bTap(string command)
     {
         string output = b.Run(command);
-        for (int i = 0; i < 20 && output.Contains("No active"); i++) { both(0.5f); output = b.Run(command); }
-        Assert.DoesNotContain("No active", output);
+        for (int i = 0; i < 20 && missed(output); i++) { both(0.5f); output = b.Run(command); }
+        Assert.False(missed(output), output);
     }
+
+    internal static bool missed(string output) { return output.Contains("No button calls") || output.Contains("No control button"); }
 
     static string screen() { return StandInConsole.Screen(); }
 
@@ -115,6 +117,8 @@ public class CoopTests : IDisposable
 
         GameRun.Type("tap mCoopLevelCardController#2.clicked");
         Assert.Contains("LockedDialog/starsLeft: 2", screen());
+        GameRun.Type("tap MissionLockedDialogController.hide");
+        Assert.DoesNotContain("LockedDialog", screen());
         GameRun.Type("tap mCoopLevelCardController#0.clicked");
         shown = screen();
         Assert.Contains("COOPERATION MODE / Co-op 1", shown);
@@ -156,7 +160,7 @@ public class CoopTests : IDisposable
         Assert.Contains("FriendCard(Clone)/Name: Bob", screen());
         GameRun.Type("tap FriendCardController.selected");
         both(6);
-        string invitations = b.Run("tap Button#0.Press", "screen");
+        string invitations = b.Run("tap mInvitationsPanelController.show", "screen");
         Assert.Contains("Invitation(Clone)/coplayerName: Ann", invitations);
         Assert.Contains("Invitation(Clone)/missionName: The Co-op Arena", invitations);
         b.Send("tap mInvitationCardController.accept");
@@ -205,8 +209,8 @@ public class CoopTests : IDisposable
     void bothRunIntoThePit(bool lastRound = false)
     {
         int clones = mCloningManager.instance.getCloneCount();
-        GameRun.Type("tap UnitUIManager.goLeft True");
-        bTap("tap UnitUIManager.goLeft True");
+        GameRun.Type("press Left");
+        bTap("press Left");
         if (!lastRound) bothUntil(() => mCloningManager.instance.getCloneCount() == clones + 2 && roundReady());
     }
 
@@ -218,13 +222,13 @@ public class CoopTests : IDisposable
         Assert.Equal(2, count<mPlayerCharacter>());
 
         // both move and shoot, each seen on the other copy
-        GameRun.Type("tap UnitUIManager.goRight True");
-        bTap("tap UnitUIManager.goLeft True");
-        bTap("tap UnitUIManager.shoot True");
+        GameRun.Type("press Right");
+        bTap("press Left");
+        bTap("press Shoot");
         Assert.True(unit(true).transform.position.x > 3f);
         bothUntil(() => unit(false).transform.position.x < -3f && unit(false).GetComponent<Animator>().GetBool("shooting"));
-        GameRun.Type("tap UnitUIManager.goRight False");
-        bTap("tap UnitUIManager.shoot False");
+        GameRun.Type("release Right");
+        bTap("release Shoot");
 
         // both die; the next round brings both back as clones
         bothRunIntoThePit();
@@ -249,10 +253,14 @@ public class CoopTests : IDisposable
         Assert.Equal(0, mCloningManager.instance.getCloneCount());
         Assert.Contains("CloneCount: 2/2", screen());
 
-        // the other copy quits: the disconnected dialog; its exit goes back to the lobby
+        // the other player exits through the options (back to his lobby): the disconnected dialog here; its exit
+        // goes back to the lobby
         string shown = screen();
         Assert.Matches("TopPanel/Latency: [0-9]+", shown);
-        b.Quit();
+        bTap("tap mUiManager.pausePressed");
+        Assert.Contains("Options/levelNameText: The Co-op Arena", b.Run("screen"));
+        bTap("tap mUiManager.exitPressed");
+        bothUntilBShows("Lobby/Progress");
         for (int i = 0; i < 100 && !screen().Contains("Disconnected/Message"); i++) { StandInPlayer.RunFor(0.1f); System.Threading.Thread.Sleep(20); }
         Assert.Contains("Disconnected/Message: The other player disconnected", screen());
         GameRun.Type("tap mDisconnectedDialogManager.exit");
@@ -267,7 +275,7 @@ public class CoopTests : IDisposable
         bothClone();
 
         // Ann walks towards the enemies and shoots both down: the mission is won on both copies
-        GameRun.Type("tap UnitUIManager.goRight True", "tap UnitUIManager.goRight False", "tap UnitUIManager.shoot True");
+        GameRun.Type("press Right", "release Right", "press Shoot");
         bothUntil(() => screen().Contains("Completed/messageText: New highscore!"));
         string shown = screen();
         Assert.Contains("Completed/clonesUsedText: 2", shown);
