@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-public class mBellyBlasterController : mHeroBodyController
+public class mBellyBlasterController : mHeroBodyController, Speciable
 {
     [SerializeField]
     private LaserBullet laser;

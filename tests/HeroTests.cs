@@ -117,4 +117,47 @@ public class HeroTests
         GameRun.Type("tap HeroItemSelectionCardController#1.clicked");
         Assert.Contains("Selection/Detail/itemName: Jetpack", screen());
     }
+
+    /// <summary>Buys and equips a body and a weapon in the hero detail (cards by their place in the genotype's list) and tries them in the showroom.</summary>
+    private static GameObject tryItems(int body, int weapon)
+    {
+        GameRun.Type("tap HeroDetailController.chooseBody", "tap HeroItemSelectionCardController#" + body + ".clicked", "tap HeroItemDetailController.equip", "tap HeroItemDetailController.equip",
+            "tap HeroDetailController.chooseWeapon", "tap HeroItemSelectionCardController#" + weapon + ".clicked", "tap HeroItemDetailController.equip", "tap HeroItemDetailController.equip",
+            "tap HeroDetailController.tryInShowroom", "wait 1");
+        return ShowroomController.instance.unit;
+    }
+
+    private static float dummyHealth() { return GameObject.Find("TrainingDummy").transform.Find("HealthBar/healthTriangle").localScale.y; }
+
+    [Fact]
+    public void TheSpecialBodiesAndWeaponsAreBoughtEquippedAndTriedInTheShowroom()
+    {
+        GameRun.NewProfile();
+        GameRun.Start(2);
+        LevelsProgressManager.trackLevelCompleted(11, 1, 30f);
+        CurrencyManager.AddMoney(700 + 700 + 800 + 350 + 400);
+        GameRun.Type("tap HeroButtonController.clicked");
+
+        GameObject hero = tryItems(2, 2); // the belly blaster and the laser rifle
+        Assert.NotNull(hero.GetComponentInChildren<BellyBlasterController>());
+        GameRun.Type("press Special", "release Special", "wait 1");
+        Assert.True(dummyHealth() < 1f && dummyHealth() > 0f); // the belly's beam burns the dummy
+        GameRun.Type("wait 2", "press Cooldown", "release Cooldown", "wait 2");
+        Assert.Equal(24, GameObject.Find("TrainingDummy").layer); // the rifle's beam finishes it
+
+        GameRun.Type("tap ShowroomUiManager.exitPressed");
+        hero = tryItems(3, 3); // the MK armor and the aimed assault rifle
+        GameObject shield = hero.GetComponentInChildren<MKArmorHeroBodyController>().transform.Find("ForceShield").gameObject;
+        Assert.NotNull(hero.GetComponentInChildren<HeroAimedWeaponController>());
+        GameRun.Type("press Special", "release Special");
+        Assert.True(shield.activeSelf);
+        GameRun.Type("wait 3");
+        Assert.False(shield.activeSelf);
+
+        GameRun.Type("tap ShowroomUiManager.exitPressed");
+        hero = tryItems(4, 3); // the medkit vest: it drops its kits
+        GameRun.Type("press Special", "release Special");
+        Assert.Single(Object.FindObjectsOfType<MedkitController>());
+        Assert.Equal(0, CurrencyManager.GetCurrentMoney());
+    }
 }
