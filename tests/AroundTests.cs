@@ -42,6 +42,7 @@ public class AroundTests : IDisposable
         toMission(7);
         GameRun.Type("wait 4");
         Assert.Equal(2, count("unbeatableGuildLong")); // battle music, after the menu music faded out
+        Assert.Contains("click", AudioSource.playedClips); // the menu's button
         GameRun.Type("tap UiManager.exitPressed", "wait 4");
         Assert.Equal(3, count("unbeatableGuildLong"));
         GameRun.Type("tap MissionsSelectNavigator.GoToShop", "tap MusicCardController#1.clicked");
@@ -60,10 +61,10 @@ public class AroundTests : IDisposable
         Assert.True(music.mute);
         GameRun.Find<SoundToggleManager>().GetComponent<Toggle>().isOn = false;
         int played = AudioSource.playedClips.Count;
-        Singleton<mSfxManager>.Instance.playButtonClick();
+        GameRun.Type("tap TopBarController.coinsPressed"); // the top bar's buttons click
         Assert.Equal(played, AudioSource.playedClips.Count);
         GameRun.Find<SoundToggleManager>().GetComponent<Toggle>().isOn = true;
-        Singleton<mSfxManager>.Instance.playButtonClick();
+        GameRun.Type("tap TopBarController.coinsPressed"); // the top bar's buttons click
         Assert.Equal("click", AudioSource.playedClips.Last());
     }
 
