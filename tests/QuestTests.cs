@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -52,6 +53,14 @@ public class QuestTests
             if (completed.Count < progress.Count) GameRun.Type("tap QuestsPanelController.newQuestVideo"); // skipped by a video
         }
         Assert.Equal(progress.Count, completed.Count);
+
+        // Opened again, the panel shows the completed quest over it, and the quest's sound a second later.
+        int sounds = AudioSource.playedClips.Count(c => c == "questcompleted");
+        GameRun.Type("key Escape", "tap MainMenuNavigator.showQuests", "wait 2");
+        Assert.Contains("Completed/Name: " + quests.getCurrentQuest().getName(), StandInConsole.Screen());
+        Assert.Equal(sounds + 1, AudioSource.playedClips.Count(c => c == "questcompleted"));
+        GameRun.Type("tap QuestCompletedPanelController.done");
+        Assert.DoesNotContain("Completed/Name", StandInConsole.Screen());
 
         int coins = CurrencyManager.GetCurrentMoney();
         int reward = quests.getCurrentQuest().getReward();

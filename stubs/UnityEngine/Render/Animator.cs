@@ -18,6 +18,8 @@ namespace UnityEngine
         public float repeat;
         // The clip also turns the object off at that time (a curve on its active state, as a panel's "out" clip has).
         public bool deactivates;
+        // The clip also turns on the child of this path at that time (a curve on the child's active state).
+        public string activates;
     }
 
     public class Animator : Behaviour
@@ -108,7 +110,7 @@ namespace UnityEngine
             for (int i = 0; i < events.Count; i++)
             {
                 AnimatorParameterEvent ev = events[i];
-                if (ev == null || (ev.parameter ?? string.Empty) != parameter || (string.IsNullOrEmpty(ev.method) && !ev.deactivates)) continue;
+                if (ev == null || (ev.parameter ?? string.Empty) != parameter || (string.IsNullOrEmpty(ev.method) && !ev.deactivates && string.IsNullOrEmpty(ev.activates))) continue;
                 pending.RemoveAll(p => p.index == i);
                 pending.Add(new Pending { index = i, remaining = ev.delay });
             }
@@ -139,6 +141,7 @@ namespace UnityEngine
                 {
                     if (!isActiveAndEnabled) return;
                     if (!string.IsNullOrEmpty(ev.method)) gameObject.SendMessage(ev.method, null, SendMessageOptions.DontRequireReceiver);
+                    if (!string.IsNullOrEmpty(ev.activates) && transform.Find(ev.activates) != null) transform.Find(ev.activates).gameObject.SetActive(true);
                     if (ev.deactivates && isActiveAndEnabled) gameObject.SetActive(false);
                     if (!pending.Contains(p)) break;
                     bool on;
