@@ -42,7 +42,6 @@ public class AroundTests : IDisposable
         toMission(7);
         GameRun.Type("wait 4");
         Assert.Equal(2, count("unbeatableGuildLong")); // battle music, after the menu music faded out
-        Assert.Contains("click", AudioSource.playedClips); // the menu's button
         GameRun.Type("tap UiManager.exitPressed", "wait 4");
         Assert.Equal(3, count("unbeatableGuildLong"));
         GameRun.Type("tap MissionsSelectNavigator.GoToShop", "tap MusicCardController#1.clicked");
@@ -61,10 +60,10 @@ public class AroundTests : IDisposable
         Assert.True(music.mute);
         GameRun.Find<SoundToggleManager>().GetComponent<Toggle>().isOn = false;
         int played = AudioSource.playedClips.Count;
-        GameRun.Type("tap TopBarController.coinsPressed"); // the top bar's buttons click
+        Singleton<mSfxManager>.Instance.playButtonClick();
         Assert.Equal(played, AudioSource.playedClips.Count);
         GameRun.Find<SoundToggleManager>().GetComponent<Toggle>().isOn = true;
-        GameRun.Type("tap TopBarController.coinsPressed"); // the top bar's buttons click
+        Singleton<mSfxManager>.Instance.playButtonClick();
         Assert.Equal("click", AudioSource.playedClips.Last());
     }
 
@@ -133,5 +132,16 @@ public class AroundTests : IDisposable
             Assert.DoesNotContain("ConnectionLostDialog", StandInConsole.Screen());
             StandInServer.Rooms.Stop();
         }
+    }
+
+    [Fact]
+    public void TheMenusAndTheTopBarsButtonsClick()
+    {
+        GameRun.NewProfile();
+        GameRun.Start(0);
+        GameRun.Type("wait 5", "tap MainMenuNavigator.GoToShop");
+        Assert.Equal(1, count("click"));
+        GameRun.Type("tap TopBarController.coinsPressed");
+        Assert.Equal(2, count("click"));
     }
 }
