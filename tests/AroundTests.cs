@@ -133,4 +133,15 @@ public class AroundTests : IDisposable
             StandInServer.Rooms.Stop();
         }
     }
+
+    [Fact]
+    public void TheMenusAndTheTopBarsButtonsClick()
+    {
+        GameRun.NewProfile();
+        GameRun.Start(0);
+        GameRun.Type("wait 5", "tap MainMenuNavigator.GoToShop");
+        Assert.Equal(1, count("click"));
+        GameRun.Type("tap TopBarController.coinsPressed");
+        Assert.Equal(2, count("click"));
+    }
 }
