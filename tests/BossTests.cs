@@ -20,7 +20,7 @@ public class BossTests
         GameRun.Type("tap UiManager.cloneButtonPressed");
         PlayerHealthCounter unit = GameRun.Find<PlayerHealthCounter>();
         Assert.NotNull(unit);
-        GameRun.Type("tap UnitUIManager.goLeft True", "tap UnitUIManager.goLeft False", "tap UnitUIManager.shoot True", "wait 4");
+        GameRun.Type("press Left", "release Left", "press Shoot", "wait 4");
 
         Assert.True(GameObject.Find("UI/MissionCompleted").activeSelf);
         Assert.Equal(3, LevelsProgressManager.getStarsAchieved(12));
@@ -47,15 +47,15 @@ public class BossTests
         waitFor(() => GameRun.Find<PlayerCharacter>() != null); // dropped by the flying machine
         Assert.Equal(-20f, GameRun.Find<PlayerCharacter>().transform.position.x, 1);
         Assert.True(GameRun.Find<ContraptionBossWalkStage>().enabled);
-        GameRun.Type("tap UnitUIManager.shoot True");
+        GameRun.Type("press Shoot");
         Transform bossHealth = GameObject.Find("Contraption").transform.Find("HealthBar/healthTriangle");
         waitFor(() => GameRun.Find<ContraptionBossCombatStage>().enabled);
         Assert.False(GameRun.Find<ContraptionBossWalkStage>().enabled);
         Assert.True(bossHealth.localScale.y < 0.5f); // hit as it walked by
 
-        GameRun.Type("tap UnitUIManager.goLeft True", "tap UnitUIManager.goLeft False"); // out of the rockets' reach
+        GameRun.Type("press Left", "release Left"); // out of the rockets' reach
         waitFor(() => GameObject.Find("Contraption").transform.position.x < -14f, 0.25f); // it flies over to shoot to the right
-        GameRun.Type("tap UnitUIManager.goRight True", "tap UnitUIManager.goRight False");
+        GameRun.Type("press Right", "release Right");
         waitFor(() => GameObject.Find("UI/MissionCompleted") != null);
         Assert.NotNull(GameObject.Find("DestroyedContraption(Clone)"));
         Assert.Equal(3, LevelsProgressManager.getStarsAchieved(13));

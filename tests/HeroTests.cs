@@ -31,7 +31,7 @@ public class HeroTests
         GameRun.Start(11); // the rescue mission frees the hero
         GameRun.Type("wait 12");
         pick(0);
-        GameRun.Type("tap UnitUIManager.shoot True", "tap UnitUIManager.goRight True", "wait 5", "tap UnitUIManager.goRight False", "wait 10");
+        GameRun.Type("press Shoot", "press Right", "wait 5", "release Right", "wait 10");
         Assert.Contains("UI/MissionCompleted/Title: Mission completed", screen());
 
         HeroProgressManager progress = mUserProgressManager.Instance.getHeroProgress();
@@ -44,7 +44,7 @@ public class HeroTests
         Assert.Contains("UI/UnitSelection/Cards/Card(Clone)/PricePanel/Price: 120\nUI/UnitSelection/Cards/Card(Clone)/Name: Hero", screen());
         Assert.False(card(4).GetComponent<Toggle>().enabled); // a round starts with no money
         pick(0);
-        GameRun.Type("tap UnitUIManager.goRight True", "wait 2", "tap UnitUIManager.goRight False");
+        GameRun.Type("press Right", "wait 2", "release Right");
         untilDied();
         MoneyManager.instance.setMoney(120); // the coins the earlier rounds brought in
         GameRun.Type("tap DeathDialogController.nextRound");
@@ -56,8 +56,8 @@ public class HeroTests
         Assert.Contains("UI/TopPanel/Money: 0", screen());
         HeroUnitController hero = GameRun.Find<HeroUnitController>();
         Assert.Equal(69, hero.getUnitId());
-        GameRun.Type("tap HeroUIManager.shoot True", "tap HeroUIManager.changeAim 0.8", "tap HeroUIManager.goRight True", "wait 3",
-            "tap HeroUIManager.shoot False", "tap HeroUIManager.jumpUp True", "wait 1", "tap HeroUIManager.jumpUp False");
+        GameRun.Type("axis AimHorizontal 0.6", "axis AimVertical 0.8", "press Right", "wait 3", "axis AimHorizontal 0",
+            "axis AimVertical 0", "press Jump", "wait 1", "release Jump");
         untilDied();
         float diedAt = hero.transform.position.x;
         Assert.True(diedAt > 4);
@@ -99,7 +99,7 @@ public class HeroTests
         GameRun.Start(0); // the start tracks the items not yet discovered
         GameRun.Type("tap MainMenuNavigator.GoToMissions", "tap MissionsSelectNavigator.GoToMission 11", "tap MissionsSelectNavigator.GoToMissionFinal", "wait 12");
         pick(0);
-        GameRun.Type("tap UnitUIManager.shoot True", "tap UnitUIManager.goRight True", "wait 5", "tap UnitUIManager.goRight False", "wait 10");
+        GameRun.Type("press Shoot", "press Right", "wait 5", "release Right", "wait 10");
         Assert.Contains("UI/MissionCompleted/Title: Mission completed", screen());
         Assert.True(mUserProgressManager.Instance.getHeroProgress().isItemDiscovered(104)); // the goggles: "The Rescue" with 2 stars
 

@@ -28,8 +28,8 @@ public class MissionTests
         GameRun.Type("tap CardTipsController.nextCard", "tap CardTipsController.nextCard", "tap CardTipsController.nextCard", "wait 14");
         Assert.Contains("Run, jump and shoot", screen());
         Assert.Equal(1, GameRun.Find<PlayerCharacter>().getUnitId());
-        GameRun.Type("tap CardTipsController.nextCard", "tap UnitUIManager.goRight True", "wait 7", "tap UnitUIManager.goRight False");
-        for (int i = 0; i < 5; i++) GameRun.Type("tap UnitUIManager.shoot True");
+        GameRun.Type("tap CardTipsController.nextCard", "press Right", "wait 7", "release Right");
+        for (int i = 0; i < 5; i++) GameRun.Type("press Shoot", "wait 1", "release Shoot"); // a rocket each, the button back after its cooldown
         GameRun.Type("wait 3");
         Assert.Contains("UI/MissionCompleted/Title: Mission completed", screen());
         Assert.Equal(1, LevelsProgressManager.getStarsAchieved(6));
@@ -45,8 +45,8 @@ public class MissionTests
         startMission(7);
         Assert.Contains("Pick a unit", screen());
         cloneUnit(0);
-        GameRun.Type("tap UnitUIManager.shoot True", "tap UnitUIManager.goRight True", "wait 2", "tap UnitUIManager.goRight False", "wait 2",
-            "tap UnitUIManager.shoot False");
+        GameRun.Type("press Shoot", "press Right", "wait 2", "release Right", "wait 2",
+            "release Shoot");
         int money = MoneyManager.instance.getMoney();
         Assert.True(money >= 25);
         Assert.Contains("UI/TopPanel/Money: " + money, screen());
@@ -55,7 +55,7 @@ public class MissionTests
         Assert.Contains("Your clone died", screen());
         GameRun.Type("tap DeathDialogController.nextRound");
         Assert.Contains("UI/TopPanel/CloneCount: 2/3", screen());
-        cloneUnit(3); // the medic, bought in the shop, for 25 of the round's money
+        cloneUnit(1); // the medic, bought in the shop, for 25 of the round's money (the next card the money pays)
         Assert.Contains("UI/TopPanel/Money: " + (money - 25), screen());
         GameRun.Type("wait 6");
         CloneController clone = GameRun.Find<CloneController>();
@@ -64,11 +64,11 @@ public class MissionTests
 
         PlayerCharacter medic = GameRun.Find<PlayerCharacter>();
         Assert.Equal(3, medic.getUnitId());
-        GameRun.Type("tap UnitUIManager.jumpUp True");
+        GameRun.Type("press Jump");
         Assert.True(medic.transform.position.y > 1.5f);
-        GameRun.Type("tap UnitUIManager.jumpUp False", "tap Slider.set_value 1", "wait 2");
+        GameRun.Type("release Jump", "tap Slider.set_value 1", "wait 2");
         Assert.True(medic.GetComponent<Animator>().GetFloat("aimingAngle") > 0.9f);
-        GameRun.Type("tap UnitUIManager.doSpecialAbility");
+        GameRun.Type("press Special", "release Special");
         Assert.NotNull(GameRun.Find<MedkitController>());
     }
 
@@ -85,7 +85,7 @@ public class MissionTests
         GameRun.Start(scene);
         GameRun.Type("wait " + preview);
         cloneUnit(0);
-        GameRun.Type("tap UnitUIManager.shoot True", "tap UnitUIManager.goRight True", "wait " + run, "tap UnitUIManager.goRight False", "wait " + wait);
+        GameRun.Type("press Shoot", "press Right", "wait " + run, "release Right", "wait " + wait);
         string shown = screen();
         Assert.Contains("UI/MissionCompleted/Title: Mission completed", shown);
         Assert.Contains("UI/MissionCompleted/CoinsEarned: 200", shown);
@@ -108,7 +108,7 @@ public class MissionTests
         GameRun.Start(8);
         GameRun.Type("wait 12");
         cloneUnit(0);
-        GameRun.Type("tap UnitUIManager.shoot True", "tap UnitUIManager.goRight True", "wait 3", "tap UnitUIManager.goRight False", "wait 5",
+        GameRun.Type("press Shoot", "press Right", "wait 3", "release Right", "wait 5",
             "tap UiManager.exitPressed");
         Assert.Equal(1, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
 
@@ -174,7 +174,7 @@ public class MissionTests
         for (int round = 1; round <= 3; round++)
         {
             cloneUnit(0);
-            GameRun.Type("tap UnitUIManager.goRight True", "wait 3", "tap UnitUIManager.goRight False");
+            GameRun.Type("press Right", "wait 3", "release Right");
             for (int i = 0; i < 80 && !screen().Contains("Your clone died") && !screen().Contains("Mission failed"); i++) GameRun.Type("wait 0.5");
             if (round < 3) GameRun.Type("tap DeathDialogController.nextRound");
         }
@@ -193,10 +193,10 @@ public class MissionTests
         GameRun.Type("tap UiManager.pausePressed");
         Assert.Contains("UI/Options/Title: Paused", screen());
         Assert.Equal(0f, Time.timeScale);
-        GameRun.Type("tap UiManager.hideOptions", "tap UnitUIManager.goRight True", "wait 1");
+        GameRun.Type("tap UiManager.hideOptions", "press Right", "wait 1");
         Assert.Equal(1f, Time.timeScale);
         Assert.True(GameRun.Find<PlayerCharacter>().transform.position.x > 4);
-        GameRun.Type("tap UiManager.restartPressed", "wait 1");
+        GameRun.Type("release Right", "tap UiManager.pausePressed", "tap UiManager.restartPressed", "wait 1");
         Assert.Null(GameRun.Find<PlayerCharacter>());
         Assert.Contains("UI/Objective/Text: Destroy the enemy cloning machine!", screen());
         GameRun.Type("wait 12");

@@ -14,7 +14,7 @@ public class SandboxTests
         Assert.True(chunks >= 2);
         Assert.Equal(1, PersistedValue.getPersistedInt("sndkln", 0).getValue());
 
-        GameRun.Type("tap UnitUIManager.goRight True", "wait 7", "tap UnitUIManager.goRight False", "tap UnitUIManager.shoot True", "wait 3");
+        GameRun.Type("press Right", "wait 7", "release Right", "press Shoot", "wait 3");
         Assert.True(Object.FindObjectsOfType<SandboxChunkController>().Length > chunks);
         Assert.Equal(1, PersistedValue.getPersistedInt("klnkld", 0).getValue());
     }

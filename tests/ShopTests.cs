@@ -51,7 +51,7 @@ public class ShopTests
         GameRun.Type("tap ShopCloneCardController#1.clicked", "tap UnitDetailDialogController.buyClicked");
         Assert.Equal(3, MainSceneManager.getCurrentBuildIndex());
         Assert.Equal("Bazooka(Clone)", ShowroomController.instance.unit.name);
-        GameRun.Type("tap UnitUIManager.shoot true", "wait 1", "tap UnitUIManager.shoot false");
+        GameRun.Type("press Shoot", "wait 1", "release Shoot");
         Assert.True(GameObject.Find("TrainingDummy").transform.Find("HealthBar/healthTriangle").localScale.y < 1f);
         GameRun.Type("tap ShowroomUiManager.exitPressed");
         Assert.Equal(2, MainSceneManager.getCurrentBuildIndex());
@@ -60,7 +60,7 @@ public class ShopTests
         LevelsProgressManager.trackLevelCompleted(11, 8, 100);
         GameRun.Type("tap HeroButtonController.clicked", "tap HeroDetailController.tryInShowroom");
         Assert.Equal("Hero(Clone)", ShowroomController.instance.unit.name);
-        GameRun.Type("tap HeroUIManager.shoot true", "wait 1", "tap HeroUIManager.shoot false");
+        GameRun.Type("press Plain", "wait 1", "release Plain");
         Assert.Equal(24, GameObject.Find("TrainingDummy").layer);
         GameRun.Type("tap ShowroomUiManager.exitPressed");
         Assert.Equal(2, MainSceneManager.getCurrentBuildIndex());
