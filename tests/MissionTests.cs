@@ -199,7 +199,7 @@ public class MissionTests
         GameRun.Type("release Right", "tap UiManager.pausePressed", "tap UiManager.restartPressed", "wait 1");
         Assert.Null(GameRun.Find<PlayerCharacter>());
         Assert.Contains("UI/Objective/Text: Destroy the enemy cloning machine!", screen());
-        GameRun.Type("wait 12");
+        GameRun.Type("tap PreviewSkipController.showSkipButton", "tap PreviewSkipController.skipPreview", "wait 1"); // the preview, sped up
         Assert.Contains("UI/TopPanel/CloneCount: 1/3", screen());
         GameRun.Type("tap UiManager.pausePressed", "tap UiManager.exitPressed");
         Assert.Equal(1, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
