@@ -116,7 +116,7 @@ public class MissionTests
         GameRun.Start(1);
         Assert.Equal(3, arenaStars());
         Assert.Equal(new[] { true, true, true }, cardButtons().Take(3));
-        GameRun.Type("tap MissionsSelectNavigator.GoToMission 8");
+        GameRun.Type("tap LevelCardController#2.clicked"); // the arena's card
         string shown = screen();
         Assert.Contains("Canvas/MissionDetail/Goal: Eliminate all of the enemy clones!", shown);
         Assert.Contains("Canvas/MissionDetail/ClonesRecord: 1", shown);
