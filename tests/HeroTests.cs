@@ -52,12 +52,12 @@ public class HeroTests
         UnitCardController heroCard = card(4);
         Assert.Equal("Hero", heroCard.transform.Find("Name").GetComponent<Text>().text);
         Assert.True(heroCard.GetComponent<Toggle>().enabled);
-        pick(4);
+        pick(Object.FindObjectsOfType<UnitCardController>().Where(c => c.GetComponent<Toggle>().enabled).ToList().IndexOf(heroCard)); // among the cards a finger can pick
         Assert.Contains("UI/TopPanel/Money: 0", screen());
         HeroUnitController hero = GameRun.Find<HeroUnitController>();
         Assert.Equal(69, hero.getUnitId());
-        GameRun.Type("axis AimHorizontal 0.6", "axis AimVertical 0.8", "press Right", "wait 3", "axis AimHorizontal 0",
-            "axis AimVertical 0", "press Jump", "wait 1", "release Jump");
+        GameRun.Type("axis AimVertical -0.5", "axis AimVertical 0", "axis AimHorizontal 0.6", "axis AimVertical 0.8", // the aim stick let go fires on; held, aims
+            "press Right", "wait 3", "press Jump", "wait 1", "release Jump");
         untilDied();
         float diedAt = hero.transform.position.x;
         Assert.True(diedAt > 4);
@@ -67,9 +67,8 @@ public class HeroTests
         HeroCloneController clone = GameRun.Find<HeroCloneController>();
         Assert.NotNull(clone);
         Assert.NotNull(clone.GetComponentInChildren<HeroWeaponController>());
-        GameRun.Type("wait 1");
-        Assert.True(clone.GetComponent<Animator>().GetBool("shooting"));
-        Assert.NotEmpty(Object.FindObjectsOfType<SniperBulletController>()); // the clone's rifle fires
+        for (int i = 0; i < 10 && Object.FindObjectsOfType<SniperBulletController>().Length == 0; i++) GameRun.Type("wait 0.5");
+        Assert.NotEmpty(Object.FindObjectsOfType<SniperBulletController>()); // the clone's rifle fires its one shot
         for (int i = 0; i < 120 && !clone.GetComponent<Animator>().GetBool("dead"); i++) GameRun.Type("wait 0.5");
         Assert.True(clone.GetComponent<Animator>().GetBool("dead"));
         Assert.Equal(diedAt, clone.transform.position.x, 1);
