@@ -70,6 +70,7 @@ public class MissionTests
         Assert.True(medic.GetComponent<Animator>().GetFloat("aimingAngle") > 0.9f);
         GameRun.Type("press Special", "release Special");
         Assert.NotNull(GameRun.Find<MedkitController>());
+        Assert.Contains("No control button Special", GameRun.Type("press Special")); // its button waits out the cooldown
     }
 
     // Each level type won with one clone: run right shooting, stop, wait for the level's own victory.
