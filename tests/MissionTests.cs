@@ -44,6 +44,7 @@ public class MissionTests
         mBoughtItemsManager.Instance.setUnitBought(3, 0);
         startMission(7);
         Assert.Contains("Pick a unit", screen());
+        Assert.Contains("No button calls", GameRun.Type("tap UnitCardController#1.setSelected")); // the round's money pays the rifleman alone
         cloneUnit(0);
         GameRun.Type("press Shoot", "press Right", "wait 2", "release Right", "wait 2",
             "release Shoot");
