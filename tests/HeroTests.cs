@@ -31,7 +31,7 @@ public class HeroTests
         GameRun.Start(11); // the rescue mission frees the hero
         GameRun.Type("wait 12");
         pick(0);
-        GameRun.Type("tap UnitUIManager.shoot True", "tap UnitUIManager.goRight True", "wait 5", "tap UnitUIManager.goRight False", "wait 10");
+        GameRun.Type("press Shoot", "press Right", "wait 5", "release Right", "wait 10");
         Assert.Contains("UI/MissionCompleted/Title: Mission completed", screen());
 
         HeroProgressManager progress = mUserProgressManager.Instance.getHeroProgress();
@@ -44,7 +44,7 @@ public class HeroTests
         Assert.Contains("UI/UnitSelection/Cards/Card(Clone)/PricePanel/Price: 120\nUI/UnitSelection/Cards/Card(Clone)/Name: Hero", screen());
         Assert.False(card(4).GetComponent<Toggle>().enabled); // a round starts with no money
         pick(0);
-        GameRun.Type("tap UnitUIManager.goRight True", "wait 2", "tap UnitUIManager.goRight False");
+        GameRun.Type("press Right", "wait 2", "release Right");
         untilDied();
         MoneyManager.instance.setMoney(120); // the coins the earlier rounds brought in
         GameRun.Type("tap DeathDialogController.nextRound");
@@ -52,12 +52,12 @@ public class HeroTests
         UnitCardController heroCard = card(4);
         Assert.Equal("Hero", heroCard.transform.Find("Name").GetComponent<Text>().text);
         Assert.True(heroCard.GetComponent<Toggle>().enabled);
-        pick(4);
+        pick(Object.FindObjectsOfType<UnitCardController>().Where(c => c.GetComponent<Toggle>().enabled).ToList().IndexOf(heroCard)); // among the cards a finger can pick
         Assert.Contains("UI/TopPanel/Money: 0", screen());
         HeroUnitController hero = GameRun.Find<HeroUnitController>();
         Assert.Equal(69, hero.getUnitId());
-        GameRun.Type("tap HeroUIManager.shoot True", "tap HeroUIManager.changeAim 0.8", "tap HeroUIManager.goRight True", "wait 3",
-            "tap HeroUIManager.shoot False", "tap HeroUIManager.jumpUp True", "wait 1", "tap HeroUIManager.jumpUp False");
+        GameRun.Type("axis AimVertical -0.5", "axis AimVertical 0", "axis AimHorizontal 0.6", "axis AimVertical 0.8", // the aim stick let go fires on; held, aims
+            "press Right", "wait 3", "press Jump", "wait 1", "release Jump");
         untilDied();
         float diedAt = hero.transform.position.x;
         Assert.True(diedAt > 4);
@@ -67,9 +67,8 @@ public class HeroTests
         HeroCloneController clone = GameRun.Find<HeroCloneController>();
         Assert.NotNull(clone);
         Assert.NotNull(clone.GetComponentInChildren<HeroWeaponController>());
-        GameRun.Type("wait 1");
-        Assert.True(clone.GetComponent<Animator>().GetBool("shooting"));
-        Assert.NotEmpty(Object.FindObjectsOfType<SniperBulletController>()); // the clone's rifle fires
+        for (int i = 0; i < 10 && Object.FindObjectsOfType<SniperBulletController>().Length == 0; i++) GameRun.Type("wait 0.5");
+        Assert.NotEmpty(Object.FindObjectsOfType<SniperBulletController>()); // the clone's rifle fires its one shot
         for (int i = 0; i < 120 && !clone.GetComponent<Animator>().GetBool("dead"); i++) GameRun.Type("wait 0.5");
         Assert.True(clone.GetComponent<Animator>().GetBool("dead"));
         Assert.Equal(diedAt, clone.transform.position.x, 1);
@@ -100,7 +99,7 @@ public class HeroTests
         GameRun.Start(0); // the start tracks the items not yet discovered
         GameRun.Type("tap MainMenuNavigator.GoToMissions", "tap LevelCardController#5.clicked", "tap MissionsSelectNavigator.GoToMissionFinal", "wait 12");
         pick(0);
-        GameRun.Type("tap UnitUIManager.shoot True", "tap UnitUIManager.goRight True", "wait 5", "tap UnitUIManager.goRight False", "wait 10");
+        GameRun.Type("press Shoot", "press Right", "wait 5", "release Right", "wait 10");
         Assert.Contains("UI/MissionCompleted/Title: Mission completed", screen());
         Assert.True(mUserProgressManager.Instance.getHeroProgress().isItemDiscovered(104)); // the goggles: "The Rescue" with 2 stars
 
