@@ -99,7 +99,8 @@ namespace UnityEngine
             foreach (Object o in StandInPlayer.findAll(typeof(EventSystems.EventTrigger)))
             {
                 EventSystems.EventTrigger control = (EventSystems.EventTrigger)o;
-                if (control.gameObject.name != name || !touchable(control)) continue;
+                // a finger lifts from a button that went out of reach (a cooldown) all the same
+                if (control.gameObject.name != name || !(down ? touchable(control) : control.isActiveAndEnabled)) continue;
                 StandInPlayer.guard(() => fire(control, down ? EventSystems.EventTriggerType.PointerDown : EventSystems.EventTriggerType.PointerUp, ""));
                 return null;
             }
