@@ -133,8 +133,7 @@ namespace UnityEngine
             foreach (var (target, name, argument) in ev.wiring())
             {
                 if (name != method) continue;
-                bool reaches = target is GameObject go ? go.GetComponent(type) != null : type.IsInstanceOfType(target);
-                if (reaches && (argument == null || args.Length == 0
+                if (type.IsInstanceOfType(target) && (argument == null || args.Length == 0
                     || string.Equals(Convert.ToString(argument, CultureInfo.InvariantCulture), args, StringComparison.OrdinalIgnoreCase))) return true;
             }
             return false;

@@ -38,18 +38,18 @@ namespace UnityEngine.Events
                 case PersistentListenerMode.EventDefined: arg = eventArg; hasArg = eventHasArg; break;
                 default: arg = null; hasArg = false; break;
             }
-            foreach (Component c in target.GetComponents<Component>())
-            {
-                if (c == null) continue;
-                MethodInfo m = find(c.GetType(), hasArg ? 1 : 0);
-                if (m == null) continue;
-                m.Invoke(c, hasArg ? new object[] { arg } : new object[0]);
-                return;
-            }
-            // As in Unity's inspector, a call may target the GameObject itself (SetActive).
-            MethodInfo own = find(typeof(GameObject), hasArg ? 1 : 0);
-            if (own != null) { own.Invoke(target, hasArg ? new object[] { arg } : new object[0]); return; }
+            object receiver = this.receiver(hasArg);
+            if (receiver != null) { find(receiver.GetType(), hasArg ? 1 : 0).Invoke(receiver, hasArg ? new object[] { arg } : new object[0]); return; }
             Debug.LogError("UnityEvent: no method " + method + " on " + target.name);
+        }
+
+        // The first component of the target with the method, or, as Unity's inspector allows, the GameObject itself (SetActive).
+        internal object receiver(bool hasArg)
+        {
+            if (target == null || string.IsNullOrEmpty(method)) return null;
+            foreach (Component c in target.GetComponents<Component>())
+                if (c != null && find(c.GetType(), hasArg ? 1 : 0) != null) return c;
+            return find(typeof(GameObject), hasArg ? 1 : 0) != null ? target : null;
         }
 
         private MethodInfo find(Type t, int parameters)
@@ -71,13 +71,13 @@ namespace UnityEngine.Events
         // Calls wired in the scene/prefab data (Unity's inspector list).
         [SerializeField] protected List<PersistentCall> calls = new List<PersistentCall>();
 
-        // What the event reaches, for the typed `tap`: each call wired in the data (its target object, method and fixed
+        // What the event reaches, for the typed `tap`: each call wired in the data (the component it reaches, method and fixed
         // argument, null for the event's own) and each listener added in code (its component, method and no argument).
         internal IEnumerable<(object target, string method, object argument)> wiring()
         {
             if (calls != null)
                 foreach (PersistentCall call in calls)
-                    yield return (call.target, call.method, call.mode switch
+                    yield return (call.receiver(call.mode == PersistentListenerMode.EventDefined ? !(this is UnityEvent) : call.mode != PersistentListenerMode.Void), call.method, call.mode switch
                     {
                         PersistentListenerMode.Bool => call.boolArgument, PersistentListenerMode.Int => call.intArgument,
                         PersistentListenerMode.Float => call.floatArgument, PersistentListenerMode.String => call.stringArgument,
