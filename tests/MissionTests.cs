@@ -95,6 +95,39 @@ public class MissionTests
         Assert.Equal(200, CurrencyManager.GetCurrentMoney());
     }
 
+    // The enemy machines' later spawns: each new kind comes at the standing unit, shoots at it (its clip, its own
+    // bullets) and dies to its fire, which is held until the unit is hit or shot at.
+    [Theory]
+    [InlineData(11, 70, new[] { typeof(SniperEnemyShootingController), typeof(AndroidEnemyShootingManager), typeof(JetpackEnemyChasing), typeof(EnemyDistanceKeepingUnitChasing) })]
+    [InlineData(7, 90, new[] { typeof(JuggernautEnemyShootingController), typeof(BulletCarryingAimedEnemyBulletController), typeof(EnemyGiantSmartChasing), typeof(MultiEnemyBulletController) })]
+    public void NewEnemiesSeekShootAndDie(int scene, int seconds, System.Type[] kinds)
+    {
+        GameRun.NewProfile();
+        startMission(scene);
+        cloneUnit(0);
+        Transform bar = GameRun.Find<PlayerCharacter>().transform.Find("HealthBar/healthTriangle");
+        var seen = new System.Collections.Generic.HashSet<System.Type>();
+        var shot = new System.Collections.Generic.HashSet<System.Type>();
+        bool firing = false;
+        for (float t = 0, health = 1; t < seconds && health > 0; t += 0.25f, health = bar.localScale.y)
+        {
+            GameRun.Type("wait 0.25");
+            foreach (System.Type kind in kinds)
+                foreach (Component c in Object.FindObjectsOfType(kind))
+                {
+                    seen.Add(kind);
+                    if (c.GetComponent<Animator>()?.GetBool("shooting") ?? true) shot.Add(kind);
+                }
+            bool threat = bar.localScale.y < health || Object.FindObjectsOfType<EnemyTargetSeeker>().Any(e => e.enabled && (e.GetComponent<Animator>().GetBool("shooting") || e.transform.position.x < 8));
+            if (threat != firing) GameRun.Type(threat ? "press Shoot" : "release Shoot");
+            firing = threat;
+        }
+        Assert.True(bar.localScale.y > 0);
+        Assert.True(kinds.All(seen.Contains));
+        Assert.True(kinds.All(k => shot.Contains(k) || k == typeof(EnemyGiantSmartChasing))); // the giant's shot is a trigger: its spread bullet shows it
+        Assert.All(Object.FindObjectsOfType<EnemyTargetSeeker>().Where(e => e.name.EndsWith("(Clone)")), e => Assert.False(e.enabled)); // all dead
+    }
+
     [Fact]
     public void StarsAndRecordsAreShownOnTheCardsAgainAfterARestart()
     {
