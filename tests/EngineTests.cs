@@ -46,23 +46,4 @@ public class EngineTests
         StandInPlayer.RunFor(0.5f);
         Assert.Single(AudioSource.playedClips);
     }
-
-    [Fact]
-    public void CrashedHelicopterSleepsAfterItsTimeout()
-    {
-        GameRun.NewProfile();
-        GameObject wreck = new GameObject("wreck");
-        Rigidbody2D body = wreck.AddComponent<Rigidbody2D>();
-        BoxCollider2D box = wreck.AddComponent<BoxCollider2D>();
-        wreck.SetActive(false);
-        CrashedHelicopterController crash = wreck.AddComponent<CrashedHelicopterController>();
-        typeof(CrashedHelicopterController).GetField("timeout", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(crash, 1f);
-        wreck.SetActive(true);
-
-        StandInPlayer.RunFor(0.9f);
-        Assert.Equal(RigidbodyType2D.Dynamic, body.bodyType);
-        StandInPlayer.RunFor(0.2f);
-        Assert.Equal(RigidbodyType2D.Static, body.bodyType);
-        Assert.False(box.enabled);
-    }
 }

@@ -128,6 +128,55 @@ public class MissionTests
         Assert.All(Object.FindObjectsOfType<EnemyTargetSeeker>().Where(e => e.name.EndsWith("(Clone)")), e => Assert.False(e.enabled)); // all dead
     }
 
+    // The missions' props, each in its scene: the arena's balcony, the inventor's beep, the coins of the completed
+    // dialog while paused, Frederico's crashed helicopter, the contraption's elevator and the killzone under its ground.
+    [Fact]
+    public void MissionPropsPlayTheirPartsInTheirScenes()
+    {
+        GameRun.NewProfile();
+        startMission(8);
+        GameObject balcony = GameObject.Find("Balcony");
+        Assert.True(balcony.activeSelf);
+        AudioSource.playedClips.Clear();
+        cloneUnit(0);
+        Assert.Contains("beep", AudioSource.playedClips);
+        GameRun.Type("press Shoot", "press Right", "wait 3", "release Right");
+        Assert.False(balcony.activeSelf); // it leaves a few seconds into each played round
+        GameRun.Type("wait 5");
+        Assert.Contains("UI/MissionCompleted/Title: Mission completed", screen());
+        ParticleSystem coins = GameObject.Find("UI/MissionCompleted/CoinsDrop").GetComponent<ParticleSystem>();
+        float shown = coins.time;
+        GameRun.Type("wait 1");
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(coins.time > shown);
+
+        StandInPlayer.Reset();
+        GameRun.Start(12);
+        Rigidbody2D wreck = GameObject.Find("CrashedHelicopter").GetComponent<Rigidbody2D>();
+        GameRun.Type("tap CardTipsController.nextCard", "tap CardTipsController.nextCard", "wait 1");
+        Assert.Equal(RigidbodyType2D.Dynamic, wreck.bodyType);
+        GameRun.Type("wait 3");
+        Assert.Equal(RigidbodyType2D.Static, wreck.bodyType);
+        Assert.False(wreck.GetComponent<Collider2D>().enabled);
+        Assert.InRange(wreck.transform.position.y, 0f, 2f); // it fell to the ground first
+
+        StandInPlayer.Reset();
+        GameRun.Start(13);
+        GameRun.Type("wait 1", "tap CardTipsController.nextCard", "tap CardTipsController.nextCard");
+        for (int i = 0; i < 80 && SingleplayerGameController.getInstance().getCurrentRound() < 2; i++) GameRun.Type("wait 0.5");
+        cloneUnit(0);
+        Transform elevator = GameObject.Find("Elevator").transform;
+        for (int i = 0; i < 40 && GameRun.Find<PlayerCharacter>() == null; i++) GameRun.Type("wait 0.5");
+        float low = elevator.position.y;
+        Transform unit = GameRun.Find<PlayerCharacter>().transform;
+        GameRun.Type("press Left", "wait 2");
+        Assert.NotEqual(low, elevator.position.y); // it rides up and down by the round time
+        Assert.InRange(elevator.position.y, -4.25f, -0.25f);
+        for (int i = 0; i < 60 && !screen().Contains("Your clone died"); i++) GameRun.Type("wait 0.5");
+        Assert.Contains("Your clone died", screen());
+        Assert.True(unit.position.x < -60 && unit.position.y < -9); // off the ground's end into the killzone
+    }
+
     [Fact]
     public void StarsAndRecordsAreShownOnTheCardsAgainAfterARestart()
     {
