@@ -79,11 +79,11 @@ public class CoopBossTests : IDisposable
     }
 
     /// <summary>A random match on the giant (Ann searches first: her room, she is host), both ready, through the preview to the unit selection.</summary>
-    void startGiantTogether(Action duringPreview = null)
+    void startGiantTogether(Action duringPreview = null, int card = 2)
     {
         GameRun.Start(5);
-        GameRun.Type("tap mCoopLevelCardController#2.clicked", "tap mCoopLevelDetailController.playWithRandomPlayer");
-        b.Run("wait 3", "tap MainMenuNavigator.GoPlayMulti", "tap mCoopLevelCardController#2.clicked", "tap mCoopLevelDetailController.playWithRandomPlayer");
+        GameRun.Type("tap mCoopLevelCardController#" + card + ".clicked", "tap mCoopLevelDetailController.playWithRandomPlayer");
+        b.Run("wait 3", "tap MainMenuNavigator.GoPlayMulti", "tap mCoopLevelCardController#" + card + ".clicked", "tap mCoopLevelDetailController.playWithRandomPlayer");
         bothUntil(() => ConnectionController.getInstance().getCoplayer() != null);
         Assert.True(ConnectionController.getInstance().isHost());
         GameRun.Type("tap mCoopLevelDetailController.setReadyPressed");
@@ -92,7 +92,7 @@ public class CoopBossTests : IDisposable
         duringPreview?.Invoke();
         bothUntil(() => mCoopGameController.getInstance().isPreviewShown()
             && GameObject.Find("UI/SceneWaiting") == null && GameObject.Find("UI/BuyPanel/UnitSelection") != null);
-        Assert.Equal(16, MainSceneManager.getCurrentBuildIndex());
+        Assert.Equal(14 + card, MainSceneManager.getCurrentBuildIndex());
     }
 
     [Fact]
@@ -123,6 +123,10 @@ public class CoopBossTests : IDisposable
 
         Assert.Equal(new[] { all[0], all[1], all[2], all[3], all[4], all[3], all[0] }, stages.GetRange(0, 7));
         Assert.Equal(5, seenOnB.Count);
+        // the giant's enemy machine sent its brute and android too; the clouds drift
+        Assert.Equal(1, count<mCooldownedEnemyMeeleeController>());
+        Assert.Equal(1, count<mAndroidEnemyShootingController>());
+        Assert.True(GameObject.Find("Clouds").transform.position.x > 0);
         // the minions the host's giant threw landed and took part
         Assert.Contains(UnityEngine.Object.FindObjectsOfType<mMinionThrowContainer>(), c => !c.enabled);
 
@@ -132,6 +136,46 @@ public class CoopBossTests : IDisposable
         for (int i = 0; i < 20 && !shown.Contains("Completed/"); i++) { both(0.5f); shown = b.Run("screen"); }
         Assert.Contains("Completed/coinsText: 200", shown);
         Assert.Equal(3, mCoopLevelsProgressManager.getStarsAchieved(16));
+    }
+
+    // The twin machine's guards (the co-op enemies) seek the two units, shoot (the juggernaut its second, carrying
+    // shot too), die on both copies and pay their coins; the machine's elevator rides by the round time.
+    [Fact]
+    public void TheTwinMachinesGuardsFightAndFallOnBothCopies()
+    {
+        startGiantTogether(null, 1);
+        Type[] guards = { typeof(mSniperEnemyShootingController), typeof(mJuggernautEnemyShootingController), typeof(mJetpackEnemyChasing) };
+        HashSet<Type> shot = new HashSet<Type>();
+        bool secondShot = false;
+        Action watch = () =>
+        {
+            foreach (Type g in guards)
+                foreach (Component c in UnityEngine.Object.FindObjectsOfType(g))
+                    if (c.GetComponent<Animator>().GetBool("shooting")) shot.Add(g);
+            secondShot |= count<mBulletCarryingAimedEnemyBulletController>() > 0;
+        };
+        Transform elevator = GameObject.Find("Elevator").transform;
+        float low = elevator.position.y;
+        GameRun.Type("tap mUnitCardManager#0.setSelected", "tap mUnitSelectionManager.selectionConfirmed");
+        bTap("tap mUnitCardManager#0.setSelected");
+        bTap("tap mUnitSelectionManager.selectionConfirmed");
+        bothUntil(() => count<mPlayerCharacter>() == 2, watch);
+        Assert.NotEqual(low, elevator.position.y);
+        int money = MoneyManager.instance.getMoney();
+        GameRun.Type("press Right");
+        bTap("press Right");
+        both(1.5f, watch);
+        GameRun.Type("press Shoot");
+        bTap("press Shoot");
+        both(1, watch);
+        GameRun.Type("release Right");
+        bTap("release Right");
+        bothUntil(() => !Array.Exists(UnityEngine.Object.FindObjectsOfType<mEnemyTargetSeeker>(), e => e.enabled), watch); // all fell
+        both(3, watch);
+        Assert.True(Array.TrueForAll(guards, shot.Contains));
+        Assert.True(secondShot);
+        Assert.True(MoneyManager.instance.getMoney() >= money + 25); // their coins, each copy its share of the damage
+        Assert.Matches("TopPanel/Money: [1-9]", b.Run("screen"));
     }
 
     [Fact]
