@@ -264,6 +264,7 @@ public class CoopTests : IDisposable
     {
         int coins = CurrencyManager.GetCurrentMoney();
         startArenaTogether();
+        GameObject balcony = GameObject.Find("Balcony");
         bothClone();
 
         // Ann walks towards the enemies and shoots both down: the mission is won on both copies
@@ -276,6 +277,7 @@ public class CoopTests : IDisposable
         Assert.Equal(3, mCoopLevelsProgressManager.getStarsAchieved(14));
         Assert.Equal(2, mCoopLevelsProgressManager.getClonesRecord(14));
         Assert.Equal(coins + 200, CurrencyManager.GetCurrentMoney());
+        Assert.False(balcony.activeSelf); // out a few seconds into the round
 
         // back in the lobby: the card with its stars and the progress; meeting again shows the co-player's record
         GameRun.Type("tap mUiManager.exitPressed");
