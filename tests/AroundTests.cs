@@ -98,7 +98,7 @@ public class AroundTests : IDisposable
         GameRun.NewProfile();
         GameRun.Start(0);
         toMission(7);
-        GameRun.Type("wait 12", "tap UiManager.exitPressed", "wait 3", "tap MissionsSelectNavigator.GoToShop");
+        GameRun.Type("wait 5", "tap CardTipsController.nextCard", "wait 16", "tap UiManager.exitPressed", "wait 3", "tap MissionsSelectNavigator.GoToShop");
         CurrencyManager.AddMoney(620);
         GameRun.Type("tap ShopCloneCardController#2.clicked", "tap UnitDetailDialogController.buyClicked", "tap ShopItemPurchaseConfirmationController.yes");
         GameRun.Type("tap ShopNavigator.showQuests", "tap QuestsPanelController.newQuestVideo", "tap QuestsPanelController.newQuestVideo");

@@ -40,7 +40,7 @@ public class HeroTests
 
         StandInPlayer.Reset();
         GameRun.Start(7);
-        GameRun.Type("wait 12");
+        GameRun.Type("wait 5", "tap CardTipsController.nextCard", "wait 16");
         Assert.Contains("UI/UnitSelection/Cards/Card(Clone)/PricePanel/Price: 120\nUI/UnitSelection/Cards/Card(Clone)/Name: Hero", screen());
         Assert.False(card(4).GetComponent<Toggle>().enabled); // a round starts with no money
         pick(0);
@@ -85,7 +85,7 @@ public class HeroTests
 
         StandInPlayer.Reset();
         GameRun.Start(7);
-        GameRun.Type("wait 12");
+        GameRun.Type("wait 5", "tap CardTipsController.nextCard", "wait 16");
         pick(0);
         HatSkinController head = GameRun.Find<PlayerCharacter>().GetComponentInChildren<HatSkinController>();
         Assert.NotNull(head.transform.Find("afrohead(Clone)"));

@@ -5,11 +5,11 @@ using Xunit;
 /// <summary>Mission select and the single-player missions (jobs 17 to 21), from the scene each job starts in.</summary>
 public class MissionTests
 {
-    // The preview of a mission ends with a reload of the scene; then the unit selection waits.
+    // The preview of a mission (The Machine's after its story card) ends with a reload of the scene; then the unit selection waits.
     private static void startMission(int scene)
     {
         GameRun.Start(scene);
-        GameRun.Type("wait 12");
+        GameRun.Type("wait 5", "tap CardTipsController.nextCard", "wait 16");
     }
 
     private static void cloneUnit(int card)
@@ -74,7 +74,7 @@ public class MissionTests
 
     // Each level type won with one clone: run right shooting, stop, wait for the level's own victory.
     [Theory]
-    [InlineData(7, 12, 7, 10)]  // destroy the enemy cloning machine
+    [InlineData(7, 16, 7, 10)]  // destroy the enemy cloning machine
     [InlineData(8, 12, 3, 5)]   // kill all the enemy clones
     [InlineData(9, 12, 0, 45)]  // defend the cloning machine until the timer runs down
     [InlineData(10, 20, 7, 8)]  // the horde: kill all, after its cinematic
@@ -83,7 +83,7 @@ public class MissionTests
     {
         GameRun.NewProfile();
         GameRun.Start(scene);
-        GameRun.Type("wait " + preview);
+        GameRun.Type("wait 5", "tap CardTipsController.nextCard", "wait " + preview);
         cloneUnit(0);
         GameRun.Type("tap UnitUIManager.shoot True", "tap UnitUIManager.goRight True", "wait " + run, "tap UnitUIManager.goRight False", "wait " + wait);
         string shown = screen();
@@ -278,10 +278,11 @@ public class MissionTests
         GameRun.Type("tap UiManager.hideOptions", "tap UnitUIManager.goRight True", "wait 1");
         Assert.Equal(1f, Time.timeScale);
         Assert.True(GameRun.Find<PlayerCharacter>().transform.position.x > 4);
-        GameRun.Type("tap UiManager.restartPressed", "wait 1");
+        Assert.Contains("Break it.", GameRun.Type("tap UiManager.restartPressed", "wait 5", "screen")); // The Machine's story card again
+        GameRun.Type("tap CardTipsController.nextCard", "wait 6");
         Assert.Null(GameRun.Find<PlayerCharacter>());
         Assert.Contains("UI/Objective/Text: Destroy the enemy cloning machine!", screen());
-        GameRun.Type("wait 12");
+        GameRun.Type("wait 10");
         Assert.Contains("UI/TopPanel/CloneCount: 1/3", screen());
         GameRun.Type("tap UiManager.pausePressed", "tap UiManager.exitPressed");
         Assert.Equal(1, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
