@@ -78,13 +78,14 @@ public class CoopBossTests : IDisposable
         return null;
     }
 
-    /// <summary>A random match on the giant (who searches first has the room and is host), both ready, through the preview to the unit selection.</summary>
-    void startGiantTogether(Action duringPreview = null, bool bobHosts = false)
+    /// <summary>A random match on a co-op card (who searches first has the room and is host), both ready, through the preview to the unit selection.</summary>
+    void startGiantTogether(Action duringPreview = null, bool bobHosts = false, int card = 2)
     {
         GameRun.Start(5);
-        if (bobHosts) b.Run("wait 3", "tap MainMenuNavigator.GoPlayMulti", "tap mCoopLevelCardController#2.clicked", "tap mCoopLevelDetailController.playWithRandomPlayer", "wait 2");
-        GameRun.Type("tap mCoopLevelCardController#2.clicked", "tap mCoopLevelDetailController.playWithRandomPlayer");
-        if (!bobHosts) b.Run("wait 3", "tap MainMenuNavigator.GoPlayMulti", "tap mCoopLevelCardController#2.clicked", "tap mCoopLevelDetailController.playWithRandomPlayer");
+        string match = "tap mCoopLevelCardController#" + card + ".clicked";
+        if (bobHosts) b.Run("wait 3", "tap MainMenuNavigator.GoPlayMulti", match, "tap mCoopLevelDetailController.playWithRandomPlayer", "wait 2");
+        GameRun.Type(match, "tap mCoopLevelDetailController.playWithRandomPlayer");
+        if (!bobHosts) b.Run("wait 3", "tap MainMenuNavigator.GoPlayMulti", match, "tap mCoopLevelDetailController.playWithRandomPlayer");
         bothUntil(() => ConnectionController.getInstance().getCoplayer() != null);
         Assert.Equal(!bobHosts, ConnectionController.getInstance().isHost());
         GameRun.Type("tap mCoopLevelDetailController.setReadyPressed");
@@ -93,7 +94,7 @@ public class CoopBossTests : IDisposable
         duringPreview?.Invoke();
         bothUntil(() => mCoopGameController.getInstance().isPreviewShown()
             && GameObject.Find("UI/SceneWaiting") == null && GameObject.Find("UI/BuyPanel/UnitSelection") != null);
-        Assert.Equal(16, MainSceneManager.getCurrentBuildIndex());
+        Assert.Equal(14 + card, MainSceneManager.getCurrentBuildIndex());
     }
 
     [Fact]
@@ -117,6 +118,10 @@ public class CoopBossTests : IDisposable
         bothUntil(() => GameObject.Find("UI/Completed") != null || GameObject.Find("UI/Failed") != null, follow);
 
         Assert.Equal(new[] { all[0], all[1], all[2], all[3], all[4], all[3], all[0] }, stages.GetRange(0, 7));
+        // the giant's enemy machine sent its brute and android too; the clouds drift
+        Assert.Equal(1, count<mCooldownedEnemyMeeleeController>());
+        Assert.Equal(1, count<mAndroidEnemyShootingController>());
+        Assert.True(GameObject.Find("Clouds").transform.position.x > 0);
         // the minions the giant threw (as many as the host's giant told) landed and took part
         Assert.Contains(UnityEngine.Object.FindObjectsOfType<mMinionThrowContainer>(), c => !c.enabled);
 
@@ -126,6 +131,46 @@ public class CoopBossTests : IDisposable
         for (int i = 0; i < 20 && !shown.Contains("Completed/"); i++) { both(0.5f); shown = b.Run("screen"); }
         Assert.Contains("Completed/coinsText: 200", shown);
         Assert.Equal(3, mCoopLevelsProgressManager.getStarsAchieved(16));
+    }
+
+    // The twin machine's guards (the co-op enemies) seek the two units, shoot (the juggernaut its second, carrying
+    // shot too), die on both copies and pay their coins; the machine's elevator rides by the round time.
+    [Fact]
+    public void TheTwinMachinesGuardsFightAndFallOnBothCopies()
+    {
+        startGiantTogether(card: 1);
+        Type[] guards = { typeof(mSniperEnemyShootingController), typeof(mJuggernautEnemyShootingController), typeof(mJetpackEnemyChasing) };
+        HashSet<Type> shot = new HashSet<Type>();
+        bool secondShot = false;
+        Action watch = () =>
+        {
+            foreach (Type g in guards)
+                foreach (Component c in UnityEngine.Object.FindObjectsOfType(g))
+                    if (c.GetComponent<Animator>().GetBool("shooting")) shot.Add(g);
+            secondShot |= count<mBulletCarryingAimedEnemyBulletController>() > 0;
+        };
+        Transform elevator = GameObject.Find("Elevator").transform;
+        float low = elevator.position.y;
+        GameRun.Type("tap mUnitCardManager#0.setSelected", "tap mUnitSelectionManager.selectionConfirmed");
+        bTap("tap mUnitCardManager#0.setSelected");
+        bTap("tap mUnitSelectionManager.selectionConfirmed");
+        bothUntil(() => count<mPlayerCharacter>() == 2, watch);
+        Assert.NotEqual(low, elevator.position.y);
+        int money = MoneyManager.instance.getMoney();
+        GameRun.Type("press Right");
+        bTap("press Right");
+        both(1.5f, watch);
+        GameRun.Type("press Shoot");
+        bTap("press Shoot");
+        both(1, watch);
+        GameRun.Type("release Right");
+        bTap("release Right");
+        bothUntil(() => !Array.Exists(UnityEngine.Object.FindObjectsOfType<mEnemyTargetSeeker>(), e => e.enabled), watch); // all fell
+        both(3, watch);
+        Assert.True(Array.TrueForAll(guards, shot.Contains));
+        Assert.True(secondShot);
+        Assert.True(MoneyManager.instance.getMoney() >= money + 25); // their coins, each copy its share of the damage
+        Assert.Matches("TopPanel/Money: [1-9]", b.Run("screen"));
     }
 
     [Fact]

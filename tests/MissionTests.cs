@@ -5,11 +5,11 @@ using Xunit;
 /// <summary>Mission select and the single-player missions (jobs 17 to 21), from the scene each job starts in.</summary>
 public class MissionTests
 {
-    // The preview of a mission ends with a reload of the scene; then the unit selection waits.
+    // The preview of a mission (The Machine's after its story card) ends with a reload of the scene; then the unit selection waits.
     private static void startMission(int scene)
     {
         GameRun.Start(scene);
-        GameRun.Type("wait 12");
+        GameRun.Type("wait 5", "tap CardTipsController.nextCard", "wait 16");
     }
 
     private static void cloneUnit(int card)
@@ -76,7 +76,7 @@ public class MissionTests
 
     // Each level type won with one clone: run right shooting, stop, wait for the level's own victory.
     [Theory]
-    [InlineData(7, 12, 7, 10)]  // destroy the enemy cloning machine
+    [InlineData(7, 16, 7, 10)]  // destroy the enemy cloning machine
     [InlineData(8, 12, 3, 5)]   // kill all the enemy clones
     [InlineData(9, 12, 0, 45)]  // defend the cloning machine until the timer runs down
     [InlineData(10, 20, 7, 8)]  // the horde: kill all, after its cinematic
@@ -85,7 +85,7 @@ public class MissionTests
     {
         GameRun.NewProfile();
         GameRun.Start(scene);
-        GameRun.Type("wait " + preview);
+        GameRun.Type("wait 5", "tap CardTipsController.nextCard", "wait " + preview);
         cloneUnit(0);
         GameRun.Type("press Shoot", "press Right", "wait " + run, "release Right", "wait " + wait);
         string shown = screen();
@@ -95,6 +95,88 @@ public class MissionTests
         Assert.Equal(3, LevelsProgressManager.getStarsAchieved(scene));
         Assert.Equal(1, LevelsProgressManager.getClonesRecord(scene));
         Assert.Equal(200, CurrencyManager.GetCurrentMoney());
+    }
+
+    // The enemy machines' later spawns: each new kind comes at the standing unit, shoots at it (its clip, its own
+    // bullets) and dies to its fire, which is held until the unit is hit or shot at.
+    [Theory]
+    [InlineData(11, 70, new[] { typeof(SniperEnemyShootingController), typeof(AndroidEnemyShootingManager), typeof(JetpackEnemyChasing), typeof(EnemyDistanceKeepingUnitChasing) })]
+    [InlineData(7, 90, new[] { typeof(JuggernautEnemyShootingController), typeof(BulletCarryingAimedEnemyBulletController), typeof(EnemyGiantSmartChasing), typeof(MultiEnemyBulletController) })]
+    public void NewEnemiesSeekShootAndDie(int scene, int seconds, System.Type[] kinds)
+    {
+        GameRun.NewProfile();
+        startMission(scene);
+        cloneUnit(0);
+        Transform bar = GameRun.Find<PlayerCharacter>().transform.Find("HealthBar/healthTriangle");
+        var seen = new System.Collections.Generic.HashSet<System.Type>();
+        var shot = new System.Collections.Generic.HashSet<System.Type>();
+        bool firing = false;
+        for (float t = 0, health = 1; t < seconds && health > 0; t += 0.25f, health = bar.localScale.y)
+        {
+            GameRun.Type("wait 0.25");
+            foreach (System.Type kind in kinds)
+                foreach (Component c in Object.FindObjectsOfType(kind))
+                {
+                    seen.Add(kind);
+                    if (c.GetComponent<Animator>()?.GetBool("shooting") ?? true) shot.Add(kind);
+                }
+            bool threat = bar.localScale.y < health || Object.FindObjectsOfType<EnemyTargetSeeker>().Any(e => e.enabled && (e.GetComponent<Animator>().GetBool("shooting") || e.transform.position.x < 8));
+            if (threat != firing) GameRun.Type(threat ? "press Shoot" : "release Shoot");
+            firing = threat;
+        }
+        Assert.True(bar.localScale.y > 0);
+        Assert.True(kinds.All(seen.Contains));
+        Assert.True(kinds.All(k => shot.Contains(k) || k == typeof(EnemyGiantSmartChasing))); // the giant's shot is a trigger: its spread bullet shows it
+        Assert.All(Object.FindObjectsOfType<EnemyTargetSeeker>().Where(e => e.name.EndsWith("(Clone)")), e => Assert.False(e.enabled)); // all dead
+    }
+
+    // The missions' props, each in its scene: the arena's balcony, the inventor's beep, the coins of the completed
+    // dialog while paused, Frederico's crashed helicopter, the contraption's elevator and the killzone under its ground.
+    [Fact]
+    public void MissionPropsPlayTheirPartsInTheirScenes()
+    {
+        GameRun.NewProfile();
+        startMission(8);
+        GameObject balcony = GameObject.Find("Balcony");
+        Assert.True(balcony.activeSelf);
+        AudioSource.playedClips.Clear();
+        cloneUnit(0);
+        Assert.Contains("beep", AudioSource.playedClips);
+        GameRun.Type("press Shoot", "press Right", "wait 3", "release Right");
+        Assert.False(balcony.activeSelf); // it leaves a few seconds into each played round
+        GameRun.Type("wait 5");
+        Assert.Contains("UI/MissionCompleted/Title: Mission completed", screen());
+        ParticleSystem coins = GameObject.Find("UI/MissionCompleted/CoinsDrop").GetComponent<ParticleSystem>();
+        float shown = coins.time;
+        GameRun.Type("wait 1");
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(coins.time > shown);
+
+        StandInPlayer.Reset();
+        GameRun.Start(12);
+        Rigidbody2D wreck = GameObject.Find("CrashedHelicopter").GetComponent<Rigidbody2D>();
+        GameRun.Type("tap CardTipsController.nextCard", "tap CardTipsController.nextCard", "wait 1");
+        Assert.Equal(RigidbodyType2D.Dynamic, wreck.bodyType);
+        GameRun.Type("wait 3");
+        Assert.Equal(RigidbodyType2D.Static, wreck.bodyType);
+        Assert.False(wreck.GetComponent<Collider2D>().enabled);
+        Assert.InRange(wreck.transform.position.y, 0f, 2f); // it fell to the ground first
+
+        StandInPlayer.Reset();
+        GameRun.Start(13);
+        GameRun.Type("wait 1", "tap CardTipsController.nextCard", "tap CardTipsController.nextCard");
+        for (int i = 0; i < 80 && SingleplayerGameController.getInstance().getCurrentRound() < 2; i++) GameRun.Type("wait 0.5");
+        cloneUnit(0);
+        Transform elevator = GameObject.Find("Elevator").transform;
+        for (int i = 0; i < 40 && GameRun.Find<PlayerCharacter>() == null; i++) GameRun.Type("wait 0.5");
+        float low = elevator.position.y;
+        Transform unit = GameRun.Find<PlayerCharacter>().transform;
+        GameRun.Type("press Left", "wait 2");
+        Assert.NotEqual(low, elevator.position.y); // it rides up and down by the round time
+        Assert.InRange(elevator.position.y, -4.25f, -0.25f);
+        for (int i = 0; i < 60 && !screen().Contains("Your clone died"); i++) GameRun.Type("wait 0.5");
+        Assert.Contains("Your clone died", screen());
+        Assert.True(unit.position.x < -60 && unit.position.y < -9); // off the ground's end into the killzone
     }
 
     [Fact]
@@ -198,7 +280,9 @@ public class MissionTests
         GameRun.Type("tap UiManager.hideOptions", "press Right", "wait 1");
         Assert.Equal(1f, Time.timeScale);
         Assert.True(GameRun.Find<PlayerCharacter>().transform.position.x > 4);
-        GameRun.Type("release Right", "tap UiManager.pausePressed", "tap UiManager.restartPressed", "wait 1");
+        GameRun.Type("release Right", "tap UiManager.pausePressed");
+        Assert.Contains("Break it.", GameRun.Type("tap UiManager.restartPressed", "wait 5", "screen")); // The Machine's story card again
+        GameRun.Type("tap CardTipsController.nextCard", "wait 1");
         Assert.Null(GameRun.Find<PlayerCharacter>());
         Assert.Contains("UI/Objective/Text: Destroy the enemy cloning machine!", screen());
         GameRun.Type("tap PreviewSkipController.showSkipButton", "tap PreviewSkipController.skipPreview", "wait 1"); // the preview, sped up
