@@ -164,7 +164,7 @@ public class CoopBossTests : IDisposable
         bTap("press Shoot");
         both(1, watch);
         GameRun.Type("release Right");
-        bTap("release Right");
+        b.Run("release Right"); // (its unit may have fallen, its controls gone)
         bothUntil(() => !Array.Exists(UnityEngine.Object.FindObjectsOfType<mEnemyTargetSeeker>(), e => e.enabled), watch); // all fell
         both(3, watch);
         Assert.True(Array.TrueForAll(guards, shot.Contains));

@@ -85,7 +85,7 @@ public class MissionTests
     {
         GameRun.NewProfile();
         GameRun.Start(scene);
-        GameRun.Type("wait 5", "tap CardTipsController.nextCard", "wait " + preview);
+        GameRun.Type("wait 5", scene == 7 ? "tap CardTipsController.nextCard" : "wait 0", "wait " + preview); // the Machine has its story card
         cloneUnit(0);
         GameRun.Type("press Shoot", "press Right", "wait " + run, "release Right", "wait " + wait);
         string shown = screen();
@@ -282,7 +282,7 @@ public class MissionTests
         Assert.True(GameRun.Find<PlayerCharacter>().transform.position.x > 4);
         GameRun.Type("release Right", "tap UiManager.pausePressed");
         Assert.Contains("Break it.", GameRun.Type("tap UiManager.restartPressed", "wait 5", "screen")); // The Machine's story card again
-        GameRun.Type("tap CardTipsController.nextCard", "wait 1");
+        GameRun.Type("tap CardTipsController.nextCard", "wait 6");
         Assert.Null(GameRun.Find<PlayerCharacter>());
         Assert.Contains("UI/Objective/Text: Destroy the enemy cloning machine!", screen());
         GameRun.Type("tap PreviewSkipController.showSkipButton", "tap PreviewSkipController.skipPreview", "wait 1"); // the preview, sped up
