@@ -151,21 +151,27 @@ public class CoopBossTests : IDisposable
         };
         Transform elevator = GameObject.Find("Elevator").transform;
         float low = elevator.position.y;
-        GameRun.Type("tap mUnitCardManager#0.setSelected", "tap mUnitSelectionManager.selectionConfirmed");
-        bTap("tap mUnitCardManager#0.setSelected");
-        bTap("tap mUnitSelectionManager.selectionConfirmed");
-        bothUntil(() => count<mPlayerCharacter>() == 2, watch);
-        Assert.NotEqual(low, elevator.position.y);
-        int money = MoneyManager.instance.getMoney();
-        GameRun.Type("press Right");
-        bTap("press Right");
-        both(1.5f, watch);
-        GameRun.Type("press Shoot");
-        bTap("press Shoot");
-        both(1, watch);
-        GameRun.Type("release Right");
-        b.Run("release Right"); // (its unit may have fallen, its controls gone)
-        bothUntil(() => !Array.Exists(UnityEngine.Object.FindObjectsOfType<mEnemyTargetSeeker>(), e => e.enabled), watch); // all fell
+        int money = -1;
+        Func<bool> allFell = () => !Array.Exists(UnityEngine.Object.FindObjectsOfType<mEnemyTargetSeeker>(), e => e.enabled);
+        // each round both run in together, stop among the guards and shoot; whom a round leaves standing, the next one's units and clones fight
+        for (int round = 0; round < 3 && !allFell(); round++)
+        {
+            GameRun.Type("tap mUnitCardManager#0.setSelected", "tap mUnitSelectionManager.selectionConfirmed");
+            bTap("tap mUnitCardManager#0.setSelected");
+            bTap("tap mUnitSelectionManager.selectionConfirmed");
+            bothUntil(() => count<mPlayerCharacter>() == 2, watch);
+            if (money < 0) { Assert.NotEqual(low, elevator.position.y); money = MoneyManager.instance.getMoney(); }
+            bTap("press Right");
+            GameRun.Type("press Right");
+            both(1.5f, watch);
+            GameRun.Type("release Right", "press Shoot");
+            b.Run("release Right"); // (its unit may have fallen, its controls gone)
+            b.Run("press Shoot");
+            bothUntil(() => allFell() || count<mPlayerCharacter>() == 0 && GameObject.Find("UI/SceneWaiting") == null && GameObject.Find("UI/BuyPanel/UnitSelection") != null, watch);
+            GameRun.Type("release Shoot");
+            b.Run("release Shoot");
+        }
+        Assert.True(allFell());
         both(3, watch);
         Assert.True(Array.TrueForAll(guards, shot.Contains));
         Assert.True(secondShot);
