@@ -33,6 +33,23 @@ public class BossTests
     }
 
     [Fact]
+    public void TheAirdropOfTheNextRoundWaitsForThePick()
+    {
+        GameRun.NewProfile();
+        GameRun.Start(12);
+        GameRun.Type("tap CardTipsController.nextCard", "tap CardTipsController.nextCard", "wait 10",
+            "tap UnitCardController#0.setSelected", "tap UnitSelectionController.selectionConfirmed", "wait 1",
+            "tap CardTipsController.nextCard", "tap CardTipsController.nextCard");
+        waitFor(() => GameRun.Find<PlayerHealthCounter>() != null);
+        GameRun.Find<PlayerHealthCounter>().getHit(1000f); // the laser's hit
+        waitFor(() => SingleplayerGameController.getInstance().getCurrentRound() == 3);
+        Assert.Contains("Pick a unit", GameRun.Type("wait 10", "screen"));
+        Assert.Null(GameRun.Find<PlayerHealthCounter>()); // the game is paused: no fixed step flies the airdrop on
+        GameRun.Type("tap UnitCardController#0.setSelected", "tap UnitSelectionController.selectionConfirmed");
+        waitFor(() => GameRun.Find<PlayerHealthCounter>() != null);
+    }
+
+    [Fact]
     public void TheContraptionTakesFredericoInThenFallsInItsCombatStageToTheRiflesShots()
     {
         GameRun.NewProfile();

@@ -83,9 +83,12 @@ namespace UnityEngine
             owner.coroutines.Remove(this);
         }
 
-        internal bool ready()
+        // A WaitForFixedUpdate resumes after the next fixed step (none while the time scale is 0), the rest in the frame.
+        internal bool ready(bool fixedStep)
         {
             object w = waitingFor;
+            if (w is WaitForFixedUpdate) return fixedStep;
+            if (fixedStep) return false;
             if (w is WaitForSeconds) return Time.time >= resumeAt;
             if (w is Coroutine c) return c.done;
             if (w is AsyncOperation op) return op.isDone;

@@ -111,11 +111,12 @@ namespace UnityEngine
                 Time.fixedStep();
                 forEachBehaviour(b => b.isActiveAndEnabled && b.started, b => callMessage(b, "FixedUpdate"));
                 Physics2D.step(Time.fixedDeltaTime);
+                forEachBehaviour(b => b is MonoBehaviour m && m.coroutines.Count > 0, b => runCoroutines((MonoBehaviour)b, true));
             }
             forEachBehaviour(b => b.isActiveAndEnabled && !b.started, b => { b.started = true; callMessage(b, "Start"); });
             forEachBehaviour(b => b.isActiveAndEnabled && b.started, b => callMessage(b, "Update"));
             forEachBehaviour(b => b is MonoBehaviour m && m.invokes.Count > 0, b => runInvokes((MonoBehaviour)b));
-            forEachBehaviour(b => b is MonoBehaviour m && m.coroutines.Count > 0, b => runCoroutines((MonoBehaviour)b));
+            forEachBehaviour(b => b is MonoBehaviour m && m.coroutines.Count > 0, b => runCoroutines((MonoBehaviour)b, false));
             forEachBehaviour(b => b.isActiveAndEnabled && b.started, b => callMessage(b, "LateUpdate"));
             endOfFrame();
             Input.endFrame();
@@ -131,12 +132,12 @@ namespace UnityEngine
             }
         }
 
-        private static void runCoroutines(MonoBehaviour m)
+        private static void runCoroutines(MonoBehaviour m, bool fixedStep)
         {
             foreach (Coroutine c in m.coroutines.ToArray())
             {
                 if (m.destroyed) { c.stop(); continue; }
-                if (!c.done && c.ready()) c.step();
+                if (!c.done && c.ready(fixedStep)) c.step();
             }
         }
 
