@@ -24,6 +24,7 @@ public class AroundTests : IDisposable
     }
 
     static int count(string clip) { return AudioSource.playedClips.Count(c => c == clip); }
+    int heard(string clip) { return log.ToString().Split('\n').Count(l => l.TrimEnd() == "Audio: " + clip); }
 
     static void toMission(int level)
     {
@@ -46,6 +47,7 @@ public class AroundTests : IDisposable
         Assert.Equal(3, count("unbeatableGuildLong"));
         GameRun.Type("tap MissionsSelectNavigator.GoToShop", "tap MusicCardController#1.clicked");
         Assert.Equal(1, count("metal"));
+        Assert.Equal(3, heard("unbeatableGuildLong"));
 
         GameObject juggernaut = new GameObject("Juggernaut");
         juggernaut.AddComponent<UnitVoiceController>();
@@ -58,6 +60,9 @@ public class AroundTests : IDisposable
         Assert.Equal(0.1f, music.volume, 2);
         GameRun.Find<MusicToggleManager>().GetComponent<Toggle>().isOn = false;
         Assert.True(music.mute);
+        GameRun.Type("tap MusicCardController#0.clicked");
+        Assert.Equal(4, count("unbeatableGuildLong"));
+        Assert.Equal(3, heard("unbeatableGuildLong")); // a muted source is not heard
         GameRun.Find<SoundToggleManager>().GetComponent<Toggle>().isOn = false;
         int played = AudioSource.playedClips.Count;
         Singleton<mSfxManager>.Instance.playButtonClick();

@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.AudioSource, AudioClip and AudioListener: settings kept, and every clip played is noted in AudioSource.playedClips (nothing is heard).
+// Stands in for UnityEngine.AudioSource, AudioClip and AudioListener: settings kept, every clip played is noted in AudioSource.playedClips and, unless its source is muted, printed as an `Audio: <clip name>` line.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -77,13 +77,19 @@ namespace UnityEngine
         public void Play()
         {
             if (m_Clip == null || !isActiveAndEnabled) return;
-            playedClips.Add(m_Clip.name);
+            started(m_Clip);
         }
 
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             if (clip == null || !isActiveAndEnabled) return;
+            started(clip);
+        }
+
+        private void started(AudioClip clip)
+        {
             playedClips.Add(clip.name);
+            if (!m_Mute) System.Console.WriteLine("Audio: " + clip.name);
         }
 
         // A source set to play on awake starts its clip whenever it is enabled.
