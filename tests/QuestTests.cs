@@ -27,6 +27,7 @@ public class QuestTests
         QuestsManager quests = Singleton<QuestsManager>.Instance;
         GameRun.Type("tap MainMenuNavigator.showQuests");
         Assert.Contains("Quest/Progress: 4/10", StandInConsole.Screen());
+        Assert.Contains("No button calls", GameRun.Type("tap QuestsPanelController.questRewardCollected")); // not done: no collect button
         LevelsProgressManager.trackLevelCompleted(11, 1, 30f); // the hero rescued: hero items can be asked for
 
         mCoopLevelSettings coopLevel = mCoopLevelsSettings.getSettings().getLevels()[0].level;
@@ -53,6 +54,7 @@ public class QuestTests
         }
         Assert.Equal(progress.Count, completed.Count);
 
+        GameRun.Type("key Escape", "tap MainMenuNavigator.showQuests"); // opened again, its completed clip shows the collect button
         int coins = CurrencyManager.GetCurrentMoney();
         int reward = quests.getCurrentQuest().getReward();
         GameRun.Type("tap QuestsPanelController.questRewardCollected");

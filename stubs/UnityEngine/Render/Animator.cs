@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Animator: keeps its parameters and fires the clips' animation events named in the data (nothing is animated).
+// Stands in for UnityEngine.Animator: keeps its parameters and fires the clips' animation events named in the data; only the child rotations the data ties to a float are animated.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -18,11 +18,26 @@ namespace UnityEngine
         public float repeat;
         // The clip also turns the object off at that time (a curve on its active state, as a panel's "out" clip has).
         public bool deactivates;
+        // The clip also turns on, or off, the child of this path at that time (a curve on the child's active state).
+        public string activates;
+        public string deactivatesChild;
+    }
+
+    // A float parameter that turns a child, as a clip blended by it does (an aiming clip turning the arm): the child's
+    // local z angle goes from `from` degrees at 0 to `to` degrees at 1.
+    [Serializable]
+    public class AnimatorParameterRotation
+    {
+        public string parameter;
+        public string child;
+        public float from;
+        public float to;
     }
 
     public class Animator : Behaviour
     {
         public List<AnimatorParameterEvent> events = new List<AnimatorParameterEvent>();
+        public List<AnimatorParameterRotation> rotations = new List<AnimatorParameterRotation>();
 
         [SerializeField] private RuntimeAnimatorController m_Controller;
         [SerializeField] private float m_Speed = 1f;
@@ -80,6 +95,11 @@ namespace UnityEngine
             bool had = floats.TryGetValue(name, out old);
             floats[name] = value;
             if (!had || old != value) schedule(name);
+            if (rotations != null) foreach (AnimatorParameterRotation r in rotations)
+            {
+                Transform child = r.parameter == name && r.child != null ? transform.Find(r.child) : null;
+                if (child != null) child.localRotation = Quaternion.Euler(0f, 0f, Mathf.Lerp(r.from, r.to, value));
+            }
         }
 
         public float GetFloat(string name)
@@ -108,10 +128,16 @@ namespace UnityEngine
             for (int i = 0; i < events.Count; i++)
             {
                 AnimatorParameterEvent ev = events[i];
-                if (ev == null || (ev.parameter ?? string.Empty) != parameter || (string.IsNullOrEmpty(ev.method) && !ev.deactivates)) continue;
+                if (ev == null || (ev.parameter ?? string.Empty) != parameter) continue;
                 pending.RemoveAll(p => p.index == i);
                 pending.Add(new Pending { index = i, remaining = ev.delay });
             }
+        }
+
+        private void setChildActive(string path, bool on)
+        {
+            Transform child = string.IsNullOrEmpty(path) ? null : transform.Find(path);
+            if (child != null) child.gameObject.SetActive(on);
         }
 
         private void reset()
@@ -139,6 +165,8 @@ namespace UnityEngine
                 {
                     if (!isActiveAndEnabled) return;
                     if (!string.IsNullOrEmpty(ev.method)) gameObject.SendMessage(ev.method, null, SendMessageOptions.DontRequireReceiver);
+                    setChildActive(ev.activates, true);
+                    setChildActive(ev.deactivatesChild, false);
                     if (ev.deactivates && isActiveAndEnabled) gameObject.SetActive(false);
                     if (!pending.Contains(p)) break;
                     bool on;
