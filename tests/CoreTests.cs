@@ -60,6 +60,9 @@ public class RecordIdsTests
         Assert.Equal(30f, animator.GetFloat("aimingAngle"));
         new UnitFloatAnimationRecord(0f, (short)CachableFunctionCallbackType.SET_AIMING_ANGLE, 45f).applyRecord(controller);
         Assert.Equal(45f, animator.GetFloat("aimingAngle"));
+        CloneController bazooka = Object.Instantiate(Resources.Load<GameObject>("prefabs/clones/Bazooka")).GetComponent<CloneController>();
+        new UnitFloatAnimationRecord(0f, (short)AnimationType.AimingAngle, 0f).applyRecord(bazooka);
+        Assert.True(bazooka.transform.Find("ShootPlace").right.y < -0.9f); // its aim turns where its rockets start
         new UnitTriggerAnimationRecord(0f, (short)AnimationType.Shooting).applyRecord(controller);
         StandInPlayer.RunFrames(2);
         Assert.False(body.enabled);

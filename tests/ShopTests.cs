@@ -53,6 +53,10 @@ public class ShopTests
         Assert.Equal("Bazooka(Clone)", ShowroomController.instance.unit.name);
         GameRun.Type("tap UnitUIManager.shoot true", "wait 1", "tap UnitUIManager.shoot false");
         Assert.True(GameObject.Find("TrainingDummy").transform.Find("HealthBar/healthTriangle").localScale.y < 1f);
+        float health = GameObject.Find("TrainingDummy").transform.Find("HealthBar/healthTriangle").localScale.y;
+        GameRun.Type("tap Slider.set_value 1", "wait 3", "tap UnitUIManager.shoot true", "wait 1", "tap UnitUIManager.shoot false");
+        Assert.True(ShowroomController.instance.unit.transform.Find("ShootPlace").right.y > 0.9f);
+        Assert.Equal(health, GameObject.Find("TrainingDummy").transform.Find("HealthBar/healthTriangle").localScale.y); // aimed up: over it
         GameRun.Type("tap ShowroomUiManager.exitPressed");
         Assert.Equal(2, MainSceneManager.getCurrentBuildIndex());
         Assert.Null(GameRun.Find<HeroDetailController>());
