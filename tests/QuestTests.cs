@@ -29,6 +29,7 @@ public class QuestTests
         QuestsManager quests = Singleton<QuestsManager>.Instance;
         GameRun.Type("tap MainMenuNavigator.showQuests");
         Assert.Contains("Quest/Progress: 4/10", StandInConsole.Screen());
+        Assert.Contains("No button calls", GameRun.Type("tap QuestsPanelController.questRewardCollected")); // not done: no collect button
         LevelsProgressManager.trackLevelCompleted(11, 1, 30f); // the hero rescued: hero items can be asked for
 
         mCoopLevelSettings coopLevel = mCoopLevelsSettings.getSettings().getLevels()[0].level;
@@ -55,7 +56,7 @@ public class QuestTests
         }
         Assert.Equal(progress.Count, completed.Count);
 
-        // Opened again, the panel shows the completed quest over it, and the quest's sound a second later.
+        // Opened again, the panel shows the completed quest over it (its completed clip shows the collect button too), and the quest's sound a second later.
         int sounds = AudioSource.playedClips.Count(c => c == "questcompleted");
         GameRun.Type("key Escape", "tap MainMenuNavigator.showQuests", "wait 2");
         Assert.Contains("Completed/Name: " + quests.getCurrentQuest().getName(), StandInConsole.Screen());
