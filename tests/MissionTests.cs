@@ -9,7 +9,7 @@ public class MissionTests
     private static void startMission(int scene)
     {
         GameRun.Start(scene);
-        GameRun.Type("wait 5", "tap CardTipsController.nextCard", "wait 16");
+        GameRun.Type("wait 5", scene == 7 ? "tap CardTipsController.nextCard" : "wait 0", "wait 16"); // the Machine has its story card
     }
 
     private static void cloneUnit(int card)

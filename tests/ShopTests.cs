@@ -54,7 +54,7 @@ public class ShopTests
         GameRun.Type("press Shoot", "wait 1", "release Shoot");
         Assert.True(GameObject.Find("TrainingDummy").transform.Find("HealthBar/healthTriangle").localScale.y < 1f);
         float health = GameObject.Find("TrainingDummy").transform.Find("HealthBar/healthTriangle").localScale.y;
-        GameRun.Type("tap Slider.set_value 1", "wait 3", "tap UnitUIManager.shoot true", "wait 1", "tap UnitUIManager.shoot false");
+        GameRun.Type("tap Slider.set_value 1", "wait 3", "press Shoot", "wait 1", "release Shoot");
         Assert.True(ShowroomController.instance.unit.transform.Find("ShootPlace").right.y > 0.9f);
         Assert.Equal(health, GameObject.Find("TrainingDummy").transform.Find("HealthBar/healthTriangle").localScale.y); // aimed up: over it
         GameRun.Type("tap ShowroomUiManager.exitPressed");
