@@ -8,7 +8,7 @@ namespace UnityEngine
     // An animation event declared on the Animator in the data: when `parameter` is set (a trigger, a bool set true,
     // an int or float changed), `method` is sent to the Animator's object after `delay` seconds; with `repeat` > 0 it is
     // sent again every `repeat` seconds while that bool stays true. An event with no parameter is the default state's:
-    // it comes each time the Animator is enabled.
+    // it comes each time the Animator is enabled. A parameter "!name" is the clip that a bool set false starts.
     [Serializable]
     public class AnimatorParameterEvent
     {
@@ -65,6 +65,7 @@ namespace UnityEngine
             bools.TryGetValue(name, out old);
             bools[name] = value;
             if (value && !old) schedule(name);
+            else if (!value && old) schedule("!" + name);
         }
 
         public bool GetBool(string name)
