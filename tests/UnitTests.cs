@@ -1,0 +1,40 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>The units beyond the first four: bought in the shop and played, each with its own movement and weapon (jobs 11, 12, 18).</summary>
+public class UnitTests
+{
+    private static float dummyHealth() { return GameObject.Find("TrainingDummy").transform.Find("HealthBar/healthTriangle").localScale.y; }
+
+    [Fact]
+    public void EachNewUnitIsBoughtInTheShopAndPlayedInTheShowroom()
+    {
+        GameRun.NewProfile();
+        CurrencyManager.AddMoney(800 + 1200 + 1500 + 700 + 2000);
+        GameRun.Start(2);
+        string[] names = { "Juggernaut", "Android", "Helicopter", "Jetpack", "Giant" };
+        for (int id = 4; id <= 8; id++)
+        {
+            string card = "tap ShopCloneCardController#" + id + ".clicked";
+            GameRun.Type(card, "tap UnitDetailDialogController.buyClicked", "tap ShopItemPurchaseConfirmationController.yes");
+            Assert.True(Singleton<mUserProgressManager>.Instance.isUnitUnlocked(id));
+            GameRun.Type(card, "tap UnitDetailDialogController.buyClicked", "wait 2"); // an owned unit is tried in the showroom
+            GameObject unit = ShowroomController.instance.unit;
+            Assert.Equal(names[id - 4] + "(Clone)", unit.name);
+            float y = unit.transform.position.y;
+            GameRun.Type("press Jump", "wait 1");
+            float jumped = unit.transform.position.y - y;
+            GameRun.Type("release Jump", "wait 4", "press Right", "wait 1.5", "release Right", "wait 1");
+            Assert.Equal(id == 4, dummyHealth() < 1f); // the Juggernaut's gun fires by itself at the dummy in sight
+            GameRun.Type("press Shoot", "wait 3");
+            if (id == 5) Assert.True(unit.transform.Find("Laser/Beam").gameObject.activeSelf);
+            GameRun.Type("release Shoot", "wait 1");
+            if (id == 5) Assert.False(unit.transform.Find("Laser/Beam").gameObject.activeSelf); // the laser stops with the finger
+            if (id == 6 || id == 7) Assert.True(jumped > 4.2f); // they fly while jump is held
+            else Assert.True(jumped < 4.2f);
+            Assert.True(dummyHealth() < 1f);
+            GameRun.Type("tap ShowroomUiManager.exitPressed");
+        }
+        Assert.Equal(0, CurrencyManager.GetCurrentMoney());
+    }
+}
