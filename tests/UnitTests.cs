@@ -37,4 +37,40 @@ public class UnitTests
         }
         Assert.Equal(0, CurrencyManager.GetCurrentMoney());
     }
+
+    // The unit dies as the enemies' fire would kill it; the next round is started from the death dialog.
+    private static void dies()
+    {
+        GameRun.Find<PlayerCharacter>().GetComponent<PlayerHealthCounter>().getHit(1000);
+        GameRun.Type("wait 3", "tap DeathDialogController.nextRound", "wait 2");
+    }
+
+    [Fact]
+    public void TheJuggernautIsPickedWithTheRoundsMoneyAndItsGunComesBackWithItsClone()
+    {
+        GameRun.NewProfile();
+        mBoughtItemsManager.Instance.setUnitBought(4, 0);
+        GameRun.Start(7);
+        GameRun.Type("wait 12", "tap UnitCardController#0.setSelected", "tap UnitSelectionController.selectionConfirmed", "wait 2");
+        MoneyManager.instance.addMoney(75); // the coins of three kills
+        dies();
+        GameRun.Type("tap UnitCardController#4.setSelected", "tap UnitSelectionController.selectionConfirmed", "wait 4");
+        Assert.Equal(0, MoneyManager.instance.getMoney());
+        PlayerCharacter juggernaut = GameRun.Find<PlayerCharacter>();
+        Assert.Equal(4, juggernaut.getUnitId());
+        GameRun.Type("press Right", "wait 4", "release Right", "wait 2");
+        dies();
+        GameRun.Type("tap UnitCardController#0.setSelected", "tap UnitSelectionController.selectionConfirmed", "wait 3");
+        JuggernautCloneController clone = GameRun.Find<JuggernautCloneController>();
+        Transform gun = clone.transform.Find("Gun");
+        float angle = gun.localEulerAngles.z;
+        bool fired = false;
+        for (int i = 0; i < 12; i++)
+        {
+            GameRun.Type("wait 0.5");
+            fired |= clone.GetComponent<Animator>().GetBool("shooting2");
+        }
+        Assert.NotEqual(angle, gun.localEulerAngles.z); // the recorded sweep of its gun
+        Assert.True(fired); // and its second shot
+    }
 }
