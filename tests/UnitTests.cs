@@ -22,13 +22,13 @@ public class UnitTests
             GameObject unit = ShowroomController.instance.unit;
             Assert.Equal(names[id - 4] + "(Clone)", unit.name);
             float y = unit.transform.position.y;
-            GameRun.Type("press Jump", "wait 1");
+            GameRun.Type("press Jump"); // held for the second that each command runs
             float jumped = unit.transform.position.y - y;
-            GameRun.Type("release Jump", "wait 4", "press Right", "wait 1.5", "release Right", "wait 1");
+            GameRun.Type("release Jump", "wait 4", "press Right", "wait 0.5", "release Right");
             Assert.Equal(id == 4, dummyHealth() < 1f); // the Juggernaut's gun fires by itself at the dummy in sight
-            GameRun.Type("press Shoot", "wait 3");
+            GameRun.Type("press Shoot");
             if (id == 5) Assert.True(unit.transform.Find("Laser/Beam").gameObject.activeSelf);
-            GameRun.Type("release Shoot", "wait 1");
+            GameRun.Type("wait 2", "release Shoot");
             if (id == 5) Assert.False(unit.transform.Find("Laser/Beam").gameObject.activeSelf); // the laser stops with the finger
             if (id == 6 || id == 7) Assert.True(jumped > 4.2f); // they fly while jump is held
             else Assert.True(jumped < 4.2f);
