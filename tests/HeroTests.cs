@@ -19,9 +19,9 @@ public class HeroTests
         Assert.Contains("UI/DeathDialog/Title: Your clone died", screen());
     }
 
-    private static UnitCardController card(int n)
+    private static UnitCardController heroCard()
     {
-        return Object.FindObjectsOfType<UnitCardController>()[n];
+        return Object.FindObjectsOfType<UnitCardController>().First(c => c.transform.Find("Name").GetComponent<Text>().text == "Hero");
     }
 
     [Fact]
@@ -42,17 +42,16 @@ public class HeroTests
         GameRun.Start(7);
         GameRun.Type("wait 5", "tap CardTipsController.nextCard", "wait 16");
         Assert.Contains("UI/UnitSelection/Cards/Card(Clone)/PricePanel/Price: 120\nUI/UnitSelection/Cards/Card(Clone)/Name: Hero", screen());
-        Assert.False(card(4).GetComponent<Toggle>().enabled); // a round starts with no money
+        Assert.False(heroCard().GetComponent<Toggle>().enabled); // a round starts with no money
         pick(0);
         GameRun.Type("press Right", "wait 2", "release Right");
         untilDied();
         MoneyManager.instance.setMoney(120); // the coins the earlier rounds brought in
         GameRun.Type("tap DeathDialogController.nextRound");
 
-        UnitCardController heroCard = card(4);
-        Assert.Equal("Hero", heroCard.transform.Find("Name").GetComponent<Text>().text);
-        Assert.True(heroCard.GetComponent<Toggle>().enabled);
-        pick(Object.FindObjectsOfType<UnitCardController>().Where(c => c.GetComponent<Toggle>().enabled).ToList().IndexOf(heroCard)); // among the cards a finger can pick
+        UnitCardController card = heroCard();
+        Assert.True(card.GetComponent<Toggle>().enabled);
+        pick(Object.FindObjectsOfType<UnitCardController>().Where(c => c.GetComponent<Toggle>().enabled).ToList().IndexOf(card)); // among the cards a finger can pick
         Assert.Contains("UI/TopPanel/Money: 0", screen());
         HeroUnitController hero = GameRun.Find<HeroUnitController>();
         Assert.Equal(69, hero.getUnitId());

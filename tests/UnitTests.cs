@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -51,10 +52,12 @@ public class UnitTests
         GameRun.NewProfile();
         mBoughtItemsManager.Instance.setUnitBought(4, 0);
         GameRun.Start(7);
-        GameRun.Type("wait 12", "tap UnitCardController#0.setSelected", "tap UnitSelectionController.selectionConfirmed", "wait 2");
+        GameRun.Type("wait 5", "tap CardTipsController.nextCard", "wait 16", "tap UnitCardController#0.setSelected", "tap UnitSelectionController.selectionConfirmed", "wait 2");
         MoneyManager.instance.addMoney(75); // the coins of three kills
         dies();
-        GameRun.Type("tap UnitCardController#4.setSelected", "tap UnitSelectionController.selectionConfirmed", "wait 4");
+        int card = System.Array.FindAll(Object.FindObjectsOfType<UnitCardController>(), c => c.GetComponent<UnityEngine.UI.Toggle>().enabled)
+            .ToList().FindIndex(c => c.transform.Find("Name").GetComponent<UnityEngine.UI.Text>().text == "Juggernaut"); // among the cards a finger can pick
+        GameRun.Type("tap UnitCardController#" + card + ".setSelected", "tap UnitSelectionController.selectionConfirmed", "wait 4");
         Assert.Equal(0, MoneyManager.instance.getMoney());
         PlayerCharacter juggernaut = GameRun.Find<PlayerCharacter>();
         Assert.Equal(4, juggernaut.getUnitId());
