@@ -2,7 +2,8 @@
  * The store front of the game's real-money products: it registers them with Unity IAP when created,
  * gives each product's price text, and starts purchases. A completed purchase grants the product:
  * coin packs add their coins, the soundtrack unlocks its music, the sandbox unlocks the sandbox,
- * and each is reported to analytics and Tapjoy. A failed purchase grants nothing.
+ * the missions unlock unlocks every mission, and each is reported to analytics and Tapjoy.
+ * A failed purchase grants nothing.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -82,7 +83,7 @@ public class IAPManager : Singleton<IAPManager>, IStoreListener {
         } else if (id == SANDBOX) {
             mSandboxDetailController.unlockSandbox();
         } else if (id == MISSIONS_UNLOCK) {
-            // LevelsProgressManager.unlockedAll() keeps no state to write: it already reports all missions unlocked.
+            LevelsProgressManager.unlockAll();
             Debug.Log("IAP: all missions unlocked");
         }
 

@@ -6,6 +6,7 @@ public class LevelsProgressManager
     private const string STARS_ACHIEVED = "AKSTR";
     private const string CLONE_RECORD = "AKSTRE";
     private const string TIME_RECORD = "ASTR";
+    private const string UNLOCKED_ALL = "AKALL";
 
     private static void setLevelStarsAchieved(int levelId, int stars)
     {
@@ -143,7 +144,12 @@ public class LevelsProgressManager
 
     public static bool unlockedAll()
     {
-        return true;
+        return PersistedValue.getPersistedInt(UNLOCKED_ALL, 0).getBool();
+    }
+
+    public static void unlockAll()
+    {
+        PersistedValue.getPersistedInt(UNLOCKED_ALL, 0).setBool(true);
     }
 
 }

@@ -62,6 +62,7 @@ public class MainMenuNavigator : SceneNavigator {
         Singleton<SceneTransitionManager>.Instance.goToScene(sceneId);
     }
     public void GoToShop() {
+        MainSceneManager.goToShop();
         Singleton<SceneTransitionManager>.Instance.goToScene(2);
     }
     public void ShowMultiplayerLockedPanel() {

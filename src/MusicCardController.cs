@@ -81,7 +81,7 @@ public class MusicCardController : MonoBehaviour
 
     private static bool isMusicUnlocked(SOUNDTRACK_TYPE type)
     {
-        return true;
+        return type == SOUNDTRACK_TYPE.DEFAULT || PersistedValue.getPersistedInt("mtalmsc", 0).getBool();
     }
 
     public static void setMusicUnlocked(SOUNDTRACK_TYPE type)

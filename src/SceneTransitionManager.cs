@@ -1,7 +1,7 @@
 /*
  * Moves between scenes through a short transition: goToScene announces the scene about to load,
  * lets the transition run in real time, loads the scene by build index and then calls back. With
- * -1 the transition and the callback run without a load.
+ * -1 the transition and the callback run without a load. A call while a transition runs is ignored.
  */
 using System;
 using System.Collections;
@@ -15,8 +15,12 @@ public class SceneTransitionManager : Singleton<SceneTransitionManager>
 	[SerializeField]
 	private float transitionTime = 0.3f;
 
+	private bool transitioning;
+
 	public void goToScene(int buildIndex, Action onTransitionFinished = null)
 	{
+		if (transitioning) return;
+		transitioning = true;
 		StartCoroutine(transitionRoutine(buildIndex, onTransitionFinished));
 	}
 
@@ -36,6 +40,7 @@ public class SceneTransitionManager : Singleton<SceneTransitionManager>
 			yield return null;
 		}
 
+		transitioning = false;
 		if (onTransitionFinished != null)
 		{
 			onTransitionFinished();

@@ -62,11 +62,16 @@ public class SkinCardController : MonoBehaviour
 	
 	public void clicked()
 	{
-		if (!Singleton<SkinsManager>.Instance.isSkinUnlocked(skinId))
+		if (!Singleton<SkinsManager>.Instance.isSkinUnlocked(skinId) && CurrencyManager.GetCurrentMoney() < coinPrice)
 		{
-			// The unlock and coin sound run only when the player confirms in the dialog.
+			ShopNavigator.instance.showNotEnoughtCoinsDialog(coinPrice - CurrencyManager.GetCurrentMoney());
+		}
+		else if (!Singleton<SkinsManager>.Instance.isSkinUnlocked(skinId))
+		{
+			// The spending, unlock and coin sound run only when the player confirms in the dialog.
 			ShopNavigator.instance.showItemPurchaseConfirmation(skinName, coinPrice, () =>
 			{
+				CurrencyManager.SpendMoney(coinPrice);
 				Singleton<SkinsManager>.Instance.setSkinUnlocked(skinId);
 				Singleton<mSfxManager>.Instance.playClip(mSfxClip.COINS_DROP, 0.3f);
 			});
