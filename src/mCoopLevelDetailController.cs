@@ -288,6 +288,8 @@ public class mCoopLevelDetailController : MonoBehaviour {
     }
   
     public void startCountdown() {
+        // The lobby's handler is let go: what the other player sends from now on waits for the mission's handler.
+        ConnectionController.getInstance().connectionHandler = null;
         setStage( ConnectionStage.COUNTDOWN );
         GetComponent<Animator>().SetBool( "ready", true );
         GetComponent<Animator>().SetBool( "coready", true );

@@ -34,11 +34,7 @@ public class mLobbyNavigator : SceneNavigator {
         levelDetail.acceptedIvitation(invitation);
     }
 
-    /// <summary>
-    /// The lobby's handler is let go: what the other player sends meanwhile waits for the mission's handler.
-    /// </summary>
     public void StartMission(int levelId) {
-        ConnectionController.getInstance().connectionHandler = null;
         Singleton<SceneTransitionManager>.Instance.goToScene(levelId, null);
     }
 

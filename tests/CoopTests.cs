@@ -167,7 +167,9 @@ public class CoopTests : IDisposable
         GameRun.Type("tap mCoopLevelDetailController.setReadyPressed");
         b.Send("tap mCoopLevelDetailController.setReadyPressed");
         bothUntil(() => detail.GetComponent<Animator>().GetBool("coready"));
-        bothUntil(() => MainSceneManager.getCurrentBuildIndex() == 14);
+        StandInPlayer.RunFor(6f); // this copy loads the mission first: B's lobby holds its messages for B's mission
+        Assert.Equal(14, MainSceneManager.getCurrentBuildIndex());
+        Assert.DoesNotContain("Exception", b.Run("wait 6"));
         bothUntilBShows("Objective/objectiveText: Kill all the enemy clones!");
     }
 
