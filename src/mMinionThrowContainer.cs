@@ -24,10 +24,6 @@ public class mMinionThrowContainer : MonoBehaviour
 	void Awake ()
 	{
 		body = GetComponent<Rigidbody2D>();
-	}
-
-	void Start ()
-	{
 		spawnMinion();
 		disableMinion();
 	}

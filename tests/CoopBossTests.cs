@@ -111,6 +111,9 @@ public class CoopBossTests : IDisposable
         bothUntil(() => count<mPlayerCharacter>() == 2, follow);
         GameRun.Type("tap UnitUIManager.shoot True");
         bTap("tap UnitUIManager.shoot True");
+        // copy B is idle while this copy plays on: the spawns and the minions' own messages reach it in one go
+        for (int i = 0; i < 15 * 60; i++) { StandInPlayer.Frame(); follow(); }
+        Assert.DoesNotContain("Exception", b.Run("wait 1"));
         Type[] all = { typeof(mGiantWalkingToJumpStageController), typeof(mGiantJumpingToDestinationStageController),
             typeof(mGiantMinionThrowStageController), typeof(mGiantCasualJumpStageController), typeof(mGiantFreeStageController) };
         bothUntil(() =>
