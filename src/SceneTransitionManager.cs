@@ -1,7 +1,7 @@
 /*
  * Moves between scenes through a short transition: goToScene announces the scene about to load,
  * lets the transition run in real time, loads the scene by build index and then calls back. With
- * -1 the transition and the callback run without a load. A call while a transition runs is ignored.
+ * -1 the transition and the callback run without a load. A call while a transition runs is ignored (it answers false).
  */
 using System;
 using System.Collections;
@@ -17,11 +17,12 @@ public class SceneTransitionManager : Singleton<SceneTransitionManager>
 
 	private bool transitioning;
 
-	public void goToScene(int buildIndex, Action onTransitionFinished = null)
+	public bool goToScene(int buildIndex, Action onTransitionFinished = null)
 	{
-		if (transitioning) return;
+		if (transitioning) return false;
 		transitioning = true;
 		StartCoroutine(transitionRoutine(buildIndex, onTransitionFinished));
+		return true;
 	}
 
 	private IEnumerator transitionRoutine(int buildIndex, Action onTransitionFinished)

@@ -177,7 +177,7 @@ public class SingleplayerGameController : newGameController
 	
 	public override void startNextRound() {
 		Time.timeScale = 0;
-		CloningManager.instance.prepareForNextRound();
-		Singleton<SceneTransitionManager>.Instance.goToScene(MainSceneManager.getCurrentBuildIndex());
+		if (Singleton<SceneTransitionManager>.Instance.goToScene(MainSceneManager.getCurrentBuildIndex()))
+			CloningManager.instance.prepareForNextRound();
 	}
 }

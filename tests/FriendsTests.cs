@@ -39,7 +39,8 @@ public class FriendsTests : IDisposable
     {
         firstStart("bob", "bob@friends.test", "Bob");
         firstStart("ann", "ann@friends.test", "Ann");
-        GameRun.Type("tap MainMenuNavigator.showFriendSelection");
+        Singleton<mUserProgressManager>.Instance.setMultiplayerUnlocked(true);
+        GameRun.Type("tap MainMenuNavigator.GoPlayMulti", "tap mCoopLevelCardController#0.clicked", "tap mCoopLevelDetailController.playWithInvitedPlayer");
         Assert.Contains("Friends/NoFriends: NO FRIENDS YET", screen());
 
         GameRun.Type("tap InputField#0.set_text Bob");

@@ -72,6 +72,8 @@ public class MenuTests
         Assert.NotNull(GameRun.Find<QuestsManager>());
         Assert.False(AccountManager.Instance.isUserLoggedIn());
         Assert.Contains("TopBar(Clone)/Header: Menu", screen());
+        GameRun.Type("tap MainMenuNavigator.GoToMissions", "key Escape", "tap MainMenuNavigator.GoToShop", "key Escape");
+        Assert.Equal(0, SceneManager.GetActiveScene().buildIndex); // the shop goes back to the menu it was opened from
     }
 
     [Fact]

@@ -53,7 +53,12 @@ public class MissionTests
         float x = GameRun.Find<PlayerCharacter>().transform.position.x;
         for (int i = 0; i < 40 && !screen().Contains("Your clone died"); i++) GameRun.Type("wait 0.5");
         Assert.Contains("Your clone died", screen());
-        GameRun.Type("tap DeathDialogController.nextRound");
+        bool changing = false;
+        System.Action<int> started = index => changing = true;
+        SceneTransitionManager.transitionStarted += started;
+        for (int i = 0; i < 600 && !changing; i++) StandInPlayer.Frame(); // the dialog's own change to the next round
+        SceneTransitionManager.transitionStarted -= started;
+        GameRun.Type("tap DeathDialogController.nextRound"); // tapped during that change: still one round on
         Assert.Contains("UI/TopPanel/CloneCount: 2/3", screen());
         cloneUnit(3); // the medic, bought in the shop, for 25 of the round's money
         Assert.Contains("UI/TopPanel/Money: " + (money - 25), screen());
@@ -150,6 +155,14 @@ public class MissionTests
         Assert.Contains("Canvas/SandboxDetail/Unlocked/Kills: 0", screen());
         GameRun.Type("tap mSandboxDetailController.hide", "tap MissionsSelectNavigator.AllMissionUnlock");
         Assert.Equal(1, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+        GameRun.Type("tap LevelCardController#2.clicked"); // the Arena: 2 stars needed, 1 held, unlock unpaid
+        Assert.Contains("Canvas/MissionLocked/StarsLeft: 1", screen());
+        UnityEngine.Purchasing.StandInBilling.Paid = true;
+        GameRun.Type("tap MissionLockedDialogController.unlockAll");
+        UnityEngine.Purchasing.StandInBilling.Paid = false;
+        GameRun.Type("tap MissionLockedDialogController.hide", "tap LevelCardController#2.clicked");
+        Assert.Contains("Canvas/MissionDetail/Name: The Arena", screen());
+        GameRun.Type("tap LevelDetailController.hideDetail");
         GameRun.Type("key Escape");
         Assert.Equal(0, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
     }
