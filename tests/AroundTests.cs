@@ -44,6 +44,7 @@ public class AroundTests : IDisposable
         Assert.Equal(2, count("unbeatableGuildLong")); // battle music, after the menu music faded out
         GameRun.Type("tap UiManager.exitPressed", "wait 4");
         Assert.Equal(3, count("unbeatableGuildLong"));
+        MusicCardController.setMusicUnlocked(SOUNDTRACK_TYPE.METAL); // bought
         GameRun.Type("tap MissionsSelectNavigator.GoToShop", "tap MusicCardController#1.clicked");
         Assert.Equal(1, count("metal"));
 

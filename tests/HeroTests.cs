@@ -80,6 +80,7 @@ public class HeroTests
     {
         GameRun.NewProfile();
         GameRun.Start(2);
+        CurrencyManager.AddMoney(300);
         GameRun.Type("tap SkinCardController#0.clicked", "tap ShopItemPurchaseConfirmationController.yes", "tap SkinCardController#0.clicked");
         Assert.True(SkinsManager.Instance.isSkinEquipped(1));
 
