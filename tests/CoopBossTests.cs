@@ -113,14 +113,6 @@ public class CoopBossTests : IDisposable
         bothUntil(() => count<mPlayerCharacter>() == 2, follow);
         GameRun.Type("press Shoot");
         bTap("press Shoot");
-        // this copy is idle while the host's plays on: the spawns and the minions' own messages reach it in one go
-        b.Run("wait 15");
-        System.IO.TextWriter console = Console.Out;
-        System.IO.StringWriter printed = new System.IO.StringWriter();
-        Console.SetOut(printed);
-        for (int i = 0; i < 60; i++) { StandInPlayer.Frame(); follow(); }
-        Console.SetOut(console);
-        Assert.DoesNotContain("Exception", printed.ToString());
         Type[] all = { typeof(mGiantWalkingToJumpStageController), typeof(mGiantJumpingToDestinationStageController),
             typeof(mGiantMinionThrowStageController), typeof(mGiantCasualJumpStageController), typeof(mGiantFreeStageController) };
         bothUntil(() => GameObject.Find("UI/Completed") != null || GameObject.Find("UI/Failed") != null, follow);
@@ -220,5 +212,8 @@ public class CoopBossTests : IDisposable
         bTap("tap mUnitSelectionManager.selectionConfirmed");
         bothUntil(() => count<HeroCloneController>() == 1);
         bothUntil(() => GameRun.Find<HeroCloneController>().transform.position.x > 1f);
+        // copy B is idle while this copy (the host) plays on: the giant's spawns and the minions' own messages reach it in one go
+        for (int i = 0; i < 15 * 60; i++) StandInPlayer.Frame();
+        Assert.DoesNotContain("Exception", b.Run("wait 1"));
     }
 }
