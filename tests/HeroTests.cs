@@ -96,6 +96,8 @@ public class HeroTests
     {
         GameRun.NewProfile();
         LevelsProgressManager.trackLevelCompleted(Level.TUTORIAL, 1, 60f); // a star opens the mission cards
+        LevelsProgressManager.trackLevelCompleted(7, 3, 60f); // and five The Rescue
+        LevelsProgressManager.trackLevelCompleted(8, 1, 60f);
         GameRun.Start(0); // the start tracks the items not yet discovered
         GameRun.Type("tap MainMenuNavigator.GoToMissions", "tap LevelCardController#5.clicked", "tap MissionsSelectNavigator.GoToMissionFinal", "wait 12");
         pick(0);

@@ -89,7 +89,6 @@ namespace UnityEngine
                     return null;
                 }
             }
-            if (Environment.GetEnvironmentVariable("TAP_LOG") != null) System.IO.File.AppendAllText(Environment.GetEnvironmentVariable("TAP_LOG"), typeName + "." + method + " " + args + " @" + UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex + "\n");
             return "No button calls " + typeName + "." + method;
         }
 
