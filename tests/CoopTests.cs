@@ -176,7 +176,7 @@ public class CoopTests : IDisposable
     }
 
     /// <summary>A random match on the arena, both ready, through the countdown and the preview to the unit selection.</summary>
-    void startArenaTogether()
+    void startArenaTogether(Action duringPreview = null)
     {
         bothOnArenaDetail();
         GameRun.Type("tap mCoopLevelDetailController.playWithRandomPlayer");
@@ -184,6 +184,7 @@ public class CoopTests : IDisposable
         bothUntil(() => ConnectionController.getInstance().getCoplayer() != null);
         GameRun.Type("tap mCoopLevelDetailController.setReadyPressed");
         b.Send("tap mCoopLevelDetailController.setReadyPressed");
+        if (duringPreview != null) { bothUntil(() => mGameController.instance != null); duringPreview(); }
         bothUntil(() => mGameController.instance != null && mCoopGameController.getInstance().isPreviewShown() && roundReady());
     }
 
@@ -265,6 +266,69 @@ public class CoopTests : IDisposable
         Assert.Contains("Disconnected/Message: The other player disconnected", screen());
         GameRun.Type("tap mDisconnectedDialogManager.exit");
         Assert.Equal(5, MainSceneManager.getCurrentBuildIndex());
+    }
+
+    /// <summary>Ann picks a bought co-op unit by its card (Bob the rifleman) and turns left with the trigger ready; both units appear on both copies.</summary>
+    void annPlays(int card)
+    {
+        GameRun.Type("tap mUnitCardManager#" + card + ".setSelected", "tap mUnitSelectionManager.selectionConfirmed");
+        bTap("tap mUnitCardManager#0.setSelected");
+        bTap("tap mUnitSelectionManager.selectionConfirmed");
+        bothUntil(() => count<mPlayerCharacter>() == 2);
+        GameRun.Type("press Left");
+    }
+
+    static bool cloneOf(string unit) { return Array.Exists(UnityEngine.Object.FindObjectsOfType<CloneController>(), c => c.name.StartsWith(unit + "Clone")); }
+
+    [Fact]
+    public void PlacedCoopUnitsArePickedPlayedAndReplayedAsClones()
+    {
+        // Ann has bought the medic, bazooka, juggernaut and sniper (cards 1-4 after the rifleman, by price) and has the round's coins
+        for (int id = 1; id <= 4; id++) Singleton<mUserProgressManager>.Instance.unlockUnit(id);
+        Action coins = () => MoneyManager.instance.setMoney(1000);
+        startArenaTogether(coins);
+
+        // the bazooka stops while its rocket flies, which bursts into its explosion
+        annPlays(2);
+        mPlayerCharacter bazooka = unit(true);
+        Assert.IsType<mBazookaUnitMovement>(bazooka.GetComponent<mUnitMovement>());
+        float x = bazooka.transform.position.x, t = Time.time;
+        GameRun.Type("press Shoot");
+        both(0.5f);
+        Assert.True(Math.Abs(bazooka.transform.position.x - x) < 4 * (Time.time - t) - 1.5f);
+        bothUntil(() => count<mExplosionFriendlyBulletController>() > 0);
+        bothRunIntoThePit();
+
+        // the sniper's aimed shot, beside the bazooka's clone
+        annPlays(4);
+        GameRun.Type("press Shoot");
+        bothUntil(() => count<mSniperBulletController>() > 0 && cloneOf("Bazooka"));
+        bothRunIntoThePit();
+
+        // the medic throws a kit (by its message, as on the co-player's copy); the sniper's clone has its own shooting
+        annPlays(1);
+        GameRun.Type("press Shoot", "press Special");
+        bothUntil(() => count<mMedkitController>() == 1 && cloneOf("Sniper"));
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<mSniperCloneShootingController>(), c => c.name.StartsWith("Sniper"));
+        bothRunIntoThePit(true);
+        bothUntil(() => screen().Contains("Failed/Reason"));
+
+        // a fresh game: the juggernaut's gun sweeps, and its clone's follows in the next round
+        mGameController old = mGameController.instance;
+        GameRun.Type("tap mUiManager.restartPressed");
+        bothUntilBShows("Restarting/Message");
+        b.Run("tap mUiManager.restartPressed");
+        bothUntil(() => mGameController.instance != null && !ReferenceEquals(old, mGameController.instance));
+        coins();
+        bothUntil(() => mCoopGameController.getInstance().isPreviewShown() && roundReady());
+        annPlays(3);
+        Transform gun = unit(true).transform.Find("Gun");
+        float angle = gun.localEulerAngles.z;
+        both(0.5f);
+        Assert.NotEqual(angle, gun.localEulerAngles.z);
+        bothRunIntoThePit();
+        annPlays(0);
+        bothUntil(() => cloneOf("Juggernaut") && GameObject.Find("JuggernautClone(Clone)/Gun").transform.localEulerAngles.z != 0);
     }
 
     [Fact]
