@@ -204,7 +204,7 @@ public class CoopTests : IDisposable
         return null;
     }
 
-    static int count<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectsOfType<T>().Length; }
+    static int count<T>(Predicate<T> which = null) where T : UnityEngine.Object { return Array.FindAll(UnityEngine.Object.FindObjectsOfType<T>(), which ?? (o => true)).Length; }
 
     /// <summary>Both units run left off the ground into the pit; after the death animation the round ends for both.</summary>
     void bothRunIntoThePit(bool lastRound = false)
@@ -283,8 +283,8 @@ public class CoopTests : IDisposable
     [Fact]
     public void PlacedCoopUnitsArePickedPlayedAndReplayedAsClones()
     {
-        // Ann has bought the medic, bazooka, juggernaut and sniper (cards 1-4 after the rifleman, by price) and has the round's coins
-        for (int id = 1; id <= 4; id++) Singleton<mUserProgressManager>.Instance.unlockUnit(id);
+        // Ann has bought all the units (their cards after the rifleman's by price) and has the round's coins
+        for (int id = 1; id <= 8; id++) Singleton<mUserProgressManager>.Instance.unlockUnit(id);
         Action coins = () => MoneyManager.instance.setMoney(1000);
         startArenaTogether(coins);
 
@@ -300,7 +300,7 @@ public class CoopTests : IDisposable
         bothRunIntoThePit();
 
         // the sniper's aimed shot, beside the bazooka's clone
-        annPlays(4);
+        annPlays(5);
         GameRun.Type("press Shoot");
         bothUntil(() => count<mSniperBulletController>() > 0 && cloneOf("Bazooka"));
         bothRunIntoThePit();
@@ -314,6 +314,53 @@ public class CoopTests : IDisposable
         bothUntil(() => screen().Contains("Failed/Reason"));
 
         // a fresh game: the juggernaut's gun sweeps, and its clone's follows in the next round
+        restartWithCoins(coins);
+        annPlays(4);
+        Transform gun = unit(true).transform.Find("Gun");
+        float angle = gun.localEulerAngles.z;
+        both(0.5f);
+        Assert.NotEqual(angle, gun.localEulerAngles.z);
+        bothRunIntoThePit();
+        // the android's laser beams while the trigger is held
+        annPlays(6);
+        GameRun.Type("press Shoot");
+        Assert.True(unit(true).transform.Find("Laser/Beam").gameObject.activeSelf);
+        bothUntil(() => cloneOf("Juggernaut") && GameObject.Find("JuggernautClone(Clone)/Gun").transform.localEulerAngles.z != 0);
+        bothRunIntoThePit();
+        // the helicopter flies (only in the air does it move) over the pit and leaves its wreck in it; its salvo (the low shot may hit the ground at once)
+        annPlays(7);
+        float y = unit(true).transform.position.y;
+        GameRun.Type("press Shoot");
+        Assert.True(count<mAimedFriendlyBulletController>(b => b.transform.parent != null && b.transform.parent.name.StartsWith("Salvo")) > 1);
+        GameRun.Type("press Jump");
+        both(0.5f);
+        Assert.True(unit(true).transform.position.y > y + 1);
+        bothUntil(() => unit(true).transform.position.x < -15.5f);
+        GameRun.Type("release Left", "release Jump");
+        bTap("press Left");
+        bothUntil(() => count<CrashedHelicopterController>() > 0);
+        bothUntil(() => screen().Contains("Failed/Reason"));
+
+        // a third game: the jetpack flies up, the giant stands while it punches, beside the jetpack's clone
+        restartWithCoins(coins);
+        annPlays(3);
+        y = unit(true).transform.position.y;
+        GameRun.Type("press Jump");
+        both(0.5f);
+        Assert.True(unit(true).transform.position.y > y + 1);
+        GameRun.Type("release Jump");
+        bothRunIntoThePit();
+        annPlays(8);
+        x = unit(true).transform.position.x; t = Time.time;
+        GameRun.Type("press Shoot");
+        both(0.5f);
+        Assert.True(Math.Abs(unit(true).transform.position.x - x) < 3 * (Time.time - t) - 1.2f);
+        Assert.True(cloneOf("Jetpack"));
+    }
+
+    /// <summary>After a lost game Ann restarts, Bob follows; Ann has the round's coins again before the cards are laid out.</summary>
+    void restartWithCoins(Action coins)
+    {
         mGameController old = mGameController.instance;
         GameRun.Type("tap mUiManager.restartPressed");
         bothUntilBShows("Restarting/Message");
@@ -321,14 +368,6 @@ public class CoopTests : IDisposable
         bothUntil(() => mGameController.instance != null && !ReferenceEquals(old, mGameController.instance));
         coins();
         bothUntil(() => mCoopGameController.getInstance().isPreviewShown() && roundReady());
-        annPlays(3);
-        Transform gun = unit(true).transform.Find("Gun");
-        float angle = gun.localEulerAngles.z;
-        both(0.5f);
-        Assert.NotEqual(angle, gun.localEulerAngles.z);
-        bothRunIntoThePit();
-        annPlays(0);
-        bothUntil(() => cloneOf("Juggernaut") && GameObject.Find("JuggernautClone(Clone)/Gun").transform.localEulerAngles.z != 0);
     }
 
     [Fact]
