@@ -178,7 +178,7 @@ public class CoopTests : IDisposable
     }
 
     /// <summary>A random match on the arena, both ready, through the countdown and the preview to the unit selection.</summary>
-    void startArenaTogether()
+    void startArenaTogether(Action duringPreview = null)
     {
         bothOnArenaDetail();
         GameRun.Type("tap mCoopLevelDetailController.playWithRandomPlayer");
@@ -186,6 +186,7 @@ public class CoopTests : IDisposable
         bothUntil(() => ConnectionController.getInstance().getCoplayer() != null);
         GameRun.Type("tap mCoopLevelDetailController.setReadyPressed");
         b.Send("tap mCoopLevelDetailController.setReadyPressed");
+        if (duringPreview != null) { bothUntil(() => mGameController.instance != null); duringPreview(); }
         bothUntil(() => mGameController.instance != null && mCoopGameController.getInstance().isPreviewShown() && roundReady());
     }
 
@@ -205,7 +206,7 @@ public class CoopTests : IDisposable
         return null;
     }
 
-    static int count<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectsOfType<T>().Length; }
+    static int count<T>(Predicate<T> which = null) where T : UnityEngine.Object { return Array.FindAll(UnityEngine.Object.FindObjectsOfType<T>(), which ?? (o => true)).Length; }
 
     /// <summary>Both units run left off the ground into the pit; after the death animation the round ends for both.</summary>
     void bothRunIntoThePit(bool lastRound = false)
@@ -267,6 +268,108 @@ public class CoopTests : IDisposable
         Assert.Contains("Disconnected/Message: The other player disconnected", screen());
         GameRun.Type("tap mDisconnectedDialogManager.exit");
         Assert.Equal(5, MainSceneManager.getCurrentBuildIndex());
+    }
+
+    /// <summary>Ann picks a bought co-op unit by its card (Bob the rifleman) and turns left with the trigger ready; both units appear on both copies.</summary>
+    void annPlays(int card)
+    {
+        GameRun.Type("tap mUnitCardManager#" + card + ".setSelected", "tap mUnitSelectionManager.selectionConfirmed");
+        bTap("tap mUnitCardManager#0.setSelected");
+        bTap("tap mUnitSelectionManager.selectionConfirmed");
+        bothUntil(() => count<mPlayerCharacter>() == 2);
+        GameRun.Type("press Left");
+    }
+
+    static bool cloneOf(string unit) { return Array.Exists(UnityEngine.Object.FindObjectsOfType<CloneController>(), c => c.name.StartsWith(unit + "Clone")); }
+
+    [Fact]
+    public void PlacedCoopUnitsArePickedPlayedAndReplayedAsClones()
+    {
+        // Ann has bought all the units (their cards after the rifleman's by price) and has the round's coins
+        for (int id = 1; id <= 8; id++) Singleton<mUserProgressManager>.Instance.unlockUnit(id);
+        Action coins = () => MoneyManager.instance.setMoney(1000);
+        startArenaTogether(coins);
+
+        // the bazooka stops while its rocket flies, which bursts into its explosion
+        annPlays(2);
+        mPlayerCharacter bazooka = unit(true);
+        Assert.IsType<mBazookaUnitMovement>(bazooka.GetComponent<mUnitMovement>());
+        float x = bazooka.transform.position.x, t = Time.time;
+        GameRun.Type("press Shoot");
+        both(0.5f);
+        Assert.True(Math.Abs(bazooka.transform.position.x - x) < 4 * (Time.time - t) - 1.5f);
+        bothUntil(() => count<mExplosionFriendlyBulletController>() > 0);
+        bothRunIntoThePit();
+
+        // the sniper's aimed shot, beside the bazooka's clone
+        annPlays(5);
+        GameRun.Type("press Shoot");
+        bothUntil(() => count<mSniperBulletController>() > 0 && cloneOf("Bazooka"));
+        bothRunIntoThePit();
+
+        // the medic throws a kit (by its message, as on the co-player's copy); the sniper's clone has its own shooting
+        annPlays(1);
+        GameRun.Type("press Shoot", "press Special");
+        bothUntil(() => count<mMedkitController>() == 1 && cloneOf("Sniper"));
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<mSniperCloneShootingController>(), c => c.name.StartsWith("Sniper"));
+        bothRunIntoThePit(true);
+        bothUntil(() => screen().Contains("Failed/Reason"));
+
+        // a fresh game: the juggernaut's gun sweeps, and its clone's follows in the next round
+        restartWithCoins(coins);
+        annPlays(4);
+        Transform gun = unit(true).transform.Find("Gun");
+        float angle = gun.localEulerAngles.z;
+        both(0.5f);
+        Assert.NotEqual(angle, gun.localEulerAngles.z);
+        bothRunIntoThePit();
+        // the android's laser beams while the trigger is held
+        annPlays(6);
+        GameRun.Type("press Shoot");
+        Assert.True(unit(true).transform.Find("Laser/Beam").gameObject.activeSelf);
+        bothUntil(() => cloneOf("Juggernaut") && GameObject.Find("JuggernautClone(Clone)/Gun").transform.localEulerAngles.z != 0);
+        bothRunIntoThePit();
+        // the helicopter flies (only in the air does it move) over the pit and leaves its wreck in it; its salvo (the low shot may hit the ground at once)
+        annPlays(7);
+        float y = unit(true).transform.position.y;
+        GameRun.Type("press Shoot");
+        Assert.True(count<mAimedFriendlyBulletController>(b => b.transform.parent != null && b.transform.parent.name.StartsWith("Salvo")) > 1);
+        GameRun.Type("press Jump");
+        both(0.5f);
+        Assert.True(unit(true).transform.position.y > y + 1);
+        bothUntil(() => unit(true).transform.position.x < -15.5f);
+        GameRun.Type("release Left", "release Jump");
+        bTap("press Left");
+        bothUntil(() => count<CrashedHelicopterController>() > 0);
+        bothUntil(() => screen().Contains("Failed/Reason"));
+
+        // a third game: the jetpack flies up, the giant stands while it punches, beside the jetpack's clone
+        restartWithCoins(coins);
+        annPlays(3);
+        y = unit(true).transform.position.y;
+        GameRun.Type("press Jump");
+        both(0.5f);
+        Assert.True(unit(true).transform.position.y > y + 1);
+        GameRun.Type("release Jump");
+        bothRunIntoThePit();
+        annPlays(8);
+        x = unit(true).transform.position.x; t = Time.time;
+        GameRun.Type("press Shoot");
+        both(0.5f);
+        Assert.True(Math.Abs(unit(true).transform.position.x - x) < 3 * (Time.time - t) - 1.2f);
+        Assert.True(cloneOf("Jetpack"));
+    }
+
+    /// <summary>After a lost game Ann restarts, Bob follows; Ann has the round's coins again before the cards are laid out.</summary>
+    void restartWithCoins(Action coins)
+    {
+        mGameController old = mGameController.instance;
+        GameRun.Type("tap mUiManager.restartPressed");
+        bothUntilBShows("Restarting/Message");
+        b.Run("tap mUiManager.restartPressed");
+        bothUntil(() => mGameController.instance != null && !ReferenceEquals(old, mGameController.instance));
+        coins();
+        bothUntil(() => mCoopGameController.getInstance().isPreviewShown() && roundReady());
     }
 
     [Fact]
