@@ -51,12 +51,6 @@ public class AroundTests : IDisposable
         Assert.Equal(1, count("metal"));
         Assert.Equal(3, heard("unbeatableGuildLong"));
 
-        GameObject juggernaut = new GameObject("Juggernaut");
-        juggernaut.AddComponent<UnitVoiceController>();
-        GameRun.Type("wait 4");
-        juggernaut.GetComponent<UnitVoiceController>().jumpUp(true);
-        Assert.Equal(new[] { "1", "1" }, AudioSource.playedClips.Skip(AudioSource.playedClips.Count - 2));
-
         GameRun.Type("tap TopBarController.settingsPressed", "tap MusicVolumeSliderController.volumeChanged 0.2");
         Assert.Equal(0.1f, music.volume, 2);
         GameRun.Type("tap MusicToggleManager.changed false");

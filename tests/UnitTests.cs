@@ -57,11 +57,15 @@ public class UnitTests
         dies();
         int card = System.Array.FindAll(Object.FindObjectsOfType<UnitCardController>(), c => c.GetComponent<UnityEngine.UI.Toggle>().enabled)
             .ToList().FindIndex(c => c.transform.Find("Name").GetComponent<UnityEngine.UI.Text>().text == "Juggernaut"); // among the cards a finger can pick
+        int voices = AudioSource.playedClips.Count(c => c == "1");
         GameRun.Type("tap UnitCardController#" + card + ".setSelected", "tap UnitSelectionController.selectionConfirmed", "wait 4");
         Assert.Equal(0, MoneyManager.instance.getMoney());
         PlayerCharacter juggernaut = GameRun.Find<PlayerCharacter>();
         Assert.Equal(4, juggernaut.getUnitId());
+        Assert.Equal(voices + 1, AudioSource.playedClips.Count(c => c == "1")); // its voice as it comes
         GameRun.Type("press Right", "wait 4", "release Right", "wait 2");
+        GameRun.Type("press Jump", "release Jump");
+        Assert.Equal(voices + 2, AudioSource.playedClips.Count(c => c == "1")); // and as it jumps
         dies();
         GameRun.Type("tap UnitCardController#0.setSelected", "tap UnitSelectionController.selectionConfirmed", "wait 3");
         JuggernautCloneController clone = GameRun.Find<JuggernautCloneController>();
