@@ -77,16 +77,16 @@ namespace UnityEngine
         public void Play()
         {
             if (m_Clip == null || !isActiveAndEnabled) return;
-            started(m_Clip);
+            heard(m_Clip);
         }
 
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             if (clip == null || !isActiveAndEnabled) return;
-            started(clip);
+            heard(clip);
         }
 
-        private void started(AudioClip clip)
+        private void heard(AudioClip clip)
         {
             playedClips.Add(clip.name);
             if (!m_Mute) System.Console.WriteLine("Audio: " + clip.name);
