@@ -77,16 +77,16 @@ namespace UnityEngine
         public void Play()
         {
             if (m_Clip == null || !isActiveAndEnabled) return;
-            heard(m_Clip);
+            noteStarted(m_Clip);
         }
 
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             if (clip == null || !isActiveAndEnabled) return;
-            heard(clip);
+            noteStarted(clip);
         }
 
-        private void heard(AudioClip clip)
+        private void noteStarted(AudioClip clip)
         {
             playedClips.Add(clip.name);
             if (!m_Mute) System.Console.WriteLine("Audio: " + clip.name);
