@@ -52,7 +52,7 @@ public class mUserProgressManager : Singleton<mUserProgressManager> {
 
 	public void unlockUnit(int unitId) {
 
-		mBoughtItemsManager.Instance.setUnitBought (unitId, UnitsSettings.getUnit (unitId).unit.Price);
+		mBoughtItemsManager.Instance.setUnitBought (unitId, UnitsSettings.getUnit (unitId).unit.ShopPrice);
 	}
 
 	public HeroProgressManager getHeroProgress() {

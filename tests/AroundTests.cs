@@ -47,7 +47,7 @@ public class AroundTests : IDisposable
         GameRun.Type("tap UiManager.pausePressed", "tap UiManager.exitPressed", "wait 4");
         Assert.Equal(3, count("unbeatableGuildLong"));
         MusicCardController.setMusicUnlocked(SOUNDTRACK_TYPE.METAL); // bought
-        GameRun.Type("tap MissionsSelectNavigator.GoToShop", "tap MusicCardController#1.clicked");
+        GameRun.Type("tap MissionsSelectNavigator.GoToShop", "tap MusicCardController#0.clicked");
         Assert.Equal(1, count("metal"));
         Assert.Equal(3, heard("unbeatableGuildLong"));
 
@@ -65,6 +65,13 @@ public class AroundTests : IDisposable
         GameRun.Type("tap SoundToggleManager.changed true");
         Singleton<mSfxManager>.Instance.playButtonClick();
         Assert.Equal("click", AudioSource.playedClips.Last());
+
+        GameRun.Type("tap SoundToggleManager.changed false");
+        StandInPlayer.Reset();
+        int before = log.ToString().Length;
+        GameRun.Start(0);
+        GameRun.Type("wait 5", "tap MainMenuNavigator.GoToShop");
+        Assert.DoesNotContain("Audio:", log.ToString().Substring(before)); // nothing heard from the start with both off
     }
 
     static int interstitials(StringWriter log) { return log.ToString().Split('\n').Count(l => l.TrimEnd() == "Unity Ads: ad shown"); }
@@ -104,7 +111,7 @@ public class AroundTests : IDisposable
             "tap QuestsPanelController.newQuestVideo", "tap QuestsPanelController.newQuestVideo");
         string events = log.ToString();
         Assert.Contains("GameAnalytics: progression Start:singleLevel:Machine score 0", events);
-        Assert.Matches("GameAnalytics: resource Sink [0-9]+ coins unit:2", events);
+        Assert.Contains("GameAnalytics: resource Sink " + UnitsSettings.getUnit(2).unit.ShopPrice + " coins unit:2", events); // the coins spent
         Assert.Contains("GameAnalytics: design quest:Attack:skipped", events);
     }
 

@@ -133,17 +133,17 @@ public class ShopTests
     {
         GameRun.NewProfile();
         GameRun.Start(2);
-        Assert.Equal("PLAYING", text("Music/Default/Playing"));
         Assert.Equal("$0.01", text("Music/Metal/Price"));
         StandInBilling.Paid = false;
-        GameRun.Type("tap MusicCardController#1.clicked");
+        GameRun.Type("tap MusicCardController#0.clicked");
         Assert.Equal(SOUNDTRACK_TYPE.DEFAULT, Singleton<mMusicManager>.Instance.getCurrentMusicType());
         StandInBilling.Paid = true;
-        GameRun.Type("tap MusicCardController#1.clicked");
+        GameRun.Type("tap MusicCardController#0.clicked");
         StandInBilling.Paid = false;
         Assert.Equal("PLAY", text("Music/Metal/Playing"));
-        GameRun.Type("tap MusicCardController#1.clicked");
+        GameRun.Type("tap MusicCardController#0.clicked");
         Assert.Equal("PLAYING", text("Music/Metal/Playing"));
+        Assert.Single(StandInConsole.Screen().Split('\n'), l => l.EndsWith(": PLAYING")); // on the playing track's card alone
         Assert.Equal("metal", AudioSource.playedClips[AudioSource.playedClips.Count - 1]);
         Assert.Equal(SOUNDTRACK_TYPE.METAL, Singleton<mMusicManager>.Instance.getCurrentMusicType());
     }

@@ -143,6 +143,7 @@ namespace UnityEngine
 
         private static void endOfFrame()
         {
+            AudioSource.endFrame();
             foreach (KeyValuePair<float, Object> d in destroyQueue.ToArray())
             {
                 if (d.Key > Time.time) continue;

@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.AudioSource, AudioClip and AudioListener: settings kept, every clip played is noted in AudioSource.playedClips and, unless its source is muted, printed as an `Audio: <clip name>` line.
+// Stands in for UnityEngine.AudioSource, AudioClip and AudioListener: settings kept, every clip played is noted in AudioSource.playedClips and, when heard (its source neither muted, turned off nor destroyed at the end of the frame it starts in), printed as an `Audio: <clip name>` line.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -30,6 +30,9 @@ namespace UnityEngine
     {
         // Names of the clips played so far, in order (for the tests and the log).
         public static readonly List<string> playedClips = new List<string>();
+
+        // The clips started this frame, with their sources; heard at the frame's end.
+        private static readonly List<KeyValuePair<AudioSource, string>> startedThisFrame = new List<KeyValuePair<AudioSource, string>>();
 
         [SerializeField] private AudioClip m_Clip;
         [SerializeField] private float m_Volume = 1f;
@@ -89,7 +92,15 @@ namespace UnityEngine
         private void noteStarted(AudioClip clip)
         {
             playedClips.Add(clip.name);
-            if (!m_Mute) System.Console.WriteLine("Audio: " + clip.name);
+            startedThisFrame.Add(new KeyValuePair<AudioSource, string>(this, clip.name));
+        }
+
+        // The frame's end: a clip is heard unless its source was muted, turned off or destroyed before it.
+        internal static void endFrame()
+        {
+            foreach (KeyValuePair<AudioSource, string> started in startedThisFrame)
+                if (!started.Key.m_Mute && !started.Key.destroyed && started.Key.isActiveAndEnabled) System.Console.WriteLine("Audio: " + started.Value);
+            startedThisFrame.Clear();
         }
 
         // A source set to play on awake starts its clip whenever it is enabled.
