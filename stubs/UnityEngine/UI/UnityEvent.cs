@@ -24,20 +24,24 @@ namespace UnityEngine.Events
         public float floatArgument;
         public string stringArgument;
 
+        // The argument the call passes, and whether it passes one: its fixed argument, or the event's own.
+        internal (object arg, bool hasArg) argument(object eventArg, bool eventHasArg)
+        {
+            switch (mode)
+            {
+                case PersistentListenerMode.Bool: return (boolArgument, true);
+                case PersistentListenerMode.Int: return (intArgument, true);
+                case PersistentListenerMode.Float: return (floatArgument, true);
+                case PersistentListenerMode.String: return (stringArgument, true);
+                case PersistentListenerMode.EventDefined: return (eventArg, eventHasArg);
+                default: return (null, false);
+            }
+        }
+
         internal void invoke(object eventArg, bool eventHasArg)
         {
             if (target == null || string.IsNullOrEmpty(method)) return;
-            object arg;
-            bool hasArg = true;
-            switch (mode)
-            {
-                case PersistentListenerMode.Bool: arg = boolArgument; break;
-                case PersistentListenerMode.Int: arg = intArgument; break;
-                case PersistentListenerMode.Float: arg = floatArgument; break;
-                case PersistentListenerMode.String: arg = stringArgument; break;
-                case PersistentListenerMode.EventDefined: arg = eventArg; hasArg = eventHasArg; break;
-                default: arg = null; hasArg = false; break;
-            }
+            var (arg, hasArg) = argument(eventArg, eventHasArg);
             object receiver = this.receiver(hasArg);
             if (receiver != null) { find(receiver.GetType(), hasArg ? 1 : 0).Invoke(receiver, hasArg ? new object[] { arg } : new object[0]); return; }
             Debug.LogError("UnityEvent: no method " + method + " on " + target.name);
@@ -77,12 +81,10 @@ namespace UnityEngine.Events
         {
             if (calls != null)
                 foreach (PersistentCall call in calls)
-                    yield return (call.receiver(call.mode == PersistentListenerMode.EventDefined ? !(this is UnityEvent) : call.mode != PersistentListenerMode.Void), call.method, call.mode switch
-                    {
-                        PersistentListenerMode.Bool => call.boolArgument, PersistentListenerMode.Int => call.intArgument,
-                        PersistentListenerMode.Float => call.floatArgument, PersistentListenerMode.String => call.stringArgument,
-                        _ => null
-                    });
+                {
+                    var (argument, hasArg) = call.argument(null, !(this is UnityEvent));
+                    yield return (call.receiver(hasArg), call.method, argument);
+                }
             foreach (Delegate d in codeListeners()) yield return (d.Target, d.Method.Name, null);
         }
 
