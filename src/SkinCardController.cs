@@ -62,12 +62,13 @@ public class SkinCardController : MonoBehaviour
 	
 	public void clicked()
 	{
-		if (!Singleton<SkinsManager>.Instance.isSkinUnlocked(skinId) && CurrencyManager.GetCurrentMoney() < coinPrice)
+		if (!Singleton<SkinsManager>.Instance.isSkinUnlocked(skinId))
 		{
-			ShopNavigator.instance.showNotEnoughtCoinsDialog(coinPrice - CurrencyManager.GetCurrentMoney());
-		}
-		else if (!Singleton<SkinsManager>.Instance.isSkinUnlocked(skinId))
-		{
+			if (CurrencyManager.GetCurrentMoney() < coinPrice)
+			{
+				ShopNavigator.instance.showNotEnoughtCoinsDialog(coinPrice - CurrencyManager.GetCurrentMoney());
+				return;
+			}
 			// The spending, unlock and coin sound run only when the player confirms in the dialog.
 			ShopNavigator.instance.showItemPurchaseConfirmation(skinName, coinPrice, () =>
 			{
