@@ -33,4 +33,7 @@ public static class GameRun
     }
 
     public static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
+
+    /// <summary>The showroom's training dummy's health, as its bar shows it (1 is full).</summary>
+    public static float DummyHealth() { return GameObject.Find("TrainingDummy").transform.Find("HealthBar/healthTriangle").localScale.y; }
 }

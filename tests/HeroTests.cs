@@ -129,8 +129,6 @@ public class HeroTests
         return ShowroomController.instance.unit;
     }
 
-    private static float dummyHealth() { return GameObject.Find("TrainingDummy").transform.Find("HealthBar/healthTriangle").localScale.y; }
-
     [Fact]
     public void TheSpecialBodiesAndWeaponsAreBoughtEquippedAndTriedInTheShowroom()
     {
@@ -143,7 +141,7 @@ public class HeroTests
         GameObject hero = tryItems(2, 2); // the belly blaster and the laser rifle
         Assert.NotNull(hero.GetComponentInChildren<BellyBlasterController>());
         GameRun.Type("press Special", "release Special", "wait 1");
-        Assert.True(dummyHealth() < 1f && dummyHealth() > 0f); // the belly's beam burns the dummy
+        Assert.True(GameRun.DummyHealth() < 1f && GameRun.DummyHealth() > 0f); // the belly's beam burns the dummy
         GameRun.Type("wait 2", "press Cooldown", "release Cooldown", "wait 2");
         Assert.Equal(24, GameObject.Find("TrainingDummy").layer); // the rifle's beam finishes it
 

@@ -52,11 +52,11 @@ public class ShopTests
         Assert.Equal(3, MainSceneManager.getCurrentBuildIndex());
         Assert.Equal("Bazooka(Clone)", ShowroomController.instance.unit.name);
         GameRun.Type("press Shoot", "wait 1", "release Shoot");
-        Assert.True(GameObject.Find("TrainingDummy").transform.Find("HealthBar/healthTriangle").localScale.y < 1f);
-        float health = GameObject.Find("TrainingDummy").transform.Find("HealthBar/healthTriangle").localScale.y;
+        Assert.True(GameRun.DummyHealth() < 1f);
+        float health = GameRun.DummyHealth();
         GameRun.Type("tap Slider.set_value 1", "wait 3", "press Shoot", "wait 1", "release Shoot");
         Assert.True(ShowroomController.instance.unit.transform.Find("ShootPlace").right.y > 0.9f);
-        Assert.Equal(health, GameObject.Find("TrainingDummy").transform.Find("HealthBar/healthTriangle").localScale.y); // aimed up: over it
+        Assert.Equal(health, GameRun.DummyHealth()); // aimed up: over it
         GameRun.Type("tap ShowroomUiManager.exitPressed");
         Assert.Equal(2, MainSceneManager.getCurrentBuildIndex());
         Assert.Null(GameRun.Find<HeroDetailController>());

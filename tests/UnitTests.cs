@@ -5,8 +5,6 @@ using Xunit;
 /// <summary>The units beyond the first four: bought in the shop and played, each with its own movement and weapon (jobs 11, 12, 18).</summary>
 public class UnitTests
 {
-    private static float dummyHealth() { return GameObject.Find("TrainingDummy").transform.Find("HealthBar/healthTriangle").localScale.y; }
-
     [Fact]
     public void EachNewUnitIsBoughtInTheShopAndPlayedInTheShowroom()
     {
@@ -26,14 +24,14 @@ public class UnitTests
             GameRun.Type("press Jump"); // held for the second that each command runs
             float jumped = unit.transform.position.y - y;
             GameRun.Type("release Jump", "wait 4", "press Right", "wait 0.5", "release Right");
-            Assert.Equal(id == 4, dummyHealth() < 1f); // the Juggernaut's gun fires by itself at the dummy in sight
+            Assert.Equal(id == 4, GameRun.DummyHealth() < 1f); // the Juggernaut's gun fires by itself at the dummy in sight
             GameRun.Type("press Shoot");
             if (id == 5) Assert.True(unit.transform.Find("Laser/Beam").gameObject.activeSelf);
             GameRun.Type("wait 2", "release Shoot");
             if (id == 5) Assert.False(unit.transform.Find("Laser/Beam").gameObject.activeSelf); // the laser stops with the finger
             if (id == 6 || id == 7) Assert.True(jumped > 4.2f); // they fly while jump is held
             else Assert.True(jumped < 4.2f);
-            Assert.True(dummyHealth() < 1f);
+            Assert.True(GameRun.DummyHealth() < 1f);
             GameRun.Type("tap ShowroomUiManager.exitPressed");
         }
         Assert.Equal(0, CurrencyManager.GetCurrentMoney());
