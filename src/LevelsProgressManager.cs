@@ -86,7 +86,7 @@ public class LevelsProgressManager
 
         int cloneRecordBefore = getClonesRecord(lvlId);
         int recordTime = getTimeRecord(lvlId);
-        if (cloneRecordBefore == 0 || cloneRecordBefore > clonesUsed || (cloneRecordBefore <= clonesUsed && recordTime>(int)time))
+        if (cloneRecordBefore == 0 || cloneRecordBefore > clonesUsed || (cloneRecordBefore == clonesUsed && recordTime>(int)time))
         {
             setLevelClonesRecord(lvlId, clonesUsed);
             setLevelTimeRecord(lvlId, (int)time);
@@ -117,7 +117,7 @@ public class LevelsProgressManager
         int completeLevels = 0;
         foreach (Level level in LevelsSettings.getSettings().getLevels())
         {
-            levelCount += 3;
+            levelCount += level.level.singleStarLevel ? 1 : 3;
             completeLevels += getStarsAchieved(level.level.buildIndex);
         }
         return (float)completeLevels / (float)levelCount;

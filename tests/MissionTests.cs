@@ -282,6 +282,23 @@ public class MissionTests
     }
 
     [Fact]
+    public void AFasterWinWithMoreClonesKeepsTheRecordOfFewerClones()
+    {
+        GameRun.NewProfile();
+        LevelsProgressManager.trackLevelCompleted(8, 1, 999f); // an earlier, slow win with one clone, as its completed dialog records it
+        startMission(8);
+        cloneUnit(0);
+        GameRun.Type("press Right", "wait 3", "release Right");
+        for (int i = 0; i < 80 && !screen().Contains("Your clone died"); i++) GameRun.Type("wait 0.5");
+        GameRun.Type("tap DeathDialogController.nextRound");
+        cloneUnit(0);
+        GameRun.Type("press Shoot", "press Right", "wait 3", "release Right", "wait 5");
+        Assert.Contains("UI/MissionCompleted/ClonesUsed: 2", screen());
+        Assert.Equal(1, LevelsProgressManager.getClonesRecord(8));
+        Assert.Equal(999, LevelsProgressManager.getTimeRecord(8));
+    }
+
+    [Fact]
     public void PauseRestartAndExit()
     {
         GameRun.NewProfile();
