@@ -20,6 +20,7 @@ public class CoinsOffersPanelController : MonoBehaviour
     {
         while (true)
         {
+            foreach (VideoButtonController video in GetComponentsInChildren<VideoButtonController>(true)) video.checkAvailability();
             setEnabled();
             yield return new WaitForSeconds(1.02f);
         }

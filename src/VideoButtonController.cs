@@ -1,7 +1,8 @@
 /*
- * Shows a watch-video button only while a coin rewarded video can play, checking on Awake and
- * after each click. When no video can play, the button labels itself unavailable and deactivates
- * its object.
+ * Shows a watch-video button only while a coin rewarded video can play, checking on Awake, after
+ * each click and each time its coins panel counts the offers (so a hidden button comes back once a
+ * video can play again). When no video can play, the button labels itself unavailable and
+ * deactivates its object.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -21,7 +22,7 @@ public class VideoButtonController : MonoBehaviour
         checkAvailability();
     }
 
-    private void checkAvailability()
+    public void checkAvailability()
     {
         if (Singleton<mAdsManager>.Instance.canPlayCoinRewardedVideo())
         {

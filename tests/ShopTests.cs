@@ -171,5 +171,8 @@ public class ShopTests
         GameRun.Type("tap InAppPurchase#0.clicked");
         Assert.Equal(1050, CurrencyManager.GetCurrentMoney());
         Assert.Equal(1, purchases);
+
+        GameRun.Type("wait 300", "tap VideoButtonController.clicked", "wait 3"); // the video's button is back after its five minutes
+        Assert.Equal(1100, CurrencyManager.GetCurrentMoney());
     }
 }
