@@ -6,7 +6,8 @@ public class SettingsDialogController : MonoBehaviour {
         SceneNavigator.Instance.setBackButtonLocked(true);
     }
 
-    private void Update()
+    // After the navigator's Update, so the same Escape does not reach it once the back button is unlocked.
+    private void LateUpdate()
     {
         if(Input.GetKeyDown(KeyCode.Escape))
         {
