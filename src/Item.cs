@@ -145,8 +145,7 @@ public abstract class Item : ScriptableObject {
     }
 
     /// <summary>
-    /// Items are equal when their ids match, whatever their subclass; the hash code comes from the
-    /// object itself.
+    /// Items are equal when their ids match, whatever their subclass, and so are their hash codes.
     /// </summary>
     public override bool Equals(object other) {
         if (!(other is Item)) {
@@ -156,7 +155,7 @@ public abstract class Item : ScriptableObject {
     }
 
     public override int GetHashCode() {
-        return base.GetHashCode();
+        return itemId.GetHashCode();
     }
 
     /// <summary>

@@ -35,7 +35,7 @@ public class MoneyTextManager : MonoBehaviour {
 				while(back.Length < 3){
 					back = "0" + back;
 				}
-				txt.text = (amount / 1000) + "," + back;
+				txt.text = (amount / 1000).ToString("#,0", System.Globalization.CultureInfo.InvariantCulture) + "," + back;
 			}else{
 				txt.text = string.Empty + amount;
 			}

@@ -51,6 +51,8 @@ public class MusicCardController : MonoBehaviour
                 Singleton<mMusicManager>.Instance.setSoundtrack(music);
                 playing.text = "PLAYING";
             }
+            // Every live card shows PLAY or PLAYING again, so another card's track stops showing PLAYING.
+            if (onMusicUnlocked != null) onMusicUnlocked.Invoke();
         }
         else
         {

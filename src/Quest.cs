@@ -3,7 +3,7 @@
  * for each matching one. Progress for every quest type lives in one shared persisted slot, so only
  * one quest's count is held at a time, and questReceived resets it to zero. startTracking loads
  * the slot into currentProgress and stores the completion callback. incrementProgress then counts
- * up, fires the callback and unsubscribes at maxProgress, and writes the count back.
+ * up, writes the count back, and at maxProgress fires the callback and unsubscribes.
  */
 using System;
 using UnityEngine;
@@ -83,6 +83,10 @@ public abstract class Quest : ScriptableObject
             return;
         }
         currentProgress++;
+        // The save comes before the callback, so isCompleted and getCurrentProgress, which read the
+        // stored value, already answer with the new count while the completion is announced.
+        PersistedValue persistedValue = PersistedValue.getPersistedInt("karentkvestprogr",0);
+        persistedValue.setValue(currentProgress);
         if (currentProgress == maxProgress)
         {
             // startTracking must have run first, otherwise onQuestCompleted is null and Invoke
@@ -90,9 +94,5 @@ public abstract class Quest : ScriptableObject
             onQuestCompleted.Invoke();
             stopTracking();
         }
-        // The save happens after the callback and stopTracking, so the stored value also reaches
-        // maxProgress, which isCompleted and getCurrentProgress read.
-        PersistedValue persistedValue = PersistedValue.getPersistedInt("karentkvestprogr",0);
-        persistedValue.setValue(currentProgress);
     }
 }

@@ -135,6 +135,7 @@ public class QuestsManager : Singleton<QuestsManager>{
 		second -= System.DateTime.Now.Hour*60*60;
 		second -= System.DateTime.Now.Minute*60;
 		second -= System.DateTime.Now.Second;
+		if(day < System.DateTime.Now.Day) second += System.DateTime.DaysInMonth(System.DateTime.Now.Year, System.DateTime.Now.Month)*24*60*60; // the wait ends next month
 		if(second > 10861){
 			second = 0;
 		}

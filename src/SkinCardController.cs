@@ -1,8 +1,8 @@
 /*
  * Runs one skin card with three states: locked with a price, unlocked but not equipped, and
  * equipped, all recomputed from SkinsManager by Start. A click either buys through the shop
- * confirmation or toggles equipping. Global skin callbacks, subscribed while the card is enabled,
- * rerun Start so the card follows any change.
+ * confirmation or toggles equipping. Each enable and the global skin callbacks, subscribed while
+ * the card is enabled, rerun Start so the card follows any change.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -91,6 +91,7 @@ public class SkinCardController : MonoBehaviour
 	{
 		Singleton<GlobalCallbacksManager>.Instance.onSkinEquipped += onSkinEquipped;
 		Singleton<GlobalCallbacksManager>.Instance.onSkinPurchased += onSkinPurchased;
+		Start();
 	}
 	
 	private void OnDisable()

@@ -144,7 +144,7 @@ public class mMusicManager : Singleton<mMusicManager> {
 		fadeFactor = speed;
 		muting = true;
 		raising = false;
-		StartCoroutine(muteRoutine());
+		StartCoroutine(muteRoutine(speed));
 	}
 
 	/*
@@ -160,9 +160,9 @@ public class mMusicManager : Singleton<mMusicManager> {
 		}
 	}
 
-	private IEnumerator muteRoutine() {
+	private IEnumerator muteRoutine(float speed) {
 		while (musicSource.volume > 0 && muting) {
-			musicSource.volume -= Time.unscaledDeltaTime * (getDesiredAudioSourceVolume() / 3.0f);
+			musicSource.volume -= Time.unscaledDeltaTime * getDesiredAudioSourceVolume() * speed;
 			yield return null;
 		}
 		muting = false;

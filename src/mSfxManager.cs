@@ -77,7 +77,8 @@ public class mSfxManager : Singleton<mSfxManager>
 
     /*
      * Enables or disables all sounds by
-     * muting or unmuting the AudioListener.
+     * muting or unmuting the AudioListener
+     * and this manager's own sources, which ignore it.
      * 
      * @param enabled: mute/unmute
      */
@@ -85,6 +86,7 @@ public class mSfxManager : Singleton<mSfxManager>
     {
         if (!enabled) AudioListener.volume = 0f;
         else AudioListener.volume = getVolume() * SFX_VOLUME_COEFICIENT;
+        foreach (AudioSource source in audioSources) source.mute = !enabled;
     }
 
     /*
