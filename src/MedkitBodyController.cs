@@ -13,7 +13,9 @@ public class MedkitBodyController : HeroBodyController , Speciable {
 
 	public void doSpecialAbility()
 	{
-		spawnKit(throwPlace.position);
+		if(kitCount > 0){
+			spawnKit(throwPlace.position);
+		}
 	}
 
 	public override void initialiseBody (BodyItem item, GameObject unitObject, GroundChecker groundChecker)

@@ -158,6 +158,8 @@ public class HeroTests
         hero = tryItems(4, 3); // the medkit vest: it drops its kits
         GameRun.Type("press Special", "release Special");
         Assert.Single(Object.FindObjectsOfType<MedkitController>());
+        GameRun.Type("press Special", "release Special", "wait 5", "press Special", "release Special"); // its two kits spent, gone after their time
+        Assert.Empty(Object.FindObjectsOfType<MedkitController>());
         Assert.Equal(0, CurrencyManager.GetCurrentMoney());
     }
 }
