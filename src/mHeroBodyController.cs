@@ -11,12 +11,12 @@ using Photon.Realtime;
 public partial class mHeroBodyController : mHeroController {
     protected override void flip(bool facingLeft){
         var heroGO = controller.gameObject;
-        // The absolute Z angle is reused for both facings: a 30 degree tilt becomes 330 when
-        // facing left and stays 30 when facing right.
+        // The Z angle is mirrored at each flip: a 30 degree tilt becomes 330 when facing left
+        // and 30 again when facing right.
         var localBodyTheta = Mathf.Abs(this.transform.eulerAngles.z);
 
         heroGO.transform.rotation = Quaternion.Euler(0f, !facingLeft ? 0f : 180f, 0f);
-        this.transform.rotation = Quaternion.Euler(0f, 0f, facingLeft ? (360f - localBodyTheta) : localBodyTheta);
+        this.transform.rotation = Quaternion.Euler(0f, 0f, 360f - localBodyTheta);
 
         // get all creatures on the heroGO -> flip them
 
