@@ -52,6 +52,7 @@ public abstract class newHealthCounter : MonoBehaviour {
 		healthBar.scaleBar(currentHealth/maxHealth);
 		counting = true;
 		dead = false;
+		CancelInvoke("diedFinal");
 		enabled = true;
 	}
 
