@@ -63,7 +63,7 @@ public class HeroAimedWeaponController : HeroWeaponController
             if (Mathf.Abs(aimAngle) != currentAim)
             {
                 currentAim = Mathf.Lerp(currentAim, Mathf.Abs(aimAngle), aimSpeed);
-                if (Mathf.Abs(aimAngle - currentAim) < 0.001f)
+                if (Mathf.Abs(Mathf.Abs(aimAngle) - currentAim) < 0.001f)
                 {
                     currentAim = Mathf.Abs(aimAngle);
                 }
