@@ -58,6 +58,7 @@ public class mEnemyUnitChasing : mNetworkBehaviour, mNewShootTargetListener, Die
 
     protected virtual void moveToTarget()
     {
+        positionHolder = transform.position;
         if (transform.position.x < target.transform.position.x)
         {
             moveRight();
