@@ -58,6 +58,7 @@ public abstract class mHealthCounter : mNetworkBehaviour
         }
         counting = true;
         dead = false;
+        CancelInvoke("diedFinal");
         enabled = true;
     }
 

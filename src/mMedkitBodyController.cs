@@ -13,6 +13,10 @@ public class mMedkitBodyController : mHeroBodyController, Speciable
 
 	public void doSpecialAbility()
 	{
+		if (kitCount <= 0)
+		{
+			return;
+		}
 		spawnKit(throwPlace.position);
         if (hasAuthority() && !isClone)
         {
