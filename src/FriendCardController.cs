@@ -25,7 +25,7 @@ public class FriendCardController : MonoBehaviour {
         gameObject.SetActive( true );
         this.friend = friend;
         activated = true;
-        if( !String.IsNullOrEmpty( friend.FacebookInfo.FacebookId ) ) {
+        if( friend.FacebookInfo != null && !String.IsNullOrEmpty( friend.FacebookInfo.FacebookId ) ) {
             FacebookManager.Instance.getProfilePicture( friend.FacebookInfo.FacebookId, setPicture );
         }
         else {
@@ -36,6 +36,9 @@ public class FriendCardController : MonoBehaviour {
     }
 
     private void setPicture( Texture2D pic ) {
+        if( !activated ) {
+            return;
+        }
         if( pic == null ) {
             setDefaultPicture();
         }
@@ -59,12 +62,11 @@ public class FriendCardController : MonoBehaviour {
         if( friend.TitleDisplayName != null && friend.TitleDisplayName.Length > 1 ) {
             userName.text = friend.TitleDisplayName;
         }
-        else if( friend.FacebookInfo.FullName != null && friend.FacebookInfo.FullName.Length > 1 ) {
+        else if( friend.FacebookInfo != null && friend.FacebookInfo.FullName != null && friend.FacebookInfo.FullName.Length > 1 ) {
             userName.text = friend.FacebookInfo.FullName;
         }
         else {
             Destroy( gameObject );
-            throw new Exception( "vim o nem hovno" );
         }
     }
 
