@@ -110,7 +110,7 @@ public class SetupController : MonoBehaviour
         IEnumerator downloadRoutine = mMultiplayerVersionChecker.checkOnlineVersion();
         while (downloadRoutine.MoveNext()) 
         {
-            yield return downloadRoutine;
+            yield return downloadRoutine.Current;
         }
         try
         {
