@@ -203,6 +203,7 @@ public class mCoopLevelDetailController : MonoBehaviour {
 
     private void reset() {
         StopAllCoroutines();
+        CancelInvoke( "startLevel" );
 
         resetCoPlayerRecord();
 
