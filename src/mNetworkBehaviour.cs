@@ -6,6 +6,8 @@ public abstract class mNetworkBehaviour : MonoBehaviour{
 
 	private static SortedList<ushort,mNetworkBehaviour> instances = new SortedList<ushort, mNetworkBehaviour>(1024);
 
+	private static ushort lastNetworkIdentity;
+
 	[SerializeField,HideInInspector]
 	private ushort networkIdentity ;
 
@@ -15,14 +17,14 @@ public abstract class mNetworkBehaviour : MonoBehaviour{
 
 	protected virtual void Awake (){
 		if (networkIdentity == 0){
-			networkIdentity = (ushort)(instances.Count + 1);
+			networkIdentity = ++lastNetworkIdentity;
 		}
 		if (!instances.ContainsKey(networkIdentity)){
 			instances.Add (networkIdentity,this);
 		}else if (instances[networkIdentity] == null){
 			instances[networkIdentity] = this;
 		}else{
-			networkIdentity = (ushort)(instances.Count + 1);
+			networkIdentity = ++lastNetworkIdentity;
 			instances.Add(networkIdentity,this);
 		}
 	}
@@ -56,7 +58,7 @@ public abstract class mNetworkBehaviour : MonoBehaviour{
 	/// </summary>
 
 	public static void processNetworkBehaviourMessage(mNetworkBehaviourMessage message){
-		if (instances[message.getReceiverNetworkIdentity()] == null){
+		if (!instances.ContainsKey(message.getReceiverNetworkIdentity()) || instances[message.getReceiverNetworkIdentity()] == null){
 			if (message.isReliable()){
 				throw new Exception ("ELECU behavNotFound2 rel: " + message.getReceiverNetworkIdentity());
 			}
@@ -92,5 +94,6 @@ public abstract class mNetworkBehaviour : MonoBehaviour{
 
 	protected static void clearState(){
 		instances = new SortedList<ushort, mNetworkBehaviour>(1024);
+		lastNetworkIdentity = 0;
 	}
 }

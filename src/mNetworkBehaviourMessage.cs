@@ -23,6 +23,7 @@ public sealed class mNetworkBehaviourMessage{
 
 	static void constructMessage (mNetworkBehaviourMessage message,byte []data, bool reliable, ushort offset){
 		message.changeData (data,offset);
+		message.currentBoolData = 0;
 		message.destinationNetworkIdentity = BitConverter.ToUInt16(data,message.readPosition);
 		message.readPosition+= 2;
 		message.categoryChar = (char)data[message.readPosition];

@@ -210,6 +210,9 @@ public class CoopBossTests : IDisposable
         GameRun.Type("tap mUnitCardManager#0.setSelected", "tap mUnitSelectionManager.selectionConfirmed");
         bTap("tap mUnitCardManager#0.setSelected");
         bTap("tap mUnitSelectionManager.selectionConfirmed");
+        // copy B lags through the round's start: both clones' spawns reach it in one frame, the hero clone's weapon leaves the list after them
+        for (int i = 0; i < 20 * 60 && count<CloneController>() < 2; i++) StandInPlayer.Frame();
+        StandInPlayer.RunFor(1f);
         bothUntil(() => count<HeroCloneController>() == 1);
         bothUntil(() => GameRun.Find<HeroCloneController>().transform.position.x > 1f);
         // copy B is idle while this copy (the host) plays on: the giant's spawns and the minions' own messages reach it in one go
