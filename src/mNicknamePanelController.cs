@@ -1,6 +1,6 @@
 /*
  * Asks for a nickname only when the player has none and sends it to the PlayFab manager. A taken
- * name re-enables the form with an error, and success plays the exit animation.
+ * name or a failed request re-enables the form with an error, and success plays the exit animation.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -43,6 +43,11 @@ public class mNicknamePanelController : MonoBehaviour {
                 break;
             case NicknameSettingResult.SUCCESS:
                 GetComponent<Animator>().SetBool("out", true);
+                break;
+            case NicknameSettingResult.NO_CONNECTION:
+                Singleton<mSfxManager>.Instance.playClip(mSfxClip.ERROR);
+                ToastMessageManager.showMessage("Could not connect");
+                setEnabled(true);
                 break;
         }
     }

@@ -56,7 +56,7 @@ public class mPlayfabManager: Singleton<mPlayfabManager>{
 		};
 
 		PlayFabClientAPI.ExecuteCloudScript (request, res => {
-			resultCallback.Invoke((ulong)res.FunctionResult);
+			resultCallback.Invoke(System.Convert.ToUInt64(res.FunctionResult));
 		}, OnErrorShared, null);
 	}
 
@@ -136,7 +136,7 @@ public class mPlayfabManager: Singleton<mPlayfabManager>{
 				callback.Invoke (mNicknamePanelController.NicknameSettingResult.TAKEN);
 				break;
 			default:
-				callback.Invoke (mNicknamePanelController.NicknameSettingResult.TAKEN);
+				callback.Invoke (mNicknamePanelController.NicknameSettingResult.NO_CONNECTION);
 				break;
 			}
 		} else {
