@@ -55,7 +55,7 @@ public class mInvitationsManager : Singleton<mInvitationsManager> {
             }
         }
 
-        if( newinv ) {
+        if( newinv && onNewInvitation != null ) {
             onNewInvitation();
         }
     }
