@@ -81,7 +81,7 @@ public class CameraController : MonoBehaviour
             }
         }
         checkBounds();
-        onChange.Invoke();
+        onChange?.Invoke();
     }
 
     void follow()
