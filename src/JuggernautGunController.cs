@@ -107,6 +107,7 @@ public class JuggernautGunController : MonoBehaviour
     {
         if (!enable)
         {
+            shooting = false;
             animator.SetBool("shooting2", false);
             if (recorder != null)
             {
@@ -124,7 +125,7 @@ public class JuggernautGunController : MonoBehaviour
         }
         else
         {
-            setGunRotation(transform.rotation.eulerAngles.z + Time.fixedDeltaTime * rotationSpeed);
+            setGunRotation(transform.localEulerAngles.z + Time.fixedDeltaTime * rotationSpeed);
         }
     }
 
@@ -136,7 +137,7 @@ public class JuggernautGunController : MonoBehaviour
         }
         else
         {
-            setGunRotation(transform.rotation.eulerAngles.z - Time.fixedDeltaTime * rotationSpeed);
+            setGunRotation(transform.localEulerAngles.z - Time.fixedDeltaTime * rotationSpeed);
         }
     }
 

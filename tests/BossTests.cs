@@ -50,6 +50,24 @@ public class BossTests
     }
 
     [Fact]
+    public void TheContraptionsGunShootsAgainWhenTurnedBackOnWithTheUnitStillInFront()
+    {
+        GameRun.NewProfile();
+        GameRun.Start(13);
+        GameRun.Type("tap CardTipsController.nextCard", "tap CardTipsController.nextCard");
+        waitFor(() => SingleplayerGameController.getInstance().getCurrentRound() == 2);
+        GameRun.Type("tap UnitCardController#0.setSelected", "tap UnitSelectionController.selectionConfirmed");
+        waitFor(() => GameRun.Find<PlayerCharacter>() != null);
+        Animator contraption = GameRun.Find<ContraptionBossController>().GetComponent<Animator>();
+        GameRun.Type("press Right");
+        waitFor(() => contraption.GetBool("shooting2"), 0.25f); // the walking machine turns and its gun finds the unit in front
+        ContraptionBossController.instance.setGunDisabled(); // as its combat stage does between two shootings
+        ContraptionBossController.instance.setGunEnabled();
+        GameRun.Type("wait 0.25");
+        Assert.True(contraption.GetBool("shooting2"));
+    }
+
+    [Fact]
     public void TheContraptionTakesFredericoInThenFallsInItsCombatStageToTheRiflesShots()
     {
         GameRun.NewProfile();
