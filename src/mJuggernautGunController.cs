@@ -105,7 +105,7 @@ public class mJuggernautGunController : mNetworkBehaviour
 			goingUp = false;
 			return;
 		}
-		setGunRotation(transform.rotation.eulerAngles.z + Time.fixedDeltaTime * rotationSpeed);
+		setGunRotation(transform.localEulerAngles.z + Time.fixedDeltaTime * rotationSpeed);
 	}
 
 
@@ -117,7 +117,7 @@ public class mJuggernautGunController : mNetworkBehaviour
 			goingUp = true;
 			return;
 		}
-		setGunRotation(transform.rotation.eulerAngles.z - Time.fixedDeltaTime * rotationSpeed);
+		setGunRotation(transform.localEulerAngles.z - Time.fixedDeltaTime * rotationSpeed);
 	}
 
 
