@@ -6,7 +6,7 @@ public class UnitSpritesLayerController : MonoBehaviour, Dieable {
 	[SerializeField] private bool playerClone;
 	private int localIndex = 0;
 	// this is needed so that newly spawned enemies would appear infront of previous
-	private static int index = int.MinValue;
+	private static int index = short.MinValue;
 
 	private void Start() {
 		setChildrenIndexes(transform);
@@ -17,7 +17,7 @@ public class UnitSpritesLayerController : MonoBehaviour, Dieable {
 	private void setChildrenIndexes(Transform parent) {
 		foreach(Transform child in parent) {
 			setChildrenIndexes(child);
-			Renderer renderer = child.gameObject.GetComponent<Renderer>();
+			SpriteRenderer renderer = child.gameObject.GetComponent<SpriteRenderer>();
 			ParticleSystem particleSystem = child.gameObject.GetComponent<ParticleSystem>();
 			if(renderer != null) {
 				setOrder(renderer);

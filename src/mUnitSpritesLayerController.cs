@@ -6,7 +6,7 @@ public class mUnitSpritesLayerController : MonoBehaviour, Dieable
 	[SerializeField] bool playerUnit;
 	[SerializeField] bool playerClone;
 	bool isLocalPlayer;
-	static int index = int.MinValue;
+	static int index = short.MinValue;
 
 	int localIndex;
 

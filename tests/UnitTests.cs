@@ -12,6 +12,7 @@ public class UnitTests
         CurrencyManager.AddMoney(800 + 1200 + 1500 + 700 + 2000);
         GameRun.Start(2);
         string[] names = { "Juggernaut", "Android", "Helicopter", "Jetpack", "Giant" };
+        int order = int.MinValue;
         for (int id = 4; id <= 8; id++)
         {
             string card = "tap ShopCloneCardController#" + id + ".clicked";
@@ -20,6 +21,9 @@ public class UnitTests
             GameRun.Type(card, "tap UnitDetailDialogController.buyClicked", "wait 2"); // an owned unit is tried in the showroom
             GameObject unit = ShowroomController.instance.unit;
             Assert.Equal(names[id - 4] + "(Clone)", unit.name);
+            int head = unit.transform.Find("Head").GetComponent<SpriteRenderer>().sortingOrder;
+            Assert.True(head > order); // each unit spawned drawn in front of the ones before
+            order = head;
             float y = unit.transform.position.y;
             GameRun.Type("press Jump"); // held for the second that each command runs
             float jumped = unit.transform.position.y - y;
