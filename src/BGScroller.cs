@@ -42,7 +42,10 @@ public class BGScroller : MonoBehaviour
 		
 		targetCamera = trget.GetComponent<Camera>();
 		
-		// Each call adds another subscription, so calling this twice runs move twice per change.
+		lastPosition = trget.transform.position.x;
+		
+		// A repeated call replaces the subscription, so move runs once per change.
+		CameraController.instance.onChange -= move;
 		CameraController.instance.onChange += move;
 	}
 	
@@ -78,17 +81,17 @@ public class BGScroller : MonoBehaviour
 		diff = transform.position.x - target.transform.position.x;
 		
 		// The distance is divided by the layer's scale before it is compared with offset. The
-		// remainder keeps its sign: with diff 25 and offset 10, the layer is placed 5 units right
-		// of the camera.
+		// remainder keeps its sign and is scaled back: with diff 25, offset 10 and scale 1, the
+		// layer is placed 5 units right of the camera.
 		diff = diff / transform.localScale.x;
 
 		if (diff > offset) {
 			
-			transform.position = new Vector3 (target.transform.position.x + (diff % offset), transform.position.y, transform.position.z);
+			transform.position = new Vector3 (target.transform.position.x + (diff % offset) * transform.localScale.x, transform.position.y, transform.position.z);
 		
 		} else if (diff < -offset) {
 			
-			transform.position = new Vector3 (target.transform.position.x + (diff % offset), transform.position.y, transform.position.z);
+			transform.position = new Vector3 (target.transform.position.x + (diff % offset) * transform.localScale.x, transform.position.y, transform.position.z);
 		
 		}
 	}
