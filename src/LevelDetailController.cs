@@ -107,7 +107,7 @@ public class LevelDetailController : MonoBehaviour
 
     }
 
-    protected virtual void Update()
+    protected virtual void LateUpdate()
     {
         if (Input.GetKeyDown(KeyCode.Escape)) hideDetail();
     }

@@ -64,7 +64,7 @@ public class mInvitationsPanelController : MonoBehaviour {
         mInvitationsManager.onNewInvitation -= renderInvitations;
     }
 
-    private void Update() {
+    private void LateUpdate() {
         if( Input.GetKeyDown( KeyCode.Escape ) ) {
             hide();
         }
