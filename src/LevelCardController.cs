@@ -59,7 +59,7 @@ public class LevelCardController : MonoBehaviour
             cardImage.sprite = level.level.doubleCard;
         }
 
-        if (starsCollectedOverall == 0 && level.level.buildIndex!=6)
+        if (starsCollectedOverall == 0 && level.level.buildIndex!=Level.TUTORIAL)
         {
             gameObject.GetComponent<Button>().interactable = false;
         }

@@ -33,7 +33,7 @@ public class mUserProgressManager : Singleton<mUserProgressManager> {
 	}
 
 	public bool isPrologCompleted() {
-		return LevelsProgressManager.getStarsAchieved (6) > 0;
+		return LevelsProgressManager.getStarsAchieved (Level.TUTORIAL) > 0;
 	}
 
 	public void setMultiplayerUnlocked(bool unlocked) {
