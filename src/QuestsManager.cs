@@ -125,7 +125,7 @@ public class QuestsManager : Singleton<QuestsManager>{
 		long second = PersistedValue.getPersistedInt("tunekstkvstseknds", 0).getValue();
 		if(day == -1){
 			startWaitingForQuest();
-			return 3*3600;
+			return QUEST_INTERVAL;
 		}
 		second += day*24*60*60;
 		second += hour*60*60;
