@@ -42,13 +42,13 @@ public class UnitSelectionController : MonoBehaviour {
 		foreach (Unit unit in UnitsSettings.getSettings().getUnits()) {
 			if (heroUnlocked && unit.unit.Price >= heroPrice) {
 				heroUnlocked = false;
-				GameObject hero = (GameObject) Instantiate(unitCard);
+				GameObject hero = Instantiate(unitCard);
 				hero.GetComponent<UnitCardController>().setupHeroCard(
 					unitCard.GetComponent<RectTransform>(), 
                     Singleton<mUserProgressManager>.Instance.getHeroProgress().getCurrentHero());
 			}
 
-			GameObject card = (GameObject) Instantiate(unitCard);
+			GameObject card = Instantiate(unitCard);
 			card.GetComponent<UnitCardController>().setup(
 				unit.unit, 
 				unitCard.GetComponent<RectTransform>(),
@@ -56,7 +56,7 @@ public class UnitSelectionController : MonoBehaviour {
 		}
 		
 		if (heroUnlocked) {
-			GameObject hero = (GameObject) Instantiate(unitCard);
+			GameObject hero = Instantiate(unitCard);
 			hero.GetComponent<UnitCardController>().setupHeroCard(
 				unitCard.GetComponent<RectTransform>(), 
 				Singleton<mUserProgressManager>.Instance.getHeroProgress().getCurrentHero());
