@@ -31,9 +31,9 @@ public class UnitCardController : MonoBehaviour {
 
 	public void setup (PlayerUnit unit, RectTransform template, bool locked) {
 		this.isHero = false;
-		RectTransform parentTemplate = gameObject.GetComponent<RectTransform>();
-		parentTemplate.SetParent(template.parent, false);
-		parentTemplate.localScale = template.localScale;
+		RectTransform thisRect = gameObject.GetComponent<RectTransform>();
+		thisRect.SetParent(template.parent, false);
+		thisRect.localScale = template.localScale;
 		
 		price.text = "" + unit.Price;
 		unitName.text = unit.UnitName;
@@ -56,9 +56,9 @@ public class UnitCardController : MonoBehaviour {
 	
 	public void setupHeroCard(RectTransform template, Hero hero) {
 		this.isHero = true;
-		RectTransform parentTemplate = gameObject.GetComponent<RectTransform>();
-		parentTemplate.SetParent(template.parent, false);
-		parentTemplate.localScale = template.localScale;
+		RectTransform thisRect = gameObject.GetComponent<RectTransform>();
+		thisRect.SetParent(template.parent, false);
+		thisRect.localScale = template.localScale;
 		
 		price.text = "" + hero.getBluePrice();
 		unitName.text = "Hero";
