@@ -36,15 +36,15 @@ public class mUnitSelectionManager : MonoBehaviour
 
     private void createUnitCards()
     {
-        bool heroshit = Singleton<mUserProgressManager>.Instance.getHeroProgress().isHeroUnlocked();
-        int heroprice = heroshit ? Singleton<mUserProgressManager>.Instance.getHeroProgress().getCurrentHero().getBluePrice() : 0;
+        bool heroUnlocked = Singleton<mUserProgressManager>.Instance.getHeroProgress().isHeroUnlocked();
+        int heroprice = heroUnlocked ? Singleton<mUserProgressManager>.Instance.getHeroProgress().getCurrentHero().getBluePrice() : 0;
         foreach (CoopUnit unt in mCoopUnitsSettings.getSettings().getUnits())
         {
-            if (heroshit)
+            if (heroUnlocked)
             {
                 if (unt.unit.Price >= heroprice)
                 {
-                    heroshit = false;
+                    heroUnlocked = false;
                     GameObject heroObj = Instantiate<GameObject>(unitCard);
                     heroObj.GetComponent<mUnitCardManager>().setupHeroCard(unitCard.GetComponent<RectTransform>(), Singleton<mUserProgressManager>.Instance.getHeroProgress().getCurrentHero());
                 }
@@ -53,7 +53,7 @@ public class mUnitSelectionManager : MonoBehaviour
             obj.GetComponent<mUnitCardManager>().setup(unt.unit, unitCard.GetComponent<RectTransform>(), !Singleton<mUserProgressManager>.Instance.isUnitUnlocked(unt.unit.UnitId));
         }
 
-        if (heroshit)
+        if (heroUnlocked)
         {
             //then hero has the greatest value
             GameObject heroObj = Instantiate<GameObject>(unitCard);
