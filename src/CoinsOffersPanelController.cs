@@ -29,9 +29,9 @@ public class CoinsOffersPanelController : MonoBehaviour
     private void setEnabled()
     {
         int offersNumber = 0;
-        foreach (GameObject gameObject in coinsCards)
+        foreach (GameObject card in coinsCards)
         {
-            if (gameObject.activeInHierarchy && gameObject != wildCard)
+            if (card.activeInHierarchy && card != wildCard)
             {
                 offersNumber++;
             }
