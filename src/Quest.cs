@@ -85,8 +85,7 @@ public abstract class Quest : ScriptableObject
         currentProgress++;
         // The save comes before the callback, so isCompleted and getCurrentProgress, which read the
         // stored value, already answer with the new count while the completion is announced.
-        PersistedValue persistedValue = PersistedValue.getPersistedInt("karentkvestprogr",0);
-        persistedValue.setValue(currentProgress);
+        PersistedValue.getPersistedInt("karentkvestprogr",0).setValue(currentProgress);
         if (currentProgress == maxProgress)
         {
             // startTracking must have run first, otherwise onQuestCompleted is null and Invoke
