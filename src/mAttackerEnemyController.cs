@@ -8,7 +8,7 @@ public class mAttackerEnemyController : MonoBehaviour {
 	private GameObject spawnedAttacker;
 
 	public void spawnAttacker() {
-		spawnedAttacker = Instantiate (enemyUnitPrefab) as GameObject;
+		spawnedAttacker = Instantiate (enemyUnitPrefab);
 		spawnedAttacker.transform.position = transform.position;
 		spawnedAttacker.transform.parent = transform;
 		addMovementToSpawnedEnemy (spawnedAttacker);

@@ -19,7 +19,7 @@ public class mEnemySpawnMachineController : mNetworkBehaviour {
 	}
 
 	private void spawnEnemy () {
-		GameObject spawnedEnemy = Instantiate (enemiesToSpawn [currentSpawn].enemyPrefab.gameObject) as GameObject;
+		GameObject spawnedEnemy = Instantiate (enemiesToSpawn [currentSpawn].enemyPrefab.gameObject);
 		currentSpawn++;
 		spawnedEnemy.transform.position = spawnPlace.position;
 		spawnedEnemy.GetComponent<mAttackerEnemyController> ().spawnAttacker ();
