@@ -70,7 +70,6 @@ public sealed class mNetworkBehaviourMessage{
 			currentBoolDataPosition = 0;
 			readPosition ++;
 		}
-		byte xDat = (byte)(currentBoolData - currentBoolData%8);
 
 		bool realBool = getBytePositionValue(currentBoolData,(byte)(currentBoolDataPosition+3));
 		currentBoolDataPosition ++;
