@@ -96,10 +96,10 @@ public class mNetworkBehaviourMessageBuilder{
 		return bytes;
 	}
 
-	public static byte IntPow (byte a, byte b){
+	public static byte IntPow (byte number, byte exponent){
 		byte output = 1;
-		for (byte i = 0 ; i < b ; i ++){
-			output *= a;
+		for (byte i = 0 ; i < exponent ; i ++){
+			output *= number;
 		}
 		return output;
 	}
