@@ -4,8 +4,8 @@ public class mSpawnMachineManager : MonoBehaviour {
 
 	public static mSpawnMachineManager instance;
 
-	int unitId;
-	int unitId2;
+	int playerUnitId;
+	int coplayerUnitId;
 
 	[SerializeField]
 	GameObject spawnPlace;
@@ -14,9 +14,9 @@ public class mSpawnMachineManager : MonoBehaviour {
 		instance = this;
 	}
 
-	public void startCloning (int unitId, int unitId2, int clones){
-		this.unitId = unitId;
-		this.unitId2 = unitId2;
+	public void startCloning (int playerUnitId, int coplayerUnitId, int clones){
+		this.playerUnitId = playerUnitId;
+		this.coplayerUnitId = coplayerUnitId;
 
 		GetComponent<Animator>().SetTrigger("start");
 
@@ -30,10 +30,10 @@ public class mSpawnMachineManager : MonoBehaviour {
 		Invoke ("stopCloning", getCloningTime(clones));
 	}
 	void spawnPlayerClone(){
-		mGameController.instance.GameConnection.sendRunnableMessage(new mRunnableMessageUnitSpawn(unitId,true),true);
+		mGameController.instance.GameConnection.sendRunnableMessage(new mRunnableMessageUnitSpawn(playerUnitId,true),true);
 	}
 	void spawnCoplayerClone(){
-		mGameController.instance.GameConnection.sendRunnableMessage(new mRunnableMessageUnitSpawn(unitId2,false),true);
+		mGameController.instance.GameConnection.sendRunnableMessage(new mRunnableMessageUnitSpawn(coplayerUnitId,false),true);
 	}
 	void stopCloning (){
 		GetComponent<Animator>().SetBool("end",true);
