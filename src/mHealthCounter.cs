@@ -69,8 +69,8 @@ public abstract class mHealthCounter : mNetworkBehaviour
 
         counting = false;
         dead = true;
-        Dieable[] diead = GetComponents<Dieable>();
-        foreach (Dieable die in diead)
+        Dieable[] dieables = GetComponents<Dieable>();
+        foreach (Dieable die in dieables)
         {
             die.onDie();
         }
@@ -79,8 +79,8 @@ public abstract class mHealthCounter : mNetworkBehaviour
 
     protected virtual void diedFinal()
     {
-        Dieable[] diead = GetComponents<Dieable>();
-        foreach (Dieable die in diead)
+        Dieable[] dieables = GetComponents<Dieable>();
+        foreach (Dieable die in dieables)
         {
             die.onDieFinal();
         }
