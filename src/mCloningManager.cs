@@ -112,18 +112,18 @@ public abstract class mCloningManager : mNetworkBehaviour
 
     protected void spawnClone(UnitMovementsRecord recording)
     {
-        CloneController thisRecord;
+        CloneController clone;
         if (recording.getUnitId() == 69)
         {
-            thisRecord = Singleton<mUserProgressManager>.Instance.getHeroProgress().getCurrentHero().getHeroType().coopSpawnClone(recording.getSpawnPosition(), Singleton<mUserProgressManager>.Instance.getHeroProgress().getCurrentHero()).GetComponent<CloneController>();
+            clone = Singleton<mUserProgressManager>.Instance.getHeroProgress().getCurrentHero().getHeroType().coopSpawnClone(recording.getSpawnPosition(), Singleton<mUserProgressManager>.Instance.getHeroProgress().getCurrentHero()).GetComponent<CloneController>();
         } else if(recording.getUnitId() == 70)
         {
-            thisRecord = ConnectionController.getInstance().getCoplayer().getHero().getHeroType().coopSpawnClone(recording.getSpawnPosition(), ConnectionController.getInstance().getCoplayer().getHero()).GetComponent<CloneController>();
+            clone = ConnectionController.getInstance().getCoplayer().getHero().getHeroType().coopSpawnClone(recording.getSpawnPosition(), ConnectionController.getInstance().getCoplayer().getHero()).GetComponent<CloneController>();
         } else
         {
-            thisRecord = mCoopUnitsSettings.getUnit(recording.getUnitId()).unit.spawnClone(recording.getSpawnPosition()).GetComponent<CloneController>();
+            clone = mCoopUnitsSettings.getUnit(recording.getUnitId()).unit.spawnClone(recording.getSpawnPosition()).GetComponent<CloneController>();
         }
-        recording.prepareRecording(thisRecord);
+        recording.prepareRecording(clone);
     }
 
     public static void clearCloningState()
