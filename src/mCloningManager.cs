@@ -85,9 +85,9 @@ public abstract class mCloningManager : mNetworkBehaviour
 
     protected void FixedUpdate()
     {
-        for(int b = 0; b < cloneRecords.Count; b++)
+        for(int i = 0; i < cloneRecords.Count; i++)
         {
-            processRecordingUpdate(b);
+            processRecordingUpdate(i);
         }
     }
 
