@@ -23,8 +23,8 @@ public class AddPlayerCardController : MonoBehaviour {
     }
 
     private void setDefaultPicture() {
-        int v = new System.Random( player.PlayFabId.GetHashCode() ).Next( 0, defaultProfilePictures.Length );
-        profilePicture.sprite = defaultProfilePictures[v];
+        int pictureIndex = new System.Random( player.PlayFabId.GetHashCode() ).Next( 0, defaultProfilePictures.Length );
+        profilePicture.sprite = defaultProfilePictures[pictureIndex];
         profilePicture.enabled = true;
     }
 

@@ -53,8 +53,8 @@ public class FriendCardController : MonoBehaviour {
     }
 
     private void setDefaultPicture() {
-        int v = new System.Random( friend.FriendPlayFabId.GetHashCode() ).Next( 0, defaultProfilePictures.Length );
-        profilePicture.sprite = defaultProfilePictures[v];
+        int pictureIndex = new System.Random( friend.FriendPlayFabId.GetHashCode() ).Next( 0, defaultProfilePictures.Length );
+        profilePicture.sprite = defaultProfilePictures[pictureIndex];
         profilePicture.enabled = true;
     }
 
