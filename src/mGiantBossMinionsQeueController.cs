@@ -105,7 +105,7 @@ public class mGiantBossMinionsQeueController : mNetworkBehaviour
 		switch (message.getCategory())
 		{
 			case 'S':
-				performSpawnMinion(minions[(int)message.getNextUShort()]);
+				performSpawnMinion(minions[message.getNextUShort()]);
 				break;
 		}
 	}
