@@ -20,8 +20,6 @@ public class mHeroRaycastedWeaponController : mCooldownedHeroWeapon
 
 
 
-	// Constructors
-
 	protected override void Awake()
 	{
 		base.Awake();

@@ -15,9 +15,6 @@ public class mHeroShootingBridgeController : MonoBehaviour, Dieable, Aimable, Sh
 
 
 
-	// Constructors
-
-
 	// Methods
 
 	public void initialiseWeapon(mHeroWeaponController weapon, Hero hero, bool isPlayer)

@@ -12,10 +12,6 @@ public class mHeroUnitController : mPlayerCharacter
 
 
 
-	// Constructors
-
-
-
 	// Methods
 
 	public void initialiseHero(Hero hero)

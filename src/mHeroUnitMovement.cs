@@ -3,9 +3,6 @@ using UnityEngine;
 public class mHeroUnitMovement : mUnitMovement
 {
 
-	// Constructors
-
-
 	// Methods
 
 	public void setHeroSpeed(float speed, float defaultHeroGenotypeSpeed)

@@ -40,10 +40,6 @@ public partial class mHeroWeaponController : mHeroBodyItemController, Dieable
 
 
 
-	// Constructors
-
-
-
 	// Methods
 
 	public virtual void initialise(Hero hero, Animator animator, mUnitRecorder recorder, UnitRotator rotator, bool  isClone)

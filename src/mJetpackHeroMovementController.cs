@@ -21,8 +21,6 @@ public class mJetpackHeroMovementController : mHeroUnitMovement
 
 
 
-	// Constructors
-
 	protected override void Awake()
 	{
 		base.Awake();

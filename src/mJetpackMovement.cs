@@ -19,8 +19,6 @@ public class mJetpackMovement : mUnitMovement {
 
 
 
-	// Constructors
-
 	protected override void Awake()
 	{
 		base.Awake();

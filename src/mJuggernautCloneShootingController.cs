@@ -14,8 +14,6 @@ public class mJuggernautCloneShootingController : mCloneShootingManager
 
 
 
-	// Constructors
-
 	protected override void Awake()
 	{
 		base.Awake();

@@ -14,8 +14,6 @@ public class mJuggernautEnemyShootingController : MonoBehaviour
 
 
 
-	// Constructors
-
 	private void Awake()
 	{
 		bulletPool = new BulletPool<mEnemyBulletController>(bulletPrefab, null);

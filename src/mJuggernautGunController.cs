@@ -31,8 +31,6 @@ public class mJuggernautGunController : mNetworkBehaviour
 
 
 
-	// Constructors
-
 	protected override void Awake()
 	{
 		base.Awake();

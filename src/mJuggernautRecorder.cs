@@ -2,9 +2,6 @@ using UnityEngine;
 
 public class mJuggernautRecorder : mUnitRecorder {
 
-	// Constructors
-
-
 	// Methods
 
 	public void recordJuggernautGunRotation(float rotation)

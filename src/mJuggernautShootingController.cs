@@ -13,8 +13,6 @@ public class mJuggernautShootingController : mUnitShootingManager
 	private BulletPool<mFriendlyBulletController> secondBulletPool;
 
 
-	// Constructors
-
 	protected override void Awake()
 	{
 		base.Awake();

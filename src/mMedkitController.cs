@@ -23,8 +23,6 @@ public class mMedkitController : MonoBehaviour
 
 
 
-	// Constructors
-
 	private void Awake()
 	{
 		currentDuration = duration;

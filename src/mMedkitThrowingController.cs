@@ -24,8 +24,6 @@ public class mMedkitThrowingController : mNetworkBehaviour, Speciable
 
 
 
-	// Constructors
-
 	protected override void Awake()
 	{
 		base.Awake();

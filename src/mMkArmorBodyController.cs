@@ -14,10 +14,6 @@ public class mMkArmorBodyController : mHeroBodyController, Speciable
 
 
 
-	// Constructors
-
-
-
 	// Methods
 
 	public void doSpecialAbility()

@@ -3,10 +3,6 @@ using UnityEngine;
 public class mShootingTarget : MonoBehaviour, Dieable 
 {
 
-	// Const fields
-
-
-
 	// Private fields
 
 	[SerializeField]
@@ -18,10 +14,6 @@ public class mShootingTarget : MonoBehaviour, Dieable
 	private bool activeTarget = true;
 
 	
-	// Constructors
-
-
-
 	// Methods
 
 	private void Start()

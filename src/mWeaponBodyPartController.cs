@@ -9,10 +9,6 @@ public class mWeaponBodyPartController : HeroBodypartController
 
 
 
-	// Constructors
-
-
-
 	// Methods
 
 	public GameObject composeWeapon(WeaponItem weapon)
