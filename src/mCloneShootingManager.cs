@@ -17,8 +17,8 @@ public class mCloneShootingManager : MonoBehaviour
 
     public virtual void performShoot()
     {
-        mFriendlyBulletController bull = bulletPool.getBullet();
-        bull.initializeFriendlyBullet(shootplace, true);
-        bull.halveDamage();
+        mFriendlyBulletController bullet = bulletPool.getBullet();
+        bullet.initializeFriendlyBullet(shootplace, true);
+        bullet.halveDamage();
     }
 }
