@@ -89,7 +89,7 @@ public class JuggernautGunController : MonoBehaviour
             hasTarget = false;
             if (recorder != null)
             {
-                recorder.recordBoolAnimation(4, shooting);
+                recorder.recordBoolAnimation(UnitBoolAnimationRecord.SHOOTINGTWO, shooting);
             }
         }
         else if (!shooting)
@@ -98,7 +98,7 @@ public class JuggernautGunController : MonoBehaviour
             animator.SetBool("shooting2", shooting);
             if (recorder != null)
             {
-                recorder.recordBoolAnimation(4, shooting);
+                recorder.recordBoolAnimation(UnitBoolAnimationRecord.SHOOTINGTWO, shooting);
             }
         }
     }
@@ -111,7 +111,7 @@ public class JuggernautGunController : MonoBehaviour
             animator.SetBool("shooting2", false);
             if (recorder != null)
             {
-                recorder.recordBoolAnimation(4, false);
+                recorder.recordBoolAnimation(UnitBoolAnimationRecord.SHOOTINGTWO, false);
             }
         }
         this.enabled = enable;

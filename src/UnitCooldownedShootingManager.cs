@@ -30,7 +30,7 @@ public class UnitCooldownedShootingManager : MonoBehaviour, Shootable {
 
 	protected virtual void shootOnce() {
 		animator.SetTrigger("shooting");
-		recorder.recordTriggerAnimation(3);
+		recorder.recordTriggerAnimation(UnitTriggerAnimationRecord.SHOOTING);
 		BaseUiManager.instance.getUnitControl().showShootCooldown(cooldown);
 	}
 

@@ -91,13 +91,13 @@ public class UnitMovement : MonoBehaviour, Dieable, Jumpable, Runnable {
 	}
 
 	protected virtual void changeRunningAnimation(bool on) {
-		recorder.recordBoolAnimation(1, on);
+		recorder.recordBoolAnimation(UnitBoolAnimationRecord.RUNNING, on);
 		animatingRun = on;
 		animator.SetBool("running", on);
 	}
 
 	protected virtual void changeJumpingnimation(bool on) {
-		recorder.recordBoolAnimation(2, on);
+		recorder.recordBoolAnimation(UnitBoolAnimationRecord.JUMPING, on);
 		animatingJump = on;
 		animator.SetBool("jumping", on);
 	}

@@ -17,7 +17,7 @@ public class UnitShootingManager : MonoBehaviour, Shootable {
 
 	public virtual void shoot(bool on) {
 		animator.SetBool("shooting", on);
-		recorder.recordBoolAnimation(3, on);
+		recorder.recordBoolAnimation(UnitBoolAnimationRecord.SHOOTING, on);
 	}
 
 	public void performShoot() {
