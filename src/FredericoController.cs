@@ -7,7 +7,7 @@ using UnityEngine;
 public class FredericoController : MonoBehaviour
 {
 	public void flee () {
-		GetComponent <UnitRotator> ().setFacingRight (true, 1);
+		GetComponent <UnitRotator> ().setFacingRight (true, UnitRotator.rotatePriority);
 		GetComponent <Animator> ().SetBool ("flee", true);
 		GetComponent <Rigidbody2D> ().velocity = new Vector2 (5f, 0f);
 		Invoke ("destroyFrederico", 5.0f);

@@ -36,7 +36,7 @@ public class FredericoMissionController : MonoBehaviour {
         });
 
         yield return new WaitForSeconds(0.5f);
-        frederico.GetComponent<UnitRotator>().setFacingRight(true, 1);
+        frederico.GetComponent<UnitRotator>().setFacingRight(true, UnitRotator.rotatePriority);
         yield return new WaitForSeconds(0.5f);
         frederico.GetComponent<Animator>().SetTrigger("lever");
         yield return new WaitForSeconds(0.35f);

@@ -30,7 +30,7 @@ public class HeroAimedWeaponController : HeroWeaponController
     {
         if (rotator.isFacingRight() != right)
         {
-            rotator.setFacingRight(right, 2);
+            rotator.setFacingRight(right, UnitRotator.aimPriority);
             recorder.recordRotatorState(right, UnitRotator.aimPriority);
         }
     }

@@ -112,7 +112,7 @@ public class SpawnedAttackerMovement : MonoBehaviour , Dieable, NewShootTargetLi
         }
         else
         {
-            rotator.setFacingRight(transform.position.x < destination, 1);
+            rotator.setFacingRight(transform.position.x < destination, UnitRotator.rotatePriority);
         }
     }
 
