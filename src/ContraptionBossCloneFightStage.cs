@@ -62,7 +62,7 @@ public class ContraptionBossCloneFightStage : BossStage {
 			while(bombs.Count > 0) {
 				for(int i = bombs.Count - 1; i >= 0; i--) {
 					if(bombs[i].time <= bombardmentTime) {
-						GameObject bomb = Instantiate(bombardmentPrefab) as GameObject;
+						GameObject bomb = Instantiate(bombardmentPrefab);
 						bomb.transform.position = new Vector3(bombs[i].position, 0, 0);
 						bombs.RemoveAt(i);
 					}

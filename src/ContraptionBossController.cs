@@ -127,7 +127,7 @@ public class ContraptionBossController : BossController, NewShootTargetListener 
 		gunController.setGunEnabled(false);
 		GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
 
-		GameObject destroyedRobot = Instantiate(destroyedRobotPrefab) as GameObject;
+		GameObject destroyedRobot = Instantiate(destroyedRobotPrefab);
 		destroyedRobot.transform.position = transform.position;
 		if (transform.rotation.eulerAngles.y == 180f) {
 			destroyedRobot.transform.localScale = new Vector3(transform.localScale.x * -1, transform.localScale.y, transform.localScale.z);

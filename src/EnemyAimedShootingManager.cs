@@ -34,7 +34,7 @@ public class EnemyAimedShootingManager : EnemyShootingManager, Dieable
         }
         angle = Mathf.Abs(angle);
 
-        currentAimAngle = Mathf.Clamp(angle / (float)180,
+        currentAimAngle = Mathf.Clamp(angle / 180f,
             currentAimAngle - Time.fixedDeltaTime * adjustAimSpeed,
             currentAimAngle + Time.fixedDeltaTime * adjustAimSpeed);
         animator.SetFloat("aimingAngle", currentAimAngle);

@@ -12,7 +12,7 @@ public class HeroRaycastedWeaponController : CooldownedHeroWeaponController
 	private RaycastedBullet raycastedBullet;
 
 	protected virtual void Awake(){
-		raycastedBullet = (RaycastedBullet)(object)laser;
+		raycastedBullet = (RaycastedBullet)laser;
 	}
 
 	protected virtual void Start(){

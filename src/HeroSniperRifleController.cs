@@ -28,7 +28,7 @@ public class HeroSniperRifleController : HeroAimedWeaponController
 	}
 
 	public override void performShoot(){
-		SniperBulletController bullet = (SniperBulletController)(object)bulletPool.getBullet();
+		SniperBulletController bullet = (SniperBulletController)bulletPool.getBullet();
 		bullet.initializeSniperBullet(shootplace, successfulHits, enemyHit);
 	}
 

@@ -41,20 +41,20 @@ public class PlayerUnit : ScriptableObject {
 	private int speed;
 
 	public virtual GameObject spawn(Transform spawnPlace) {
-		GameObject unit = (GameObject) Instantiate(unitPrefab);
+		GameObject unit = Instantiate(unitPrefab);
 		unit.transform.position = spawnPlace.position;
 		return unit;
 	}
 
 	public virtual GameObject spawnClone(Vector3 spawnPlace) {
-        GameObject unit = (GameObject) Instantiate(clonePrefab);
+        GameObject unit = Instantiate(clonePrefab);
 		unit.transform.position = spawnPlace;
 		return unit;
 	}
 
 	public int Price {
 		get {
-            return MainSceneManager.getCurrentBuildIndex() == (int) Level.TUTORIAL ? 0 : price;
+            return MainSceneManager.getCurrentBuildIndex() == Level.TUTORIAL ? 0 : price;
 		}
 		set {
 			this.price = value;

@@ -4,7 +4,7 @@ public class UnitUiSpawner : MonoBehaviour {
 	[SerializeField] private GameObject uiPrefab;
 
 	private void Awake() {
-		GameObject ui = Instantiate(uiPrefab) as GameObject;
+		GameObject ui = Instantiate(uiPrefab);
 		BaseUiManager.instance.addUnitControlUI(ui.GetComponent<RectTransform>());
 		ui.GetComponent<UnitUIManager>().setPlayerObject(gameObject);
 	}
