@@ -26,14 +26,14 @@ public class JetpackMovement : UnitMovement {
 
     private void flyUp() {
         float force = jetPower * Time.fixedDeltaTime * 30;
-        float jb = 1;
+        float velocityDim = 1;
         if(body.velocity.y> 0.5f) {
-            jb = body.velocity.y/5f;
-            if (jb < 1) {
-                jb = 1;
+            velocityDim = body.velocity.y/5f;
+            if (velocityDim < 1) {
+                velocityDim = 1;
             }
         }
-        body.AddForce(new Vector2(0,force/jb));
+        body.AddForce(new Vector2(0,force/velocityDim));
         currentFuel -= (force/jetPower) / (fuelCapacity*60);
     }
 
