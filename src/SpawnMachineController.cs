@@ -40,8 +40,8 @@ public class SpawnMachineController : MonoBehaviour {
     protected float getCloningTime(int clones)
     {
         float shortest = 1;
-        float random = Mathf.Pow(clones, 0.7f);
-        return shortest + random;
+        float extraTime = Mathf.Pow(clones, 0.7f);
+        return shortest + extraTime;
     }
 
     public Transform getSpawnPlace()
