@@ -27,7 +27,7 @@ public class mAimedCooldownedShootingManager : mUnitCooldownedShootingManager, A
     {
         animator.SetFloat("aimingAngle", angle);
         if (hasAuthority())
-            recorder.recordFloatAnimation(2, angle);
+            recorder.recordFloatAnimation(UnitFloatAnimationRecord.AIMING, angle);
     }
 
     protected virtual void FixedUpdate()

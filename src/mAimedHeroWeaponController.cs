@@ -55,7 +55,7 @@ public class mAimedHeroWeaponController : mHeroWeaponController
     private void setAimAngle(float angle)
     {
         animator.SetFloat("aimingAngle", Mathf.Abs(angle));
-        recorder.recordFloatAnimation(2, Mathf.Abs(angle));
+        recorder.recordFloatAnimation(UnitFloatAnimationRecord.AIMING, Mathf.Abs(angle));
     }
 
     protected override void FixedUpdate()

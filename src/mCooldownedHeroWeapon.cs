@@ -17,7 +17,7 @@ public class mCooldownedHeroWeapon : mHeroWeaponController
                 {
                     if (recorder != null)
                     {
-                        recorder.recordTriggerAnimation(3);
+                        recorder.recordTriggerAnimation(UnitTriggerAnimationRecord.SHOOTING);
                     }
                     sendNetworkBehaviourMessage(getBehaviourMessageBuilder('s'), false, false);
                     mUiManager.instance.getUnitControl().showShootCooldown(cooldown);

@@ -99,7 +99,7 @@ public class mHelicopterMovement : mUnitMovement
         animator.SetBool("onground", isOnGround);
         if (hasAuthority())
         {
-            recorder.recordBoolAnimation(5, isOnGround);
+            recorder.recordBoolAnimation(UnitBoolAnimationRecord.ONGROUND, isOnGround);
         }
     }
 }

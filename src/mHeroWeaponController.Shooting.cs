@@ -69,7 +69,7 @@ public partial class mHeroWeaponController : mHeroBodyItemController, Dieable
 		if (!isClone && hasAuthority())
 		{
 			if (recorder != null)
-				recorder.recordBoolAnimation(3, on);
+				recorder.recordBoolAnimation(UnitBoolAnimationRecord.SHOOTING, on);
 			sendRefreshMessage();
 			resetRefreshing();
 		}

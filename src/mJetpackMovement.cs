@@ -89,13 +89,13 @@ public class mJetpackMovement : mUnitMovement {
 		animatingOnGround = groundChecker.isOnGround();
 		animator.SetBool("onground", animatingOnGround);
 		if (hasAuthority())
-			recorder.recordBoolAnimation(5, animatingOnGround);
+			recorder.recordBoolAnimation(UnitBoolAnimationRecord.ONGROUND, animatingOnGround);
 	}
 
 	private void setPropulsionAnim(float propulsion)
 	{
 		animator.SetFloat("propulsion", propulsion);
 		if (hasAuthority())
-			recorder.recordFloatAnimation(3, propulsion);
+			recorder.recordFloatAnimation(UnitFloatAnimationRecord.PROPULSION, propulsion);
 	}
 }

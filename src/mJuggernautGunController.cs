@@ -80,7 +80,7 @@ public class mJuggernautGunController : mNetworkBehaviour
 			hasTarget = false;
 			if (hasAuthority() && recorder != null)
 			{
-				recorder.recordBoolAnimation(4, shooting);
+				recorder.recordBoolAnimation(UnitBoolAnimationRecord.SHOOTINGTWO, shooting);
 			}
 		}
 		else if (!shooting)
@@ -89,7 +89,7 @@ public class mJuggernautGunController : mNetworkBehaviour
 			animator.SetBool("shooting2", shooting);
 			if (hasAuthority() && recorder != null)
 			{
-				recorder.recordBoolAnimation(4, shooting);
+				recorder.recordBoolAnimation(UnitBoolAnimationRecord.SHOOTINGTWO, shooting);
 			}
 		}
 	}

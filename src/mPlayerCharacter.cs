@@ -38,7 +38,7 @@ public class mPlayerCharacter : mNetworkBehaviour, Dieable
         gameObject.layer = 22;
         if (hasAuthority())
         {
-            recorder.recordBoolAnimation(0, true);
+            recorder.recordBoolAnimation(UnitBoolAnimationRecord.DEAD, true);
             mUiManager.instance.showUnitControl(false);
         }
     }

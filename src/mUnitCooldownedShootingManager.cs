@@ -42,7 +42,7 @@ public class mUnitCooldownedShootingManager : mNetworkBehaviour, Shootable
 		animator.SetTrigger("shooting");
 		if (hasAuthority())
 		{
-			recorder.recordTriggerAnimation(3);
+			recorder.recordTriggerAnimation(UnitTriggerAnimationRecord.SHOOTING);
 			mUiManager.instance.getUnitControl().showShootCooldown(cooldown);
 			sendNetworkBehaviourMessage(getBehaviourMessageBuilder('S'), false, false);
 		}

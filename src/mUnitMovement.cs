@@ -153,7 +153,7 @@ public class mUnitMovement : mNetworkBehaviour, Dieable, Jumpable, Runnable
 	{
 		if (hasAuthority())
 		{
-			recorder.recordBoolAnimation(1, on);
+			recorder.recordBoolAnimation(UnitBoolAnimationRecord.RUNNING, on);
 		}
 		animatingRun = on;
 		animator.SetBool("running", on);
@@ -163,7 +163,7 @@ public class mUnitMovement : mNetworkBehaviour, Dieable, Jumpable, Runnable
 	{
 		if (hasAuthority())
 		{
-			recorder.recordBoolAnimation(2, on);
+			recorder.recordBoolAnimation(UnitBoolAnimationRecord.JUMPING, on);
 		}
 		animatingJump = on;
 		animator.SetBool("jumping", on);

@@ -39,7 +39,7 @@ public class mUnitShootingManager : mNetworkBehaviour, Shootable
 		shooting = on;
 		if (hasAuthority())
 		{
-			recorder.recordBoolAnimation(3, on);
+			recorder.recordBoolAnimation(UnitBoolAnimationRecord.SHOOTING, on);
 			sendShootStateRefreshMessage();
 			resetRefreshing();
 		}
