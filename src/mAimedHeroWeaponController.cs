@@ -29,8 +29,8 @@ public class mAimedHeroWeaponController : mHeroWeaponController
     {
         if (rotator.isFacingRight() != right)
         {
-            rotator.setFacingRight(right, 2);
-            recorder.recordRotatorState(right, 2);
+            rotator.setFacingRight(right, UnitRotator.aimPriority);
+            recorder.recordRotatorState(right, UnitRotator.aimPriority);
         }
     }
 

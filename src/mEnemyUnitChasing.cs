@@ -103,14 +103,14 @@ public class mEnemyUnitChasing : mNetworkBehaviour, mNewShootTargetListener, Die
         {
             if (!rotator.isFacingRight())
             {
-                rotator.setFacingRight(true, 1);
+                rotator.setFacingRight(true, UnitRotator.rotatePriority);
             }
         }
         else
         {
             if (rotator.isFacingRight())
             {
-                rotator.setFacingRight(false, 1);
+                rotator.setFacingRight(false, UnitRotator.rotatePriority);
             }
         }
     }

@@ -142,7 +142,7 @@ public class mEnemyUnitMovement : mNetworkBehaviour, mNewShootTargetListener, Di
         currentWaitTime = 0;
         isWaiting = false;
         runningRight = right;
-        rotator.setFacingRight(runningRight, 1);
+        rotator.setFacingRight(runningRight, UnitRotator.rotatePriority);
         startPosition = transform.position.x;
         if (right)
         {
@@ -169,7 +169,7 @@ public class mEnemyUnitMovement : mNetworkBehaviour, mNewShootTargetListener, Di
         if (target == null)
         {
             isAttacking = false;
-            rotator.setFacingRight(runningRight, 1);
+            rotator.setFacingRight(runningRight, UnitRotator.rotatePriority);
             return;
         }
         isAttacking = true;

@@ -69,7 +69,7 @@ public class mGiantCasualJumpStageController : mBossStageController, Jumpable
 		selectDestination();
 		calculateJump();
 
-		GetComponent<UnitRotator>().setFacingRight(jumpingRight, 1);
+		GetComponent<UnitRotator>().setFacingRight(jumpingRight, UnitRotator.rotatePriority);
 		animator.SetBool("jumping", true);
 	}
 

@@ -63,7 +63,7 @@ public class mGiantJumpingToDestinationStageController : mBossStageController, J
 	{
 		this.enabled = true;
 		body.bodyType = RigidbodyType2D.Dynamic;
-		GetComponent<UnitRotator>().setFacingRight(jumpingRight, 1);
+		GetComponent<UnitRotator>().setFacingRight(jumpingRight, UnitRotator.rotatePriority);
 		animator.SetBool("jumping", true);
 		jumped = false;
 		atXPosition = false;
@@ -73,7 +73,7 @@ public class mGiantJumpingToDestinationStageController : mBossStageController, J
 	{
 		this.enabled = false;
 		body.bodyType = RigidbodyType2D.Static;
-		GetComponent<UnitRotator>().setFacingRight(desiredDirectionRight, 1);
+		GetComponent<UnitRotator>().setFacingRight(desiredDirectionRight, UnitRotator.rotatePriority);
 		base.stopStage();
 	}
 

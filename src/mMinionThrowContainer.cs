@@ -34,7 +34,7 @@ public class mMinionThrowContainer : MonoBehaviour
 		carriedMinion.transform.SetParent(this.transform);
 		carriedMinion.transform.localPosition = new Vector3(0, 0, 0);
 		carriedMinion.transform.localRotation = Quaternion.Euler(0, 0, 0);
-		carriedMinion.GetComponent<UnitRotator>().setFacingRight(throwSpeed.x > 0, 1);
+		carriedMinion.GetComponent<UnitRotator>().setFacingRight(throwSpeed.x > 0, UnitRotator.rotatePriority);
 	}
 
 	void disableMinion ()

@@ -173,7 +173,7 @@ public class mUnitMovement : mNetworkBehaviour, Dieable, Jumpable, Runnable
 	{
 		if (runningRight && !rotator.isFacingRight())
 		{
-			rotator.setFacingRight(true, 1);
+			rotator.setFacingRight(true, UnitRotator.rotatePriority);
 			if (hasAuthority())
 			{
 				recorder.recordRotatorState(true);
@@ -181,7 +181,7 @@ public class mUnitMovement : mNetworkBehaviour, Dieable, Jumpable, Runnable
 		}
 		else if (runningLeft && rotator.isFacingRight())
 		{
-			rotator.setFacingRight(false, 1);
+			rotator.setFacingRight(false, UnitRotator.rotatePriority);
 			if (hasAuthority())
 			{
 				recorder.recordRotatorState(false);
